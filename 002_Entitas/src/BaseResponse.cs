@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BaseResponse
+{
+    public long date;
+    public bool success;
+    public int responseCode;
+
+}

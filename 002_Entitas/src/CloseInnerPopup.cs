@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CloseInnerPopup : MonoBehaviour
+{
+    public void ClosePopup()
+    {
+        gameObject.SetActive(false);
+    }
+}

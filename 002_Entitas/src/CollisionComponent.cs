@@ -1,0 +1,9 @@
+using Entitas;
+using UnityEngine;
+
+[Input]
+public class CollisionComponent : IComponent
+{
+    public string emiterId;
+    public Collision2D collision;
+}

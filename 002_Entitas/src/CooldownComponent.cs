@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class CooldownComponent : IComponent
+{
+    public float value;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class CreatePlayerComponent : IComponent
+{
+    public string value;
+}

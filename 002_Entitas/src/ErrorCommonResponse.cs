@@ -1,0 +1,4 @@
+public class ErrorCommonResponse : BaseResponse
+{
+    public string response;
+}

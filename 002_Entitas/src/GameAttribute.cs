@@ -1,0 +1,7 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+public class GameAttribute : ContextAttribute {
+    public GameAttribute () : base("Game") {
+    }
+}

@@ -1,0 +1,4 @@
+using Entitas;
+
+[Input]
+public class GrabButtonPressedComponent : IComponent { }

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class GrabButtonPressedListenerComponent : IComponent
+{
+	public IGrabButtonPressed value;
+}

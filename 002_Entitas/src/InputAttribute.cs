@@ -1,0 +1,7 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+public class InputAttribute : ContextAttribute {
+    public InputAttribute () : base("Input") {
+    }
+}

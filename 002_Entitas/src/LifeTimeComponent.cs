@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class LifeTimeComponent : IComponent
+{
+    public float value;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class LocalizationData
+{
+	private string key;
+	private string value;
+
+	public LocalizationData()
+	{
+		
+	}
+}

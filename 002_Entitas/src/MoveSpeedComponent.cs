@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class MoveSpeedComponent : IComponent
+{
+    public float value;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class OnUseRewardIdComponent : IComponent
+{
+    public string value;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class OnUsedListenerComponent : IComponent
+{
+    public OnUsedListener value;
+}

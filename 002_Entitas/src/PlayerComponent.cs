@@ -1,0 +1,5 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Game, SingleEntity]
+public class PlayerComponent : IComponent { }

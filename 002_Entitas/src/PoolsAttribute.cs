@@ -1,0 +1,7 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+public class PoolsAttribute : ContextAttribute {
+    public PoolsAttribute () : base("Pools") {
+    }
+}

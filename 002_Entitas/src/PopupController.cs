@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PopupController : MonoBehaviour
+{
+
+    void Awake()
+    {
+        Singleton<PopupManager>.Instance.InitializePopupList(gameObject);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PopupQuitGameController : PopupBaseController
+{
+    public void QuitGame()
+    {
+        Application.Quit();
+    }
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class PrefabNameComponent : IComponent
+{
+    public string value;
+}

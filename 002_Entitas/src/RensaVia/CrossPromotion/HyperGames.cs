@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+namespace RensaVia.CrossPromotion {
+    [Serializable]
+    public class HyperGames {
+        public HyperGame[] games;
+    }
+}

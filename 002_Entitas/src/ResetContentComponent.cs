@@ -1,0 +1,10 @@
+/*
+ * Flag whose addition empties the machine and starts a refill.
+ */
+using Entitas;
+
+[Game]
+public class ResetContentComponent :IComponent
+{
+    
+}

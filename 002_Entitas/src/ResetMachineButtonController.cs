@@ -1,0 +1,8 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ResetMachineButtonController : BasePopupButtonController
+{
+	
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class RewardIdComponent : IComponent
+{
+    public string value;
+}

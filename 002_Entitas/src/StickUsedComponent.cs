@@ -1,0 +1,5 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Input, SingleEntity]
+public class StickUsedComponent : IComponent { }

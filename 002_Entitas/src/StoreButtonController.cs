@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StoreButtonController : MonoBehaviour
+{
+	public void OnStoreButtonTap()
+	{
+        Util.OpenStore();
+	}
+}

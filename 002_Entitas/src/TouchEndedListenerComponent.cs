@@ -1,0 +1,7 @@
+using Entitas;
+
+[Input]
+public class TouchEndedListenerComponent : IComponent
+{
+    public ITouchEndedListener value;
+}

@@ -1,0 +1,8 @@
+using Entitas;
+using UnityEngine;
+
+[Input]
+public class TouchMovedComponent : IComponent
+{
+    public Vector2 value;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Input]
+public class TouchMovedListenerComponent : IComponent
+{
+    public ITouchMovedListener value;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Input]
+public class TouchStationaryListenerComponent : IComponent
+{
+    public ITouchStationaryListener value;
+}
