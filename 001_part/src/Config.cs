@@ -1,10 +1,9 @@
 /*
- * Unity calls Start once before the first Update, then Update every frame; both bodies are empty.
+ * This part of Config (the data row in 002_Entitas/src/Config.cs) adds Start and Update; both bodies are empty.
  */
 using UnityEngine;
 
-[System.Serializable]
-public class Config : MonoBehaviour
+public partial class Config
 {
     public void Start()
     {

@@ -6,8 +6,6 @@
  * it.
  */
 using System.Collections.Generic;
-using Crosstales.RTVoice;
-using Crosstales.RTVoice.Model;
 using Entitas;
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public static class AnimatorHelper {
-	public static void RewindAndStop (Animator animator) {
+	public static void RewindAndStop (this Animator animator) {
 		animator.Rebind ();
 		animator.enabled = false;
 	}

@@ -1,8 +1,6 @@
-using PD;
 using System;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.NativePlugins.MiniJSON;
 
 public class CloudLoginManager : Singleton<CloudLoginManager>
 {
@@ -89,6 +87,10 @@ public class CloudLoginManager : Singleton<CloudLoginManager>
             {
                 ready = true;
             }
+        }
+        else
+        {
+            ready = true;
         }
     }
 

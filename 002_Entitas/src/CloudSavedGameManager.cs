@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.NativePlugins.MiniJSON;
 
 public class CloudSavedGameManager : Singleton<CloudSavedGameManager>
 {
@@ -31,11 +30,13 @@ public class CloudSavedGameManager : Singleton<CloudSavedGameManager>
         NPBinding.CloudServices.Initialise();
 
         NPBinding.CloudServices.Synchronise();
+        StartCoroutine(MakeItReady());
     }
 
     IEnumerator MakeItReady()
     {
         yield return new WaitForSeconds(3f);
+        if (ready) yield break;
         this.isAvailable = false;
         ready = true;
     }

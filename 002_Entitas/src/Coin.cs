@@ -1,8 +1,5 @@
-using stores.DAO;
 using UnityEngine;
-using DataModel;
 using System;
-using lib.core.framework;
 
 //*****************************************************************
 //Item Data

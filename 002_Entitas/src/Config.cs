@@ -5,7 +5,7 @@ using UnityEngine;
 using Newtonsoft.Json;
 
 [Serializable]
-public class Config : BaseDAO
+public partial class Config : BaseDAO
 {
 	public string key;
 	public string value;

@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using DataModel;
-using lib.core.framework;
-using lib.gameFramework;
 
 [Serializable]
 public class Conversion : BaseDAO

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SRF;
 using DG.Tweening;
 using Jalvinix.Common;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Linq;
-using Jalvinix.Mining.Tasks;
 
 public class EggManager : Singleton<EggManager> {
 	private List<Egg> eggs;

@@ -1,4 +1,3 @@
-using stores.DAO;
 
 /// <summary>
 /// Desctructor for what kind of Reward you would get on duplication

@@ -46,7 +46,7 @@ public class FlyingAdSpawnerController : MonoBehaviour
 			Singleton<PlayerManager>.Instance.OnTutorialDone += UpdateWaitingTimeForNewAd;
 			yield break;
 		}
-		while (!Singleton<InitializationManager>.Instance.IsConnectionReady() || !Singleton<AdManager>.Instance.IsReady())
+		while (!Singleton<InitializationManager>.Instance.CheckInternetConnection(true) || !Singleton<AdManager>.Instance.IsReady())
 		{
 			yield return new WaitForSeconds(1f);
 		}
@@ -55,7 +55,7 @@ public class FlyingAdSpawnerController : MonoBehaviour
 
 	private void UpdateWaitingTimeForNewAd()
 	{
-		if (!Singleton<PlayerManager>.Instance.IsTutorialDone() || !Singleton<InitializationManager>.Instance.IsConnectionReady() || !Singleton<AdManager>.Instance.IsReady())
+		if (!Singleton<PlayerManager>.Instance.IsTutorialDone() || !Singleton<InitializationManager>.Instance.CheckInternetConnection(true) || !Singleton<AdManager>.Instance.IsReady())
 		{
 			return;
 		}

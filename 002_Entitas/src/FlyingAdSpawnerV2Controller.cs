@@ -39,7 +39,7 @@ public class FlyingAdSpawnerV2Controller : MonoBehaviour
 			Singleton<PlayerManager>.Instance.OnTutorialDone += UpdateWaitingTimeForNewAd;
 			yield break;
 		}
-		while (!Singleton<InitializationManager>.Instance.IsConnectionReady() || !Singleton<AdManager>.Instance.IsReady())
+		while (!Singleton<InitializationManager>.Instance.CheckInternetConnection(true) || !Singleton<AdManager>.Instance.IsReady())
 		{
 			yield return new WaitForSeconds(1f);
 		}
@@ -52,7 +52,7 @@ public class FlyingAdSpawnerV2Controller : MonoBehaviour
 		{
 			return;
 		}
-		if (!Singleton<InitializationManager>.Instance.IsConnectionReady() || !Singleton<AdManager>.Instance.IsReady())
+		if (!Singleton<InitializationManager>.Instance.CheckInternetConnection(true) || !Singleton<AdManager>.Instance.IsReady())
 		{
 			return;
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using PD;
 
 public class HideTaskNotification : MonoBehaviour {
 

@@ -70,7 +70,7 @@ public class HyperNetInputField : MonoBehaviour
         }
     }
 
-    private void OnRewardSuccess(Reward reward)
+    private void OnRewardSuccess(RensaVia.NetPromo.Reward reward)
     {
         for (int i = 0; i < reward.bundles.Length; i++)
         {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Altom;
 using System.Linq;
 using System;
 using Jalvinix.Common;

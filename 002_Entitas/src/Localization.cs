@@ -1,5 +1,4 @@
 using System;
-using stores.DAO;
 
 [Serializable]
 public class Localization: BaseDAO 

@@ -16,7 +16,7 @@ public class NotifyController : MonoBehaviour
         }
 
         NotificationButtonManager.Instance.OnNotifyButton += Notify;
-        if (button == NotificationButtonManager.NotifyButtons.generic_exclamation)
+        if (button == NotificationButtonManager.NotifyButtons.ANY_NOTIFICATION)
         {
             NotificationButtonManager.Instance.OnSpecialNotifyButton -= SpecialNotify;
             NotificationButtonManager.Instance.OnSpecialNotifyButton += SpecialNotify;
@@ -38,7 +38,7 @@ public class NotifyController : MonoBehaviour
 
     private void SpecialNotify(NotificationButtonManager.NotifyButtons button, bool visibility)
     {
-        if (button == NotificationButtonManager.NotifyButtons.generic_exclamation)
+        if (button == NotificationButtonManager.NotifyButtons.ANY_NOTIFICATION)
         {
             ChangeVisiblityContent(visibility);
         }

@@ -42,7 +42,7 @@ public class PasscodeManager : Singleton<PasscodeManager> {
 
         Singleton<AnalyticsManager>.Instance.PasscodeEntered(passcode);
 
-        if(Singleton<InitializationManager>.Instance.IsConnectionReady(false)){
+        if(Singleton<InitializationManager>.Instance.CheckInternetConnection(false)){
             string uri = string.Format(codesUri, AppConfig.GameName, Singleton<PlayerManager>.Instance.GetPlayerId(), passcode);
             Singleton<Bow3WebClient>.Instance.GetResource(uri, (WWW res) => {
                 try{

@@ -2,7 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using Entitas;
 using Jalvinix;
-using DG.Tweening.Plugins.Core.PathCore;
 using UnityEngine.UI;
 
 public class PopupDebugController : PopupBaseController

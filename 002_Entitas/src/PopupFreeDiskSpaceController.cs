@@ -19,6 +19,7 @@ public class PopupFreeDiskSpaceController : MonoBehaviour
     public void ClosePopup()
     {
         popup.SetActive(false);
+        FindObjectOfType<SplashController>().DismissFreeSpaceWarn();
     }
 
     public void CloseClawbert()

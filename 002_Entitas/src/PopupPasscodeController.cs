@@ -49,7 +49,7 @@ public class PopupPasscodeController : PopupBaseController
         HyperNetActions.instance.CallPromoCode(field.text);
     }
 
-    private void OnRewardSuccess( Reward reward)
+    private void OnRewardSuccess( RensaVia.NetPromo.Reward reward)
     {
         if(reward.game != "Clawberta")
         {

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Linq;
 using Jalvinix.Common;
 using Entitas;
-using Stores;
 using UnityEngine;
 using UnityEngine.UI;
 

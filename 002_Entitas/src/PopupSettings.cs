@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Linq;
 using Jalvinix.Common;
-using data;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -91,7 +91,7 @@ public class PopupStoreController : PopupBaseController {
     }
 
     public void ButtonOnline() {
-        InitializationManager.Instance.InitThingsWithInternet();
+        InitializationManager.Instance.InitInternetFeatures();
     }
 
     public override void ToggleVisibility() {

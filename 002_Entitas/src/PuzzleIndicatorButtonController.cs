@@ -1,4 +1,3 @@
-using Stores.Model;
 using UnityEngine;
 
 public class PuzzleIndicatorButtonController : MonoBehaviour

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using VoxelBusters.NativePlugins;
-using VoxelBusters.NativePlugins.Sharing;
 
 public class ShareManager : Singleton<ShareManager>
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Stores.Model;
 using System.Linq;
 
 public class SlotButtonController : MonoBehaviour

@@ -36,7 +36,7 @@ public class SplashController : MonoBehaviour
             yield return null;
         }
 
-        var configDm = Stores.Model.Config.GetConfig("minimum_free_space_disk");
+        var configDm = Config.GetConfig("minimum_free_space_disk");
         var freeSpace = 100;
         if(configDm != null)
         {

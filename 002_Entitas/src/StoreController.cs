@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Linq;
 using UnityEngine;
-using Stores.Model;
 
 public class StoreController : MonoBehaviour
 {

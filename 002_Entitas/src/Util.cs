@@ -83,7 +83,7 @@ public static class Util
         return num.ToString("#,0");
     }
 
-    public static Currencies CurrencyWithId(string currencyId)
+    public static Currencies CurrencyWithId(this string currencyId)
     {
         return currencyId == "GEM" ? Currencies.GEM : currencyId == "COIN" ? Currencies.COIN : Currencies.LEVEL;
     }
@@ -274,7 +274,7 @@ public static class Util
     
     }
 
-    public static T AddUniqueComponent<T>( GameObject go ) where T : Component
+    public static T AddUniqueComponent<T>( this GameObject go ) where T : Component
     {
 
         if (go == null)

@@ -4,7 +4,6 @@ using System.Text;
 using System.IO;
 using System;
 using System.Security.Cryptography;
-using SRF;
 using UnityEngine.UI;
 
 namespace Jalvinix.Common
@@ -72,7 +71,7 @@ namespace Jalvinix.Common
 		/// Remove all children from any given gameobject list.
 		/// </summary>
 		/// <param name="parent">Parent.</param>
-		public static void RemoveAllChildren(Transform parent)
+		public static void RemoveAllChildren(this Transform parent)
 		{
 			foreach (Transform child in parent) {
 				GameObject.Destroy (child.gameObject);
@@ -83,7 +82,7 @@ namespace Jalvinix.Common
 		/// Hides all children of any given gameobject list.
 		/// </summary>
 		/// <param name="parent">Parent.</param>
-		public static void HideAllChildren(Transform parent)
+		public static void HideAllChildren(this Transform parent)
 		{
 			foreach (Transform child in parent) {
 				child.gameObject.SetActive (false);
@@ -95,7 +94,7 @@ namespace Jalvinix.Common
 		/// </summary>
 		/// <param name="parent">Parent.</param>
 		/// <param name="childName">Child name.</param>
-		public static void ShowAChildren(Transform parent, string childName)
+		public static void ShowAChildren(this Transform parent, string childName)
 		{
 			foreach (Transform child in parent) {
 				if (child.gameObject.name == childName) {
@@ -259,7 +258,7 @@ namespace Jalvinix.Common
 			return  result <= successValue;
 		}
 
-		public static bool IsAnimatorPlaying(Animator animator, int layerIndex = 0)
+		public static bool IsAnimatorPlaying(this Animator animator, int layerIndex = 0)
 		{
 			return animator.GetCurrentAnimatorStateInfo(layerIndex).normalizedTime < 0.95f &&
                 !animator.IsInTransition(layerIndex);

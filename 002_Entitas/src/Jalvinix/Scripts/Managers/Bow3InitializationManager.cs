@@ -15,6 +15,9 @@ public class Bow3InitializationManager : Singleton<Bow3InitializationManager> {
     bool internetConnected = false;
     bool ready = false;
     Action<bool> onFinishReadyCheck;
+    float lastTimePlayedCheck = 0f;
+
+    public event Action<bool> OnGoingOnline;
 
     private IEnumerator Start() {
         // Init has to run before the IsReady polling below, or the loop would wait on a DAO that
@@ -120,6 +123,22 @@ public class Bow3InitializationManager : Singleton<Bow3InitializationManager> {
     public bool IsReady(Action<bool> onFinish = null) {
         onFinishReadyCheck = onFinish;
         return ready;
+    }
+
+    public void TriggerOnGoingOnlineEvent(bool online) {
+        if (OnGoingOnline != null) {
+            OnGoingOnline(online);
+        }
+    }
+
+    /// <summary>
+    /// Seconds played since the previous call (the first call counts from the start), so each save
+    /// adds only the time since the last one.
+    /// </summary>
+    public double GetTimePlayed() {
+        double timePlayed = Time.time - lastTimePlayedCheck;
+        lastTimePlayedCheck = Time.time;
+        return timePlayed;
     }
 }
 }

@@ -1,0 +1,4 @@
+public interface IEggGrabbedListener
+{
+    void EggGrabbed();
+}

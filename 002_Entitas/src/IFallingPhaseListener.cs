@@ -1,0 +1,4 @@
+public interface IFallingPhaseListener
+{
+    void FallingPhase();
+}

@@ -1,0 +1,4 @@
+public interface IGemGrabbedListener
+{
+    void GemGrabbed();
+}

@@ -1,0 +1,4 @@
+public interface IGrabButtonPressed
+{
+    void GrabButtonPressed();
+}

@@ -1,0 +1,4 @@
+public interface IGrabbingPhaseListener
+{
+    void GrabbingPhase();
+}

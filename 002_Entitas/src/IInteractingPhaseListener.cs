@@ -1,0 +1,4 @@
+public interface IInteractingPhaseListener
+{
+    void InteractingPhase();
+}

@@ -1,0 +1,4 @@
+public interface IMovingPhaseListener
+{
+    void MovingPhase();
+}

@@ -1,0 +1,4 @@
+public interface IReturningPhaseListener
+{
+    void ReturningPhase();
+}

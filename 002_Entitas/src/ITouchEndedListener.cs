@@ -1,0 +1,4 @@
+public interface ITouchEndedListener
+{
+    void TouchEnded();
+}

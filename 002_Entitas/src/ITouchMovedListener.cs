@@ -1,0 +1,4 @@
+public interface ITouchMovedListener
+{
+    void TouchMoved();
+}

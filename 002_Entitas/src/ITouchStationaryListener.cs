@@ -1,0 +1,4 @@
+public interface ITouchStationaryListener
+{
+    void TouchStationary();
+}

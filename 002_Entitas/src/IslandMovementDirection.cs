@@ -1,0 +1,5 @@
+public enum IslandMovementDirection
+{
+    LEFT,
+    RIGHT
+}

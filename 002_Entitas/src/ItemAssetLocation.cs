@@ -1,0 +1,6 @@
+public enum ItemAssetLocation
+{
+    COLLECTION,
+    MINIGAME,
+    UI
+}

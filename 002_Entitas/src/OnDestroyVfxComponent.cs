@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class OnDestroyVfxComponent : IComponent
+{
+    public string value;
+}

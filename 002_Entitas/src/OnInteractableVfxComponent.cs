@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class OnInteractableVfxComponent : IComponent
+{
+    public string value;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class OnUseVfxComponent : IComponent
+{
+    public string value;
+}

@@ -1,0 +1,4 @@
+public interface OnUsedListener
+{
+    void OnUsed();
+}

@@ -1,0 +1,5 @@
+public enum PaletteBehaviourType
+{
+    ONE_RANDOM_COLOR_TO_ALL,
+    ONE_RANDOM_COLOR_TO_EACH
+}

@@ -1,0 +1,8 @@
+public enum PasscodeStatus
+{
+    UNKNOWN,
+    VALID,
+    VALID_SHOW_SPECIAL,
+    INVALID,
+    NOTCONNECTED
+}

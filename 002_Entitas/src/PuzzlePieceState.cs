@@ -1,0 +1,6 @@
+public enum PuzzlePieceState
+{
+    NONE,
+    READY_TO_DISCOVER,
+    DISCOVERED
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class UsesAmountComponent : IComponent
+{
+    public int value;
+}

@@ -1,0 +1,8 @@
+using Entitas;
+using UnityEngine;
+
+[Game]
+public class ViewComponent : IComponent
+{
+    public Transform value;
+}

@@ -1,0 +1,62 @@
+// Stand-in for the ironSource mediation SDK (IronSource.Agent, IronSourceEvents, IronSourcePlacement); answers as a device with the ad service would.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+// A rewarded video is always available; showing one plays it to the end at once (synchronously) and raises,
+// in order: onRewardedVideoAdOpenedEvent, onRewardedVideoAdRewardedEvent(placement), onRewardedVideoAdClosedEvent.
+// The offer wall opens and closes (onOfferwallClosedEvent); no offer gets completed here, so it credits nothing.
+public class IronSource
+{
+	public static IronSource Agent { get; } = new IronSource();
+
+	public void init(string appKey) => Debug.Log("[ironsource] init " + appKey);
+
+	public bool isRewardedVideoAvailable() => true;
+
+	public void showRewardedVideo(string placementName = null)
+	{
+		var placement = new IronSourcePlacement(placementName ?? "DefaultRewardedVideo", "Virtual Item", 1);
+		Debug.Log("[ironsource] rewarded video shown: " + placement.getPlacementName());
+		IronSourceEvents.RewardedVideoPlayed(placement);
+	}
+
+	public void showOfferwall()
+	{
+		Debug.Log("[ironsource] offer wall shown, closed with no offer completed");
+		IronSourceEvents.OfferwallClosed();
+	}
+}
+
+public class IronSourcePlacement
+{
+	readonly string placementName, rewardName;
+	readonly int rewardAmount;
+	public IronSourcePlacement(string placementName, string rewardName, int rewardAmount)
+	{
+		this.placementName = placementName;
+		this.rewardName = rewardName;
+		this.rewardAmount = rewardAmount;
+	}
+	public string getPlacementName() => placementName;
+	public string getRewardName() => rewardName;
+	public int getRewardAmount() => rewardAmount;
+}
+
+public static class IronSourceEvents
+{
+	public static event Action onRewardedVideoAdOpenedEvent;
+	public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
+	public static event Action onRewardedVideoAdClosedEvent;
+	public static event Action onOfferwallClosedEvent;
+	public static event Action<Dictionary<string, object>> onOfferwallAdCreditedEvent;   // {"credits", "totalCredits"}: never raised here
+
+	internal static void RewardedVideoPlayed(IronSourcePlacement placement)
+	{
+		onRewardedVideoAdOpenedEvent?.Invoke();
+		onRewardedVideoAdRewardedEvent?.Invoke(placement);
+		onRewardedVideoAdClosedEvent?.Invoke();
+	}
+
+	internal static void OfferwallClosed() => onOfferwallClosedEvent?.Invoke();
+}

@@ -1,0 +1,35 @@
+// Stand-in for the device's local-notification service (NotificationManager): keeps the scheduled notifications in memory and logs them.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+public static class NotificationManager
+{
+	public enum NotificationsType { EGG_TIMER, MACHINE_RESET, RETENTION, EXTRA_NOTIFICATION }
+
+	public sealed class Scheduled
+	{
+		public string type, title, message;
+		public double seconds;
+		public int badgeCount;
+		public DateTime fireTime;
+	}
+
+	static readonly List<Scheduled> s_List = new List<Scheduled>();
+
+	// Every notification not cancelled or cleared, pending ones (fireTime in the future) and shown ones.
+	public static IReadOnlyList<Scheduled> ScheduledNotifications => s_List.AsReadOnly();
+
+	public static void CreateLocalNotification(string type, string title, string message, double seconds, int badgeCount = -1)
+	{
+		s_List.Add(new Scheduled { type = type, title = title, message = message, seconds = seconds, badgeCount = badgeCount, fireTime = DateTime.Now.AddSeconds(seconds) });
+		Debug.Log("[notification] scheduled " + type + " \"" + title + "\" in " + Math.Round(seconds).ToString(CultureInfo.InvariantCulture) + "s");
+	}
+
+	// Cancels the notifications not shown yet.
+	public static void CancelAll() => s_List.RemoveAll(n => n.fireTime > DateTime.Now);
+
+	// Clears the notifications already shown.
+	public static void ClearAll() => s_List.RemoveAll(n => n.fireTime <= DateTime.Now);
+}
