@@ -134,6 +134,11 @@ namespace UnityEngine.StandIn
 			if (typeof(Object).IsAssignableFrom(type) && token.Type == JTokenType.String)
 			{
 				string path = (string)token;
+				if (path.StartsWith("@") && (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type)))
+				{   // "@<Resources path>": a prefab asset, the template Resources.Load gives (it lives in no scene)
+					var prefab = Resources.Load(path.Substring(1), typeof(GameObject)) as GameObject;
+					return type == typeof(GameObject) ? (object)prefab : prefab.GetComponent(type);
+				}
 				if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
 				{
 					Transform t = path.StartsWith("/") ? FindAbsolute(owner.gameObject, path) : owner.transform.Find(path);

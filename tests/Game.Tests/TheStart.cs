@@ -1,0 +1,56 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Runs the start (example/) as a player runs it: a new process that reads the player's input lines.
+public static class TheStart
+{
+	public static string NewDataFolder()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		return dir;
+	}
+
+	// Runs the start with these input lines (a "quit" is added) and returns what it printed.
+	public static string Run(string dataFolder, params string[] input) => RunWithResources(dataFolder, null, input);
+
+	public static string RunWithResources(string dataFolder, string resourcesFolder, params string[] input)
+	{
+		var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			RedirectStandardError = true,
+			WorkingDirectory = dataFolder,
+		};
+		start.Environment["GAME_DATA_DIR"] = dataFolder;
+		if (resourcesFolder != null) start.Environment["GAME_RESOURCES_DIR"] = resourcesFolder;
+		using Process process = Process.Start(start);
+		var output = process.StandardOutput.ReadToEndAsync();
+		var errors = process.StandardError.ReadToEndAsync();
+		foreach (string line in input.Append("quit")) process.StandardInput.WriteLine(line);
+		process.StandardInput.Close();
+		Assert.True(process.WaitForExit(180_000), "the start did not end");
+		Assert.Equal(0, process.ExitCode);
+		return output.Result + errors.Result;
+	}
+
+	// A copy of the shipped Resources folder, for a run that needs other data.
+	public static string CopyOfResources()
+	{
+		string from = Path.Combine(AppContext.BaseDirectory, "Resources");
+		string to = Path.Combine(NewDataFolder(), "Resources");
+		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+		{
+			string target = Path.Combine(to, Path.GetRelativePath(from, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(target));
+			File.Copy(file, target);
+		}
+		return to;
+	}
+}
