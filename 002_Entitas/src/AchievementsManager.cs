@@ -94,6 +94,23 @@ public class AchievementsManager : Singleton<AchievementsManager>
         {
             return;
         }
+
+        if (!Singleton<CloudLoginManager>.Instance.IsAvailable())
+        {
+            return;
+        }
+
+        if (!Singleton<PlayerManager>.Instance.HasReceivedAnyAchievement())
+        {
+            foreach (Achievement previous in GetPreviousAchievementsByAmount(a))
+            {
+                NPBinding.GameServices.ReportProgress(previous.id, 100, null);
+            }
+
+            Singleton<PlayerManager>.Instance.SetAchievementReceivedFlag();
+        }
+
+        NPBinding.GameServices.ReportProgress(a.id, 100, null);
     }
 
     public void TryToGrantAchievement(AchievementType type, int amount)

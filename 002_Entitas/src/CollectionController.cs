@@ -103,7 +103,7 @@ public class CollectionController : MonoBehaviour {
                 var toysPrefab = AssetHelper.InstantiateAsset("ToyPrefab", collectionItem.transform);
                 toysSprites.Add(toysPrefab.GetComponent<UILoadSpriteFromResources>());
                 toysCollectionItemController.Add(collectionItem.GetComponent<CollectionItemController>());
-                toysAnimators.Add(toysSprites[i].GetComponentInChildren<Animator>());
+                toysAnimators.Add(toysSprites[i].GetComponentInChildren<Animator>(true));
             }
         }
 

@@ -38,7 +38,7 @@ public class KiipManager : Singleton<KiipManager>
 
     private void Kiip_onContentEvent(Kiip.Content obj)
     {
-        Gem _gem = Singleton<DAO>.Instance.data.Items.Gem.FirstOrDefault(x=>x.id == "GEM_01");
+        Gem _gem = new Gem(Singleton<DAO>.Instance.data.Items.Gem.FirstOrDefault(x=>x.id == "GEM_01"));
         PopupGetGemController popupGetGemController = PopupManager.Instance.GetPopup("PopupGetGem").GetComponent<PopupGetGemController>();
 
         _gem.gemsAmount = obj.quantity;

@@ -28,7 +28,7 @@ public class PageButtonController : MonoBehaviour
 			}
 			if (checklistPageText != null)
 			{
-				checklistPageText.text = checklistPageText.ToString();
+				checklistPageText.text = this._pageNum.ToString();
 			}
 		}
 	}

@@ -273,7 +273,7 @@ public class RewardManager : Singleton<RewardManager>
                             {
                                 coin.coinsAmount = PlayerPrefs.GetInt("SpinCoins", 25);
                             }
-                            pugcc.Init(coin);
+                            pugcc.Init(coin, true, true, false);
                         }
                     });
 					break;
@@ -308,7 +308,7 @@ public class RewardManager : Singleton<RewardManager>
                         Hat hat = Singleton<HatManager>.Instance.GetHat(reward.itemId);
                         if (ShowHatReward != null && ShowHatReward.Contains(hat.id))
                         {
-                            Singleton<HatManager>.Instance.GrantHat(hat);
+                            Singleton<HatManager>.Instance.GrantHat(hat, false);
                         }
                         else
                         {

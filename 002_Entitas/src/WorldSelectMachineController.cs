@@ -326,8 +326,8 @@ public class WorldSelectMachineController : MonoBehaviour {
 
         worldCompletedContainer.SetActive( Singleton<MachineManager>.Instance.IsMachineCollectionCompleted( selectedMachineId, false ) );
 
-        // Order matters: SetMachineToyProgress runs after CheckMachineButtonStates, always hides
-        // unlockButton and may change goButton and lockedGoButton, so its choices win.
+        // Order matters: SetMachineToyProgress runs after CheckMachineButtonStates and may change
+        // goButton and lockedGoButton, so its choices win.
         CheckMachineButtonStates( selectedMachineId );
         SetMachineToyProgress( selectedMachineId );
         SetupTimeLimitedWorld( selectedMachineId );
@@ -455,7 +455,7 @@ public class WorldSelectMachineController : MonoBehaviour {
             Singleton<RewardManager>.Instance.RewardPlayer(Singleton<MachineManager>.Instance.GetMachine(currentSelectedMachineId).rewardIdOnUnlock);
 
             // The forced reselect redraws everything for the now-redeemed world, and the go and
-            // unlock buttons are set directly after it because SetMachineToyProgress hides unlock.
+            // unlock buttons are set directly after it.
             SelectMachine( currentSelectedMachineId, true );
             goButton.SetActive( true );
             unlockButton.SetActive( false );
@@ -484,8 +484,7 @@ public class WorldSelectMachineController : MonoBehaviour {
 
     /// <summary>
     /// Playable worlds show owned/total toys and completed/total puzzles. Locked worlds compare the
-    /// player's total collected toys against toysToUnlockAmount. It also hides the sale and unlock
-    /// buttons.
+    /// player's total collected toys against toysToUnlockAmount. It also hides the sale button.
     /// </summary>
     private void SetMachineToyProgress( string machineId ) {
 
@@ -516,8 +515,6 @@ public class WorldSelectMachineController : MonoBehaviour {
             toysRequiredGO.SetActive( false );
             cantBuyWithToys.gameObject.SetActive( false );
         }
-
-        unlockButton.SetActive( false );
 
         if ( isPlayable ) {
             int maxToys = Toy.GetAllToysThatAppearInMachine( machineId ).Count;

@@ -3,7 +3,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// A rewarded video is always available; showing one plays it to the end at once (synchronously) and raises,
+// Setting: GAME_NO_ADS=1 means no rewarded video is available (as on a device offline); unset, a video is always available.
+// Showing one plays it to the end at once (synchronously) and raises,
 // in order: onRewardedVideoAdOpenedEvent, onRewardedVideoAdRewardedEvent(placement), onRewardedVideoAdClosedEvent.
 // The offer wall opens and closes (onOfferwallClosedEvent); no offer gets completed here, so it credits nothing.
 public class IronSource
@@ -12,7 +13,7 @@ public class IronSource
 
 	public void init(string appKey) => Debug.Log("[ironsource] init " + appKey);
 
-	public bool isRewardedVideoAvailable() => true;
+	public bool isRewardedVideoAvailable() => Environment.GetEnvironmentVariable("GAME_NO_ADS") != "1";
 
 	public void showRewardedVideo(string placementName = null)
 	{

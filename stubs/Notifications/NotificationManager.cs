@@ -28,8 +28,13 @@ public static class NotificationManager
 	}
 
 	// Cancels the notifications not shown yet.
-	public static void CancelAll() => s_List.RemoveAll(n => n.fireTime > DateTime.Now);
+	public static void CancelAll() => Removed("cancelled", s_List.RemoveAll(n => n.fireTime > DateTime.Now));
 
 	// Clears the notifications already shown.
-	public static void ClearAll() => s_List.RemoveAll(n => n.fireTime <= DateTime.Now);
+	public static void ClearAll() => Removed("cleared", s_List.RemoveAll(n => n.fireTime <= DateTime.Now));
+
+	static void Removed(string what, int count)
+	{
+		if (count > 0) Debug.Log("[notification] " + what + " " + count.ToString(CultureInfo.InvariantCulture));
+	}
 }

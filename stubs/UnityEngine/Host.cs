@@ -24,8 +24,9 @@
 //   Reset()                   destroy everything silently and clear the stand-in's static state (scene table included)
 //
 // Screen(): one "# scene <name>" line per loaded scene (then "# DontDestroyOnLoad"), then one line per active object
-// that holds a non-empty text (any component with a public string property "text", TMPro included) or a project
-// MonoBehaviour:  <indent by depth>/Path/To/Object [TypeA, TypeB] "text"
+// that holds a non-empty text (any component with a public string property "text", TMPro included; a Toggle shows
+// "on"/"off") or a project MonoBehaviour:  <indent by depth>/Path/To/Object [TypeA, TypeB] "text"; an object with a
+// Rigidbody2D (the claw, the machine's items) ends with its world position " @(x, y)".
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -245,6 +246,7 @@ namespace UnityEngine.StandIn
 				string text = null;
 				try { text = c.GetType().GetProperty("text", BindingFlags.Instance | BindingFlags.Public, null, typeof(string), Type.EmptyTypes, null)?.GetValue(c) as string; }
 				catch (Exception) { }
+				if (c is UI.Toggle toggle) text = toggle.isOn ? "on" : "off";
 				if (!string.IsNullOrEmpty(text)) { texts.Add(text.Replace("\n", "\\n")); types.Add(c.GetType().Name); }
 				else if (c is MonoBehaviour && !References.IsEngineType(c.GetType())) types.Add(c.GetType().Name);
 			}
@@ -252,6 +254,7 @@ namespace UnityEngine.StandIn
 			{
 				sb.Append(' ', depth * 2).Append(go.transform.Path).Append(" [").Append(string.Join(", ", types)).Append(']');
 				if (texts.Count > 0) sb.Append(" \"").Append(string.Join("\" \"", texts)).Append('"');
+				if (go.GetComponent<Rigidbody2D>() != null) sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0.00}, {1:0.00})", go.transform.position.x, go.transform.position.y));
 				sb.Append('\n');
 			}
 			foreach (Transform child in go.transform.m_Children.ToList()) Describe(child.gameObject, depth + 1, sb);

@@ -22,6 +22,14 @@ namespace VoxelBusters.NativePlugins
 	{
 		public LocalUser LocalUser { get; } = new LocalUser();
 		public bool IsAvailable() => true;
+
+		// Reports an achievement's progress (percent) for the signed-in player and logs it; refused when nobody is signed in.
+		public void ReportProgress(string achievementId, double progressPercentage, Action<bool, string> onCompletion)
+		{
+			if (!LocalUser.IsAuthenticated) { onCompletion?.Invoke(false, "not signed in"); return; }
+			Debug.Log("[game services] achievement " + achievementId + " progress " + progressPercentage + "%");
+			onCompletion?.Invoke(true, null);
+		}
 	}
 
 	public class LocalUser

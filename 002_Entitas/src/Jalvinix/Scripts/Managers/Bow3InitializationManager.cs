@@ -23,6 +23,7 @@ public class Bow3InitializationManager : Singleton<Bow3InitializationManager> {
         // Init has to run before the IsReady polling below, or the loop would wait on a DAO that
         // was never started.
         Singleton<DAO>.Instance.Init();
+        Singleton<KiipManager>.Instance.SetKiip(new Kiip());
         // Wait for settings to be parsed...
         while (!Singleton<DAO>.Instance.IsReady()) {
             yield return null;

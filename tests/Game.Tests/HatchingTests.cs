@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class HatchingTests
+{
+	// A player after the tutorial; eggsOpened past the pain point, so the first egg opened always gives a new toy.
+	const string Player = "\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\",\"eggsOpened\":10";
+
+	static string WithProfile(string fields)
+	{
+		string data = TheStart.NewDataFolder();
+		File.WriteAllText(Path.Combine(data, "heolcr.srm"), "{" + Player + "," + fields + "}");
+		return data;
+	}
+
+	// The data model with this EggTime row of MACHINE_0001 changed (speed-up cost, fixed hatching time).
+	static string WithEggTime(string rarity, int speedUpCost, int seconds)
+	{
+		string resources = TheStart.CopyOfResources();
+		string model = Path.Combine(resources, "metadata", "theClaw.json");
+		File.WriteAllText(model, Regex.Replace(File.ReadAllText(model),
+			"\\{\"toysUnlockedAmount\":0,\"rarity\":\"" + rarity + "\",\"coinsSpeedUpCost\":\\d+,\"machineId\":\"MACHINE_0001\",\"timeMin\":\\d+,\"timeMax\":\\d+\\}",
+			"{\"toysUnlockedAmount\":0,\"rarity\":\"" + rarity + "\",\"coinsSpeedUpCost\":" + speedUpCost + ",\"machineId\":\"MACHINE_0001\",\"timeMin\":" + seconds + ",\"timeMax\":" + seconds + "}"));
+		return resources;
+	}
+
+	static string After(string output, string input) => output.Substring(output.LastIndexOf("> " + input));
+
+	static int SecondsLeft(string screen, int slot) => int.Parse(Regex.Match(screen,
+		"Slots/Slot" + slot + "/Item\\(Clone\\)/countdownTextTMPro \\[TextMeshPro\\] \"00:(\\d\\d)\"").Groups[1].Value);
+
+	// Hatch: two eggs in two slots count down; the ready one opens on a tap into a toy and frees its slot; the
+	// profile is saved, so the next start shows the other egg back in its slot and the first slot empty.
+	[Fact]
+	public void EggOpensAfterWaiting_AndTheOtherEggComesBackOnTheNextStart()
+	{
+		string resources = WithEggTime("COMMON", 10, 2);
+		string data = WithProfile("\"freeSlotsAmount\":2,\"elementsInSlot\":[{\"element\":\"EGG_001\",\"index\":0},{\"element\":\"EGG_002\",\"index\":1},null]");
+
+		string first = TheStart.RunWithResources(data, resources, "wait 1s", "screen", "wait 3s", "tap ItemController.OnItemTap", "wait 1s", "screen");
+		string next = TheStart.RunWithResources(data, resources, "wait 3s", "screen");
+
+		Assert.Contains("Slots/Slot1/Item(Clone)/eggHolder/Egg_001(Clone)", first);
+		Assert.Contains("Slots/Slot2/Item(Clone)/eggHolder/Egg_002(Clone)", first);
+		string opened = After(first, "screen");
+		Assert.Matches("PopupCollectEgg/popup/modalContainer/title \\[Text, LocalizeMe\\] \"\\w", opened);
+		Assert.DoesNotContain("Slots/Slot1/Item", opened);
+		Assert.DoesNotContain("Slots/Slot1/Item", next);
+		Assert.Contains("Slots/Slot2/Item(Clone)/eggHolder/Egg_002(Clone)", next);
+		Assert.DoesNotContain("[exception]", first + next);
+	}
+
+	// Speed up: the coin price is the row's cost times the time left, rounded up to 10 (95 -> 100); paying opens the egg.
+	[Fact]
+	public void SpeedUpWithCoins_PaysTheRoundedPriceAndOpensTheEgg()
+	{
+		string resources = WithEggTime("RARE", 95, 600);
+		string data = WithProfile("\"coins\":150,\"elementsInSlot\":[{\"element\":\"EGG_002\",\"index\":0},null,null]");
+
+		string output = TheStart.RunWithResources(data, resources, "wait 3s", "tap ItemController.OnItemTap", "wait 1s", "screen",
+			"tap PopupSpeedUpEggHatchingController.OnOpenWithCoinsTap", "wait 1s", "screen");
+
+		Assert.Contains("PopupSpeedUpEggHatching/popup/priceText [Text] \"100\"", output);
+		string opened = After(output, "screen");
+		Assert.Contains("/Currencies/coins [Text] \"50\"", opened);
+		Assert.Matches("PopupCollectEgg/popup/modalContainer/title \\[Text, LocalizeMe\\] \"\\w", opened);
+		Assert.DoesNotContain("Slots/Slot1/Item", opened);
+		Assert.DoesNotContain("[exception]", output);
+	}
+
+	// Boosts: SPEEDUP paid with a token halves the time left; GUARANTEEDTOY paid with gems gives a new toy (the 4th),
+	// and closing the toy popup hands out the free DOUBLEREWARD token that unlocks at 4 toys.
+	[Fact]
+	public void BoostsPaidWithATokenAndWithGems_ActOnTheEgg()
+	{
+		string data = WithProfile("\"coins\":500,\"premiumCurrency\":20,\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\"],"
+			+ "\"unlockables\":[\"SPEEDUP\",\"GUARANTEEDTOY\"],\"inGameCurrency\":{\"boost_speedup\":1},"
+			+ "\"elementsInSlot\":[{\"element\":\"EGG_002\",\"index\":0},null,null]");
+
+		string output = TheStart.Run(data, "wait 3s", "tap ItemController.OnItemTap", "screen", "tap BoostController.OnClick", "screen",
+			"tap BoostController#3.OnClick", "tap PopupBoostSystemController.BuyBoost", "tap PopupSpeedUpEggHatchingController.OnOpenWithCoinsTap",
+			"wait 1s", "tap CollectEggController.HidePopup", "wait 1s", "screen");
+
+		string[] screens = output.Split("> screen").Skip(1).ToArray();
+		Assert.InRange(SecondsLeft(screens[1], 1), 0, SecondsLeft(screens[0], 1) / 2 + 1);
+		Assert.Contains("SpeedUp/AmountOfFreeBoostsText [Text] \"+\"", screens[1]);
+		Assert.Contains("[analytics] BOOST_GUARANTEEDTOY_PURCHASED {gemscost=8}", output);
+		Assert.Contains("[analytics] TOY_4_UNLOCKED", output);
+		Assert.Contains("/Currencies/premiumCurrency [Text] \"12\"", screens[2]);
+		Assert.Contains("PopupUnlockedBoosts/popup/amountOfFreeBoosts [Text] \"1\"", screens[2]);
+		Assert.DoesNotContain("[exception]", output);
+	}
+
+	// Extra slot: slot 2 costs the machine's slot2GemPrice; after buying it (saved), the next slot asks slot3GemPrice.
+	[Fact]
+	public void BuyingTheSecondSlot_SpendsGemsAndTheNextSlotCostsMore()
+	{
+		string data = WithProfile("\"premiumCurrency\":20");
+
+		string output = TheStart.Run(data, "wait 3s", "tap SlotButtonController#2.UnlockSlot", "screen", "tap PopupBuySlot.BuySlot", "wait 1s", "screen");
+		string next = TheStart.Run(data, "wait 3s", "tap SlotButtonController#3.UnlockSlot", "screen");
+
+		Assert.Contains("PopupBuySlot/popup/priceButtonText [Text] \"5\"", output);
+		Assert.Contains("[analytics] SLOT_02_PURCHASED {gemscost=5}", output);
+		Assert.Contains("/Currencies/premiumCurrency [Text] \"15\"", After(output, "screen"));
+		Assert.Contains("PopupBuySlot/popup/priceButtonText [Text] \"15\"", next);
+		Assert.DoesNotContain("[exception]", output + next);
+	}
+
+	// Too little currency to speed up, to buy a slot or to buy a boost: nothing is spent, the egg stays, the store opens.
+	[Theory]
+	[InlineData("tap ItemController.OnItemTap", "tap PopupSpeedUpEggHatchingController.OnOpenWithCoinsTap")]
+	[InlineData("tap SlotButtonController#2.UnlockSlot", "tap PopupBuySlot.BuySlot")]
+	[InlineData("tap ItemController.OnItemTap", "tap BoostController#3.OnClick", "tap PopupBoostSystemController.BuyBoost")]
+	public void NotEnoughCurrency_OpensTheStoreInstead(params string[] taps)
+	{
+		string data = WithProfile("\"coins\":5,\"premiumCurrency\":2,\"unlockables\":[\"SPEEDUP\",\"DOUBLEREWARD\",\"GUARANTEEDTOY\"],"
+			+ "\"elementsInSlot\":[{\"element\":\"EGG_002\",\"index\":0},null,null]");
+
+		string output = TheStart.Run(data, new[] { "wait 3s" }.Concat(taps).Concat(new[] { "wait 1s", "screen" }).ToArray());
+
+		string screen = After(output, "screen");
+		Assert.Contains("/Canvas/Popups/PopupStore/popup [", screen);
+		Assert.Contains("/Currencies/coins [Text] \"5\"", screen);
+		Assert.Contains("/Currencies/premiumCurrency [Text] \"2\"", screen);
+		Assert.Contains("Slots/Slot1/Item(Clone)/eggHolder/Egg_002(Clone)", screen);
+		Assert.DoesNotContain("[exception]", output);
+	}
+}

@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Issue 14: cloud save, achievements, Facebook, ads for coins, promo codes, sharing, rate us, cross promotion, analytics.
+public class OnlineTests
+{
+	static readonly string[] OpenPasscode = { "wait 3s", "tap MenuButtonController.OnButtonTap", "tap PasscodeController.ShowPasscodeDialog" };
+
+	// A new data folder holding a plain profile past the tutorial (500 coins, 50 gems), with these extra fields.
+	static string Profile(string more = "")
+	{
+		string data = TheStart.NewDataFolder();
+		File.WriteAllText(Path.Combine(data, "heolcr.srm"),
+			"{\"coins\":500,\"premiumCurrency\":50,\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\"" + more + "}");
+		return data;
+	}
+
+	static string[] Screens(string output) => output.Split("# scene MainScene");
+
+	static string[] With(string[] first, params string[] then) => [.. first, .. then];
+
+	// Cloud save: signed out, the device plays another profile; signing in offers the cloud copy, and the chosen copy is the one the next start loads.
+	[Fact]
+	public void CloudSave_SigningInOffersTheCloudCopy_TheChosenOneIsLoadedNext()
+	{
+		string data = Profile(",\"collectedToys\":[\"TOY_001\",\"TOY_002\"]");
+		string signOut = TheStart.Run(data, "wait 3s", "tap MenuButtonController.OnButtonTap", "tap GooglePlayController.OnClick");
+		File.WriteAllText(Path.Combine(data, "heolcr.srm"),
+			"{\"coins\":111,\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\"}");
+
+		string choose = TheStart.Run(data, "wait 3s", "tap MenuButtonController.OnButtonTap", "tap GooglePlayController.OnClick", "screen",
+			"tap PopupOnlineSavedData.OnlineButton", "wait 1s", "tap PopupConflictingDataOnSaveConfirmController.Quit");
+		string next = TheStart.Run(data, "wait 3s", "screen");
+
+		Assert.Contains("[game services] signed out", signOut);
+		Assert.Contains("Application.Quit", signOut);
+		Assert.Contains("\"Online data: 2 toys. This device: 0 toys. Which one do you want?\"", choose);
+		Assert.Contains("coins [Text] \"111\"", choose);
+		Assert.Contains("Application.Quit", choose);
+		Assert.Contains("coins [Text] \"500\"", next);
+		Assert.DoesNotContain("[exception]", choose + next);
+	}
+
+	// Achievements: a new toy's achievement goes to the game service; a player's first one brings the earlier ones of its kind.
+	[Fact]
+	public void Achievement_FirstOneIsReportedWithTheEarlierOnes()
+	{
+		string data = Profile(",\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\",\"TOY_004\"]");
+
+		string output = TheStart.Run(data, With(OpenPasscode, "tap InputField.set_text IWantToyID:5", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen"));
+
+		Assert.Contains("field [InputField] \"Cheater cheater!\"", output);
+		Assert.Contains("[analytics] Cheater {Code=IWantToyID:5}", output);
+		Assert.Contains("[game services] achievement achievement_toys_001 progress 100%", output);
+		Assert.Contains("[game services] achievement achievement_toys_005 progress 100%", output);
+		Assert.DoesNotContain("achievement_toys_010", output);
+	}
+
+	// Ads for coins: the flying balloon pays coins_per_ad (20), the static ad button the coins for the toys owned (10).
+	[Fact]
+	public void Ads_TheBalloonAndTheStaticButtonPayCoins()
+	{
+		string data = Profile(",\"timeOfLastFlyingAdSeen\":\"2020-01-01T00:00:00\"");
+
+		string output = TheStart.Run(data, "wait 3s", "screen",
+			"tap WatchAdBehaviour.OpenConfirmationPopupForFlyingAd", "tap PopupConfirmAdWatchController.OnWatchAdTap", "wait 1s", "screen",
+			"tap StaticAdButtonController.OnStaticAdButtonTap", "tap PopupConfirmAdWatchController.OnWatchAdTap", "wait 2s", "screen");
+
+		string[] screens = Screens(output);
+		Assert.Contains("/Canvas/FlyingAds/Right/FlyingAd(Clone)", screens[1]);
+		Assert.DoesNotContain("FlyingAd(Clone)", screens[2]);
+		Assert.Contains("coins [Text] \"520\"", screens[2]);
+		Assert.Contains("coins [Text] \"530\"", screens[3]);
+		Assert.Equal(2, Regex.Matches(output, @"\[ironsource\] rewarded video shown").Count);
+		Assert.Contains("[analytics] FLYNG_AD_WATCHED {}", output);
+		Assert.DoesNotContain("[exception]", output);
+	}
+
+	// An ad while none is ready (GAME_NO_ADS=1, a device offline): no balloon flies, and a confirmed ad plays nothing and pays nothing.
+	[Fact]
+	public void Ads_NoneReady_NoBalloonAndNoCoins()
+	{
+		string data = Profile(",\"timeOfLastFlyingAdSeen\":\"2020-01-01T00:00:00\"");
+		string output;
+		Environment.SetEnvironmentVariable("GAME_NO_ADS", "1");
+		try
+		{
+			output = TheStart.Run(data, "wait 3s", "tap StaticAdButtonController.OnStaticAdButtonTap",
+				"tap PopupConfirmAdWatchController.OnWatchAdTap", "wait 1s", "screen");
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_NO_ADS", null); }
+
+		Assert.DoesNotContain("FlyingAd(Clone)", output);
+		Assert.DoesNotContain("rewarded video shown", output);
+		Assert.DoesNotContain("PopupGetCoin/popup", output);
+		Assert.Contains("coins [Text] \"500\"", output);
+	}
+
+	// Promo codes: the server's bundle is granted once (again it says "already claimed"); an unknown code shows the failure and grants nothing.
+	[Fact]
+	public void PromoCode_GrantedOnce_AnUnknownCodeShowsTheFailure()
+	{
+		string output = TheStart.Run(Profile(), With(OpenPasscode,
+			"tap InputField.set_text freegems", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen",
+			"tap InputField.set_text freegems", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen",
+			"tap InputField.set_text nosuchcode", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen"));
+
+		string[] screens = Screens(output);
+		Assert.Contains("field [InputField] \"You got 25 gems!\"", screens[1]);
+		Assert.Contains("field [InputField] \"Code already claimed\"", screens[2]);
+		Assert.Contains("field [InputField] \"u.u\"", screens[3]);
+		Assert.Contains("premiumCurrency [Text] \"75\"", screens[1]);
+		Assert.Contains("premiumCurrency [Text] \"75\"", screens[3]);
+		Assert.DoesNotContain("[exception]", output);
+	}
+
+	// Share: the new toy's screen goes to the share sheet with the Config share text and the screenshot.
+	[Fact]
+	public void Share_TheNewToyGoesToTheShareSheet()
+	{
+		string output = TheStart.Run(Profile(), With(OpenPasscode,
+			"tap InputField.set_text IWantToyID:1", "tap PopupPasscodeController.CheckCode", "wait 1s", "tap ShareScreenshotBehaviour.OnShareButtonTap", "wait 10"));
+
+		Assert.Contains("[share] text=\"Look at the toy I just won!\" url=none image=yes", output);
+		Assert.DoesNotContain("[exception]", output);
+	}
+
+	// Rate us: yes on the fun popup opens the rate-us popup, whose button opens the store page.
+	[Fact]
+	public void RateUs_OpensTheStorePage()
+	{
+		string output = TheStart.Run(Profile(), With(OpenPasscode,
+			"tap InputField.set_text ShowRateMe", "tap PopupPasscodeController.CheckCode", "wait 1s",
+			"tap PopupFunController.OnYesTap", "wait 1s", "screen", "tap RateUsPopupController.RateUs"));
+
+		Assert.Contains("/Canvas/Popups/PopupRateUS/popup", output);
+		Assert.Contains("OpenURL https://store.example/android/clawgame", output);
+		Assert.DoesNotContain("[exception]", output);
+	}
+
+	// Cross promotion: "more games" in the menu lists the games the server promotes; installing one opens its store page.
+	[Fact]
+	public void CrossPromotion_MoreGamesListsThePromotedGames()
+	{
+		string output = TheStart.Run(Profile(), "wait 3s", "tap MenuButtonController.OnButtonTap", "tap HideShowGO.ShowCrossPromo", "wait 10", "screen",
+			"tap HyperCrossInstallButton#2.InstallGame");
+
+		Assert.Contains("[analytics] Banner Promo Show {}", output);
+		Assert.Contains("gameName [Text, HyperCrossGameName] \"Sample Puzzle\"", output);
+		Assert.Contains("gameName [Text, HyperCrossGameName] \"Sample Runner\"", output);
+		Assert.Contains("OpenURL https://promo.example/store/sample-runner/android", output);
+	}
+
+	// Analytics: start-up events go to the analytics log, Facebook app events on start and on resume; Facebook login and logout reach the SDK.
+	[Fact]
+	public void Analytics_EventsAndFacebookAppEventsAreLogged()
+	{
+		string output = TheStart.Run(TheStart.NewDataFolder(), "wait 3s", "pause", "resume", "tap FacebookManager.Login", "tap FacebookManager.Logout");
+
+		Assert.Contains("[analytics] TUTORIAL_0 {}", output);
+		Assert.Contains("[analytics] TUTORIAL_START {}", output);
+		Assert.Equal(2, Regex.Matches(output, @"\[facebook\] app activated").Count);
+		Assert.Contains("[facebook] logged in (public_profile, email, user_friends)", output);
+		Assert.Contains("[facebook] logged out", output);
+	}
+}

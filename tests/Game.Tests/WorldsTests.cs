@@ -1,0 +1,122 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The worlds: browse and travel, unlock one by toys or with gems, time-limited worlds (jobs 17–19).
+public class WorldsTests
+{
+	const string Player = "\"coins\":500,\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\"";
+
+	static string WithProfile(string fields)
+	{
+		string data = TheStart.NewDataFolder();
+		File.WriteAllText(Path.Combine(data, "heolcr.srm"), "{" + Player + "," + fields + "}");
+		return data;
+	}
+
+	// The part of the output that the n-th "screen" printed (n from 1).
+	static string Screen(string output, int n) => Regex.Split(output, "^> screen$", RegexOptions.Multiline)[n].Split("\n> ")[0];
+
+	// Swipe to the next world, try a locked one (the locked popup opens instead), then travel to an open one and play there.
+	[Fact]
+	public void Travel_BrowsesTheWorldsAndPlaysInAnOpenOne()
+	{
+		string data = WithProfile("\"premiumCurrency\":0,\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\",\"TOY_004\"],"
+			+ "\"machineUnlockedPrizeRedeemed\":[\"MACHINE_0001\",\"MACHINE_0002\"]");
+
+		string output = TheStart.Run(data, "wait 3s", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s",
+			"touch 800 1000", "move 300 1000", "release", "wait 1s", "screen",
+			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.GoToSelectedWorld", "wait 1s", "screen",
+			"tap PopupWorldLockedController.HidePopup", "tap WorldSelectMachineController.OnLeftButtonPressed", "wait 1s",
+			"tap WorldSelectMachineController.GoToSelectedWorld", "wait 4s", "screen");
+
+		Assert.Contains("machineNameText [Text, LocalizeMe] \"Candy Coast\"", Screen(output, 1));
+		Assert.Contains("/Canvas/Worlds/Machine_0002(Clone)", Screen(output, 1));
+		Assert.Contains("description [Text] \"Unlock Space Station now with gems?\"", Screen(output, 2));
+		Assert.Contains("# scene WorldSelectorScene (active)", Screen(output, 2));
+		Assert.Contains("# scene MainScene (active)", Screen(output, 3));
+		Assert.Contains("/Egg_003(Clone)", Screen(output, 3));
+		Assert.DoesNotContain("/Egg_001(Clone)", Screen(output, 3));
+		Assert.DoesNotContain("[exception]", output);
+	}
+
+	// The 4th toy opens Candy Coast: a toast and the world button's badge; its Unlock button then pays the prize (5 gems).
+	[Fact]
+	public void UnlockByToys_ShowsTheToastAndBadgeThenPaysThePrize()
+	{
+		string data = WithProfile("\"premiumCurrency\":50,\"eggsOpened\":999,\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\"],"
+			+ "\"piecesIndexesPerPuzzle\":{\"PUZZLE_0001\":[0]},\"elementsInSlot\":[{\"time\":\"2020-01-01T00:00:00\",\"element\":\"EGG_001\",\"index\":0},null,null]");
+
+		string output = TheStart.Run(data, "wait 3s", "tap ItemController.OnItemTap", "wait 1s", "tap CollectEggController.HidePopup", "wait 2s", "screen",
+			"tap FloatingNotifyWorldsBehaviour.GoToWorldSelector", "wait 3s", "screen",
+			"tap WorldSelectMachineController.OnUnlockButtonPressed", "wait 4s", "screen");
+
+		Assert.Contains("unlockedText [Text] \"Candy Coast is open!\"", Screen(output, 1));
+		Assert.Contains("/Canvas/Buttons/World/Notify/Badge [Text] \"!\"", Screen(output, 1));
+		Assert.Contains("unlockButton [Text] \"Unlock\"", Screen(output, 2));
+		Assert.Contains("goButton [Text] \"Go\"", Screen(output, 3));
+		Assert.Contains("premiumCurrency [Text] \"55\"", Screen(output, 3));
+		Assert.DoesNotContain("[exception]", output);
+	}
+
+	// Gems open Candy Coast; the next world, dearer than the gems left, is refused and the store opens instead.
+	[Fact]
+	public void UnlockWithGems_OpensTheWorldAndRefusesWithoutEnoughGems()
+	{
+		string data = WithProfile("\"premiumCurrency\":30");
+
+		string output = TheStart.Run(data, "wait 3s", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s",
+			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.GoToSelectedWorld", "wait 1s",
+			"tap PopupWorldLockedController.UnlockWorld", "wait 4s", "screen",
+			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.GoToSelectedWorld", "wait 1s",
+			"tap PopupWorldLockedController.UnlockWorld", "wait 1s", "screen");
+
+		string gems(int n) => Screen(output, n).Split('\n').Single(l => l.Contains("/premiumCurrency "));
+		Assert.Contains("[analytics] WORLD_UNLOCKED_WITH_GEMS {machineId=MACHINE_0002", output);
+		Assert.Contains("goButton [Text] \"Go\"", Screen(output, 1));
+		Assert.Contains("/Canvas/Popups/PopupStore/popup ", Screen(output, 2));
+		Assert.Contains("machineNameText [Text, LocalizeMe] \"Space Station\"", Screen(output, 2));
+		Assert.Single(Regex.Matches(output, "WORLD_UNLOCKED_WITH_GEMS"));
+		Assert.Equal(gems(1), gems(2));
+		Assert.DoesNotContain("[exception]", output);
+	}
+
+	// While Winter Fair's window is open: sticker and countdown, travel there; once it has closed the player is back in Sunny Farm.
+	[Fact]
+	public void TimeLimitedWorld_OpenThenClosed()
+	{
+		string data = WithProfile("\"premiumCurrency\":0");
+		string open = TheStart.Run(data, "wait 3s", "screen", "tap TimeLimitedWorldSelectorButtonController.OnTimeLimitedWorldButtonTap", "wait 3s", "screen",
+			"tap WorldSelectMachineController.OnUnlockButtonPressed", "wait 4s", "tap WorldSelectMachineController.GoToSelectedWorld", "wait 4s", "screen");
+
+		string resources = TheStart.CopyOfResources();
+		string model = Path.Combine(resources, "metadata", "theClaw.json");
+		File.WriteAllText(model, File.ReadAllText(model).Replace("\"2030-12-31 23:59:59\"", "\"2026-01-01 00:00:01\""));
+		string closed = TheStart.RunWithResources(data, resources, "wait 3s", "screen");
+
+		Assert.Contains("stickerContainer/Machine_0004(Clone) [Text, LocalizeMe] \"Winter Fair\"", Screen(open, 1));
+		Assert.Matches("/Canvas/Buttons/TimeLimitedWorld/timer/countdownTextTMPro \\[TextMeshPro\\] \"\\d+d", Screen(open, 1));
+		Assert.Contains("timeLimitedWorldContainerTitleText [Text, LocalizeMe] \"Time left\"", Screen(open, 2));
+		Assert.Contains("/Egg_005(Clone)", Screen(open, 3));
+		Assert.Contains("/Egg_001(Clone)", Screen(closed, 1));
+		Assert.DoesNotContain("/Egg_005(Clone)", Screen(closed, 1));
+		Assert.DoesNotContain("Winter Fair", closed);
+		Assert.DoesNotContain("[exception]", open + closed);
+	}
+
+	// A world whose window has not started yet is no place to be: the profile goes back to Sunny Farm and no world button shows.
+	[Fact]
+	public void WorldNotOpenYet_SendsTheProfileBack()
+	{
+		string resources = TheStart.CopyOfResources();
+		string model = Path.Combine(resources, "metadata", "theClaw.json");
+		File.WriteAllText(model, File.ReadAllText(model).Replace("\"2026-01-01 00:00:00\"", "\"2099-01-01 00:00:00\"").Replace("\"2030-12-31 23:59:59\"", "\"2099-12-31 23:59:59\""));
+
+		string output = TheStart.RunWithResources(WithProfile("\"premiumCurrency\":0,\"currentMachine\":\"MACHINE_0004\""), resources, "wait 3s", "screen");
+
+		Assert.Contains("/Egg_001(Clone)", output);
+		Assert.DoesNotContain("/Egg_005(Clone)", output);
+		Assert.DoesNotContain("/Canvas/Buttons/TimeLimitedWorld ", output);
+	}
+}
