@@ -11,6 +11,8 @@ public static class Scenes
 
 	public static void Register()
 	{
+		// the project's 2D layer collisions: the claw moving on its rail (MovingClaw) passes over the items (Default)
+		UnityEngine.Physics2D.IgnoreLayerCollision(0, UnityEngine.LayerMask.NameToLayer("MovingClaw"));
 		RegisterScene("SplashScene", 0,
 			E("/Canvas/Splash", "SplashController"),
 			E("/Canvas/Splash/Version", "Text", "VersionToText"),
@@ -87,6 +89,8 @@ public static class Scenes
 			E("/Canvas/HyperCrossInterstatial/webPageBtn", "GoToWeb"),
 			E("/Canvas/HyperCrossInterstatial/background", "Image"),
 			E("/Canvas/Debug", "DebugButtonController", "HideIfNotInDebugMode"),
+			// the editor's data-model compare, set up with the shipped data model and the previous one; run by tapping its Start
+			E("/DataModelCompare", "CompareDatamodel {\"enabled\": false, \"first\": \"metadata/theClaw\", \"second\": \"metadata/theClaw_previous\"}"),
 			E("/Canvas/Tutorial", "TutorialController {\"HiddenThings\": [\"/Canvas/Buttons\"]}"),
 
 			// the menu buttons (hidden during the tutorial); a "Notify" child holds the NotifyController that shows the button's badge
@@ -153,18 +157,18 @@ public static class Scenes
 			E(P + "PopupResetMachine/popup/currencyButtonAmount", "Text"),
 			E(P + "PopupDailySpin", "@Scenes/Popup", "PopupDailySpinController"),
 			E(P + "PopupDailySpin/popup/canvasTimerGO/timer", "TimerBehaviour"),
-			E(P + "PopupDailySpin/popup/freeButtonGO", "Button", "Text {\"text\": \"Free spin\"}"),
-			E(P + "PopupDailySpin/popup/adButtonGO", "Button", "Text {\"text\": \"Spin with an ad\"}"),
+			E(P + "PopupDailySpin/popup/freeButtonGO", "Button {\"m_Handler\": \"PopupDailySpinController.OnSpinButtonTap\"}", "Text {\"text\": \"Free spin\"}"),
+			E(P + "PopupDailySpin/popup/adButtonGO", "Button {\"m_Handler\": \"PopupDailySpinController.OnSpinWithAdButtonTap\"}", "Text {\"text\": \"Spin with an ad\"}"),
 			E(P + "PopupDailySpin/popup/rewardsSpinner", "@Scenes/SpinWheel"),
 			E(P + "PopupDailyTasks", "@Scenes/Popup", "PopupDailyTaskController {\"taskGO\": \"@UI/Task\"}", "TimerBehaviour"),
 			Off(P + "PopupDailyTasks/popup", "HideTaskNotification"),
 			E(P + "PopupDailyTasks/popup/verticalGrid"),
 			E(P + "PopupDailyTasks/popup/countdownTextTMPro", "TextMeshPro"),
-			E(P + "PopupDailyTasks/popup/NotClaimedRewardsGO/claimAllTasksButtonGO", "Button", "Text {\"text\": \"Claim the bonus\"}"),
+			E(P + "PopupDailyTasks/popup/NotClaimedRewardsGO/claimAllTasksButtonGO", "Button {\"m_Handler\": \"PopupDailyTaskController.ClaimAllCompletedTasksButton\"}", "Text {\"text\": \"Claim the bonus\"}"),
 			Off(P + "PopupDailyTasks/popup/ClaimedRewardsGO", "Text {\"text\": \"Bonus claimed\"}"),
 			E(P + "PopupDailyChest", "@Scenes/Popup", "PopupDailyChestController"),
-			E(P + "PopupDailyChest/popup/normalButton", "Button", "Text {\"text\": \"Open\"}"),
-			E(P + "PopupDailyChest/popup/premiumButton", "Button", "Text {\"text\": \"Open with an ad\"}"),
+			E(P + "PopupDailyChest/popup/normalButton", "Button {\"m_Handler\": \"PopupDailyChestController.NormalButton\"}", "Text {\"text\": \"Open\"}"),
+			E(P + "PopupDailyChest/popup/premiumButton", "Button {\"m_Handler\": \"PopupDailyChestController.PremiumButton\"}", "Text {\"text\": \"Open with an ad\"}"),
 			E(P + "PopupDailyChest/popup/normalButtonTimer", "TimerBehaviour"),
 			E(P + "PopupDailyChest/popup/premiumButtonTimer", "TimerBehaviour"),
 			E(P + "PopupStarterPack", "@Scenes/Popup", "PopupBuyLimitedOffer"),

@@ -15,6 +15,9 @@
 //   Key(name)                 a key pressed for one frame (KeyCode name: "Escape", "A", "D" …)
 //   SetAxis(name, value), SetAcceleration(v)
 //   Tap("Type.Method", arg)   call a handler on the live, active component of that type ("Type#2" = the second one);
+//                             a handler that the scene wires to buttons (Button {"m_Handler": "Type.Method"}) is only
+//                             reached while one of those buttons is active and interactable; "StaticClass.Method"
+//                             calls a static class's parameterless method (a developer tool no object holds);
 //                             the method takes no parameter or one (arg converted to int/float/bool/string/enum;
 //                             a PointerEventData gets the finger's position). Returns false if nothing was called.
 //   Pause(paused)             OnApplicationPause(paused) to every live behaviour
@@ -187,15 +190,29 @@ namespace UnityEngine.StandIn
 			int nth = 1, hash = typePart.IndexOf('#');
 			if (hash >= 0) { int.TryParse(typePart.Substring(hash + 1), out nth); typePart = typePart.Substring(0, hash); }
 			Type type = TypeIndex.Find(typePart);
-			if (type == null) { Console.Out.WriteLine("[host] no component type " + typePart); return false; }
+			if (type == null) return TapStatic(typePart, method);
 			Component comp = Engine.FindLive(type, false).OfType<Component>().Skip(Math.Max(nth, 1) - 1).FirstOrDefault();
 			if (comp == null) { Console.Out.WriteLine("[host] no active " + typePart + (nth > 1 ? " #" + nth : "")); return false; }
 			MethodInfo m = FindHandler(comp.GetType(), method, arg != null);
 			if (m == null) { Console.Out.WriteLine("[host] " + comp.GetType().Name + " has no method " + method + " with 0 or 1 parameter"); return false; }
+			var wired = Engine.FindLive(typeof(UI.Button), true).Cast<UI.Button>().Where(b => b.m_Handler == typePart + "." + method).ToList();
+			if (wired.Count > 0 && !wired.Any(b => b.gameObject.activeInHierarchy && b.interactable))
+			{ Console.Out.WriteLine("[host] the button for " + typePart + "." + method + " is not on screen"); return false; }
 			object[] args;
 			try { args = m.GetParameters().Select(p => Convert(arg, p)).ToArray(); }
 			catch (Exception e) { Console.Out.WriteLine("[host] bad argument '" + arg + "': " + e.Message); return false; }
 			try { m.Invoke(comp, args); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+			return true;
+		}
+		// A static class's handler (a developer tool no scene object holds) is called directly.
+		static bool TapStatic(string typeName, string method)
+		{
+			MethodInfo m = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => a.GetTypes())
+				.Where(t => t.Name == typeName && t.IsAbstract && t.IsSealed)
+				.Select(t => t.GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)).FirstOrDefault(x => x != null);
+			if (m == null) { Console.Out.WriteLine("[host] no component type " + typeName); return false; }
+			try { m.Invoke(null, null); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
 			return true;
 		}

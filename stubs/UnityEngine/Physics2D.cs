@@ -94,9 +94,7 @@ namespace UnityEngine
 		public const int AllLayers = -1;
 		public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
 		public static bool queriesHitTriggers { get; set; } = true;
-		// The game's layer collision settings: the claw moving along its rail (MovingClaw) passes over the items (Default).
-		static readonly int[] s_ProjectIgnoredPairs = { 0 * 32 + 8 };
-		static readonly HashSet<int> s_IgnoredLayerPairs = new HashSet<int>(s_ProjectIgnoredPairs);
+		static readonly HashSet<int> s_IgnoredLayerPairs = new HashSet<int>();
 		static HashSet<(Collider2D, Collider2D)> s_Contacts = new HashSet<(Collider2D, Collider2D)>();
 
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
@@ -222,6 +220,6 @@ namespace UnityEngine
 			foreach (Component c in self.gameObject.m_Components.ToArray())
 				if (c is MonoBehaviour mb && mb.m_EnabledCalled) Messages.Call(mb, "OnCollisionEnter2D", col);
 		}
-		internal static void Reset() { s_IgnoredLayerPairs.Clear(); s_IgnoredLayerPairs.UnionWith(s_ProjectIgnoredPairs); s_Contacts.Clear(); gravity = new Vector2(0, -9.81f); queriesHitTriggers = true; }
+		internal static void Reset() { s_IgnoredLayerPairs.Clear(); s_Contacts.Clear(); gravity = new Vector2(0, -9.81f); queriesHitTriggers = true; }
 	}
 }

@@ -84,6 +84,9 @@ namespace UnityEngine.UI
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 		public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+		// The handler the scene wires to this button ("Type.Method", the inspector's persistent listener): the start's
+		// tap reaches that handler only through a button that is on screen and interactable.
+		[SerializeField] internal string m_Handler;
 	}
 
 	public class Toggle : Selectable

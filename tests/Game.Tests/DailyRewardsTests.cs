@@ -51,7 +51,7 @@ public class DailyRewardsTests
 		string data = Profile(), resources = RewardsOnly("COINS", "REWARD_SPIN_0", "REWARD_SPIN_AD_0");
 
 		string output = TheStart.RunWithResources(data, resources, "wait 3s", "tap DailySpinButtonController.OnButtonTap", "screen",
-			"tap PopupDailySpinController.OnSpinButtonTap", "wait 13s", "screen", "tap PopupDailySpinController.OnSpinWithAdButtonTap", "wait 13s", "screen");
+			"tap PopupDailySpinController.OnSpinButtonTap", "wait 13s", "screen", "tap PopupDailySpinController.OnSpinWithAdButtonTap", "wait 13s", "screen", "tap PopupDailySpinController.OnSpinButtonTap");
 		string nextStart = TheStart.RunWithResources(data, resources, "wait 3s", "tap DailySpinButtonController.OnButtonTap", "screen");
 
 		string[] screens = output.Split("> screen");
@@ -62,6 +62,7 @@ public class DailyRewardsTests
 		Assert.Contains("adButtonGO [Text] \"Spin with an ad\"", screens[2]);
 		Assert.Contains("[ironsource] rewarded video shown", screens[2]);
 		Assert.Equal(500 + won + Shown(screens[3], "PopupGetCoin/popup/text"), Shown(screens[3], "Currencies/coins"));
+		Assert.EndsWith("[host] the button for PopupDailySpinController.OnSpinButtonTap is not on screen\n> quit\nbye\n", output);
 		Assert.DoesNotContain("[exception]", output);
 		Assert.DoesNotContain("Free spin", nextStart);
 		Assert.Contains("\"Spin with an ad\"", nextStart);
@@ -74,13 +75,15 @@ public class DailyRewardsTests
 	{
 		string output = TheStart.RunWithResources(Profile(), RewardsOnly("GEMS", "REWARD_CHEST_NORMAL", "REWARD_CHEST_PREMIUM"),
 			"wait 3s", "tap PopupDailyChestController.ToggleVisibility", "screen", "tap PopupDailyChestController.NormalButton", "wait 1s",
-			"tap PopupDailyChestController.ToggleVisibility", "screen", "tap PopupDailyChestController.PremiumButton", "wait 2s", "screen");
+			"tap PopupDailyChestController.ToggleVisibility", "screen", "tap PopupDailyChestController.NormalButton",
+			"tap PopupDailyChestController.PremiumButton", "wait 2s", "screen");
 
 		string[] screens = output.Split("> screen");
 		Assert.Contains("normalButton [Text] \"Open\"", screens[1]);
 		Assert.DoesNotContain("normalButton [Text]", screens[2]);
 		Assert.Matches("normalButtonTimer/countdownTextTMPro \\[TextMeshPro\\] \"0[12]:\\d\\d\"", screens[2]);
 		Assert.Contains("premiumButton [Text] \"Open with an ad\"", screens[2]);
+		Assert.Contains("[host] the button for PopupDailyChestController.NormalButton is not on screen", screens[2]);
 		Assert.Contains("[ironsource] rewarded video shown", screens[2]);
 		Assert.Equal(2, Regex.Matches(output, "\\[kiip\\] poptart shown for OpenChest").Count);
 		Assert.Equal(50 + 2 + 5 + 5 + 5, Shown(screens[3], "Currencies/premiumCurrency"));
