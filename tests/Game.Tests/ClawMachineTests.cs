@@ -10,10 +10,7 @@ public class ClawMachineTests
 	// A player after the tutorial with 500 coins and these gems; the machine's own reset far away unless given.
 	static string WithProfile(string fields, string resetAt = "2099-01-01T00:00:00", int gems = 50)
 	{
-		string data = TheStart.NewDataFolder();
-		File.WriteAllText(Path.Combine(data, "heolcr.srm"), "{\"coins\":500,\"premiumCurrency\":" + gems + ",\"tutorialDone\":true,\"tutorialStep\":7,"
-			+ "\"LastSavedTime\":\"2026-01-01T00:00:00\",\"timeOfMachineReset\":{\"MACHINE_0001\":\"" + resetAt + "\"}," + fields + "}");
-		return data;
+		return TheStart.PastTheTutorial("\"premiumCurrency\":" + gems + ",\"timeOfMachineReset\":{\"MACHINE_0001\":\"" + resetAt + "\"}," + fields);
 	}
 
 	// The machine's saved content: items lying on its floor at these x.

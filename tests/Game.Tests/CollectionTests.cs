@@ -3,14 +3,7 @@ using Xunit;
 
 public class CollectionTests
 {
-	const string Player = "\"premiumCurrency\":50,\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\"";
-
-	static string WithProfile(string fields)
-	{
-		string data = TheStart.NewDataFolder();
-		File.WriteAllText(Path.Combine(data, "heolcr.srm"), "{" + Player + "," + fields + "}");
-		return data;
-	}
+	static string WithProfile(string fields) => TheStart.PastTheTutorial("\"coins\":10," + fields);
 
 	// The screen printed after the last time this input was typed.
 	static string ScreenAfter(string output, string input)

@@ -11,10 +11,7 @@ public class DailyRewardsTests
 	// A player past the tutorial with 3 toys (what the wheel and the chest ask for), 500 coins and 50 gems.
 	static string Profile(string more = "")
 	{
-		string data = TheStart.NewDataFolder();
-		File.WriteAllText(Path.Combine(data, "heolcr.srm"), "{\"coins\":500,\"premiumCurrency\":50,\"tutorialDone\":true,\"tutorialStep\":7,"
-			+ "\"LastSavedTime\":\"2026-01-01T00:00:00\",\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\"],\"eggsOpenedAllTime\":5,\"grabAttemptsAllTime\":5" + more + "}");
-		return data;
+		return TheStart.PastTheTutorial("\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\"],\"eggsOpenedAllTime\":5,\"grabAttemptsAllTime\":5" + more);
 	}
 
 	// Today's tasks until resetAt: eggs grabbed 1 of 2, two tasks done and claimed, so 2 of the 3 for the bonus.

@@ -5,20 +5,12 @@ using Xunit;
 // The developer's tools: the data model's download and compare, and the debug handlers.
 public class DeveloperToolsTests
 {
-	static string PastTheTutorial()
-	{
-		string data = TheStart.NewDataFolder();
-		File.WriteAllText(Path.Combine(data, "heolcr.srm"),
-			"{\"coins\":500,\"premiumCurrency\":50,\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\"}");
-		return data;
-	}
-
 	// The download asks the data-model checker for this version's file and writes what it gets to the data folder;
 	// without a connection (no ad ready, the code's test for it) it skips the download.
 	[Fact]
 	public void Download_WritesTheCheckersDataModel_AndIsSkippedOffline()
 	{
-		string online = PastTheTutorial(), offline = PastTheTutorial();
+		string online = TheStart.PastTheTutorial(), offline = TheStart.PastTheTutorial();
 
 		TheStart.Run(online, "wait 3s", "tap DownloadDatamodel.Init", "wait 1s");
 		Environment.SetEnvironmentVariable("GAME_NO_ADS", "1");
@@ -33,7 +25,7 @@ public class DeveloperToolsTests
 	[Fact]
 	public void Compare_ListsTheIdsThatDiffer()
 	{
-		string output = TheStart.Run(PastTheTutorial(), "wait 3s", "tap CompareDatamodel.Start");
+		string output = TheStart.Run(TheStart.PastTheTutorial(), "wait 3s", "tap CompareDatamodel.Start");
 
 		Assert.Contains("[log] 3.-EGG_002 not the same", output);
 		Assert.Contains("[log] 9.-TOY_010 not the same", output);
@@ -45,7 +37,7 @@ public class DeveloperToolsTests
 	[Fact]
 	public void DebugHandlers_GrantAToyAndAHat()
 	{
-		string output = TheStart.Run(PastTheTutorial(), "wait 3s", "tap CollectEggController.Debug_GrantToy", "wait 1s",
+		string output = TheStart.Run(TheStart.PastTheTutorial(), "wait 3s", "tap CollectEggController.Debug_GrantToy", "wait 1s",
 			"tap PopupHatSelectorController.DEBUG_GiveHat", "wait 1s", "screen");
 
 		Assert.Contains("[analytics] TOY_1_UNLOCKED", output);

@@ -7,14 +7,7 @@ using Xunit;
 public class HatchingTests
 {
 	// A player after the tutorial; eggsOpened past the pain point, so the first egg opened always gives a new toy.
-	const string Player = "\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\",\"eggsOpened\":10";
-
-	static string WithProfile(string fields)
-	{
-		string data = TheStart.NewDataFolder();
-		File.WriteAllText(Path.Combine(data, "heolcr.srm"), "{" + Player + "," + fields + "}");
-		return data;
-	}
+	static string WithProfile(string fields) => TheStart.PastTheTutorial("\"coins\":10,\"premiumCurrency\":0,\"eggsOpened\":10," + fields);
 
 	// The data model with this EggTime row of MACHINE_0001 changed (speed-up cost, fixed hatching time).
 	static string WithEggTime(string rarity, int speedUpCost, int seconds)

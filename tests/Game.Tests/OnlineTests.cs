@@ -9,13 +9,7 @@ public class OnlineTests
 	static readonly string[] OpenPasscode = { "wait 3s", "tap MenuButtonController.OnButtonTap", "tap PasscodeController.ShowPasscodeDialog" };
 
 	// A new data folder holding a plain profile past the tutorial (500 coins, 50 gems), with these extra fields.
-	static string Profile(string more = "")
-	{
-		string data = TheStart.NewDataFolder();
-		File.WriteAllText(Path.Combine(data, "heolcr.srm"),
-			"{\"coins\":500,\"premiumCurrency\":50,\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\"" + more + "}");
-		return data;
-	}
+	static string Profile(string more = "") => TheStart.PastTheTutorial(more);
 
 	static string[] Screens(string output) => output.Split("# scene MainScene");
 

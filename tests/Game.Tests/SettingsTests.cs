@@ -5,14 +5,7 @@ using Xunit;
 
 public class SettingsTests
 {
-	const string Done = "\"coins\":500,\"premiumCurrency\":50,\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\"";
-
-	static string DataWithProfile(string extra = "")
-	{
-		string data = TheStart.NewDataFolder();
-		File.WriteAllText(Path.Combine(data, "heolcr.srm"), "{" + Done + extra + "}");
-		return data;
-	}
+	static string DataWithProfile(string extra = "") => TheStart.PastTheTutorial(extra);
 
 	static string After(string output, string line) => output.Substring(output.IndexOf("> " + line));
 

@@ -11,10 +11,7 @@ public class StoreTests
 	// A plain profile after the tutorial (the game saves it again encrypted); extra: more PlayerData fields.
 	internal static string NewProfile(int coins, int gems, string extra = "")
 	{
-		string data = TheStart.NewDataFolder();
-		File.WriteAllText(Path.Combine(data, "heolcr.srm"), "{\"coins\":" + coins + ",\"premiumCurrency\":" + gems
-			+ ",\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\"" + extra + "}");
-		return data;
+		return TheStart.PastTheTutorial("\"coins\":" + coins + ",\"premiumCurrency\":" + gems + extra);
 	}
 
 	// limitedOfferTime yesterday noon: the starter pack's window is today, until midnight.

@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -38,6 +40,17 @@ public static class TheStart
 		Assert.True(process.WaitForExit(180_000), "the start did not end");
 		Assert.Equal(0, process.ExitCode);
 		return output.Result + errors.Result;
+	}
+
+	// A new data folder holding a plain profile past the tutorial (the game takes a plain JSON profile and saves it again
+	// encrypted): 500 coins, 50 gems, and these PlayerData fields ("\"a\":1,\"b\":2"), which add to or replace those.
+	public static string PastTheTutorial(string fields = "")
+	{
+		JObject profile = JObject.Parse("{\"coins\":500,\"premiumCurrency\":50,\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\"}");
+		profile.Merge(JObject.Parse("{" + fields.TrimStart(',') + "}"));
+		string data = NewDataFolder();
+		File.WriteAllText(Path.Combine(data, "heolcr.srm"), profile.ToString(Formatting.None));
+		return data;
 	}
 
 	// A copy of the shipped Resources folder, for a run that needs other data.

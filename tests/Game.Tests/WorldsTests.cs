@@ -6,14 +6,7 @@ using Xunit;
 // The worlds: browse and travel, unlock one by toys or with gems, time-limited worlds (jobs 17–19).
 public class WorldsTests
 {
-	const string Player = "\"coins\":500,\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\"";
-
-	static string WithProfile(string fields)
-	{
-		string data = TheStart.NewDataFolder();
-		File.WriteAllText(Path.Combine(data, "heolcr.srm"), "{" + Player + "," + fields + "}");
-		return data;
-	}
+	static string WithProfile(string fields) => TheStart.PastTheTutorial(fields);
 
 	// The part of the output that the n-th "screen" printed (n from 1).
 	static string Screen(string output, int n) => Regex.Split(output, "^> screen$", RegexOptions.Multiline)[n].Split("\n> ")[0];
