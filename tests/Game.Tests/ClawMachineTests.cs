@@ -24,7 +24,6 @@ public class ClawMachineTests
 
 	static string[] Input(params object[] parts) => parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
 	// The screens printed, in order.
-	static string[] Screens(string output) => Regex.Split(output, "(?=\n> )").Where(b => b.StartsWith("\n> screen")).ToArray();
 	static int Wallet(string screen, string currency) => int.Parse(Regex.Match(screen, "Currencies/" + currency + " \\[Text\\] \"(\\d+)\"").Groups[1].Value);
 	static int ItemsInMachine(string screen) => Regex.Matches(screen, "\\(Clone\\) \\[ViewController, AddRigidBodyBehaviour").Count;
 
@@ -35,7 +34,7 @@ public class ClawMachineTests
 	{
 		string data = WithProfile(Machine(("Egg", "EGG_001", -1.8f), ("Coin", "COIN_01", 0.6f), ("Pinata", "PINATA_01", 1.8f)));
 
-		string[] first = Screens(TheStart.Run(data, Input("wait 3s", Lever(400, "0.8"), Grab, "screen",
+		string[] first = TheStart.Screens(TheStart.Run(data, Input("wait 3s", Lever(400, "0.8"), Grab, "screen",
 			"tap PopupSpeedUpEggHatchingController.HidePopup", Lever(900, "1.1"), Grab, "wait 1s", "screen")));
 		string next = TheStart.Run(data, "wait 3s", "screen");
 
@@ -59,7 +58,7 @@ public class ClawMachineTests
 		string output = TheStart.Run(data, Input("wait 3s", Grab, "wait 1s", "screen"));
 
 		Assert.Contains("/text [Text] \"No free slots! Hatch an egg first.\"", output);
-		Assert.Contains("/Egg_001(Clone) [ViewController, AddRigidBodyBehaviour, EntityLink] @(0.00, -0.10)", Screens(output)[0]);
+		Assert.Contains("/Egg_001(Clone) [ViewController, AddRigidBodyBehaviour, EntityLink] @(0.00, -0.10)", TheStart.Screens(output)[0]);
 		Assert.DoesNotContain("Slot1/Item(Clone)/eggHolder/Egg_001", output);
 		Assert.DoesNotContain("[exception]", output);
 	}
@@ -75,7 +74,7 @@ public class ClawMachineTests
 		string output = TheStart.Run(data, Input("wait 3s", Lever(900, "0.6"), Grab, "screen", tap, tap, tap, tap, tap, "wait 1s", "screen",
 			"tap GrabButtonBehaviour.OnPointerDown", "wait 0.5s", "screen", "wait 4s", "tap ChichenHatBehaviour.OnMouseDown",
 			"tap ChichenHatBehaviour.OnMouseDown", "wait 1s", "screen", "wait 3s", "tap ChichenHatBehaviour.OnMouseDown", "wait 1s", "screen"));
-		string[] screens = Screens(output);
+		string[] screens = TheStart.Screens(output);
 
 		Assert.Contains("/Pinata_01(Clone) [ViewController, AddRigidBodyBehaviour, ShakeOnUseBehaviour, EntityLink] @(1.44, 2.40)", screens[0]);
 		Assert.Contains("/ArrowIndicator(Clone)", screens[0]);
@@ -101,9 +100,9 @@ public class ClawMachineTests
 			"tap PopupResetMachineController.ChargeGemsAndResetTheMachine", "wait 4s", "screen",
 			"tap ResetMachineButtonController.OnButtonTap", "tap PopupResetMachineController.ResetMachineViewingAd", "wait 4s",
 			"tap ResetMachineButtonController.OnButtonTap", "screen");
-		string[] paid = Screens(byPaying);
+		string[] paid = TheStart.Screens(byPaying);
 
-		foreach (string refilled in new[] { Screens(byTimer)[0], paid[1] })
+		foreach (string refilled in new[] { TheStart.Screens(byTimer)[0], paid[1] })
 		{
 			Assert.DoesNotContain("/Pinata_01(Clone)", refilled);   // no piñatas before half the machine's toys are owned
 			Assert.True(ItemsInMachine(refilled) >= 8);
@@ -128,7 +127,7 @@ public class ClawMachineTests
 			"wait 1s", "tap CollectEggController.HidePopup", "wait 2s", Grab, "tap ItemController.OnItemTap", "wait 1s",
 			"tap PopupSpeedUpEggHatchingController.OnOpenWithCoinsTap", "wait 1s", "tap CollectEggController.HidePopup", "wait 3s", "screen"));
 		string next = TheStart.Run(data, "wait 3s", "screen");
-		string[] screens = Screens(output);
+		string[] screens = TheStart.Screens(output);
 
 		Assert.Contains("PopupTutorial/popup [PopupAnimationsBehaviour]", screens[0]);
 		foreach (string step in new[] { "TUTORIAL_LEVER_MOVED", "TUTORIAL_GRAB_BUTTON_PRESSED", "TUTORIAL_FIRST_EGG_HATCH",
@@ -149,7 +148,7 @@ public class ClawMachineTests
 	{
 		string saved = Machine(("Egg", "EGG_001", -1.8f), ("Coin", "COIN_01", 0.6f));
 
-		string[] resetting = Screens(TheStart.Run(WithProfile(saved), "wait 3s", "tap ResetMachineButtonController.OnButtonTap",
+		string[] resetting = TheStart.Screens(TheStart.Run(WithProfile(saved), "wait 3s", "tap ResetMachineButtonController.OnButtonTap",
 			"tap PopupResetMachineController.ChargeGemsAndResetTheMachine", "tap GrabButtonBehaviour.OnPointerDown", "wait 0.5s", "screen",
 			"wait 2s", "tap GrabButtonBehaviour.OnPointerDown", "wait 0.5s", "screen"));
 		string poor = TheStart.Run(WithProfile(saved, gems: 2), "wait 3s", "tap ResetMachineButtonController.OnButtonTap",
@@ -160,8 +159,8 @@ public class ClawMachineTests
 		Assert.DoesNotContain(ClawUp, resetting[1]);
 		Assert.Contains("/Claw_Hat_000(Clone)", resetting[1]);
 		Assert.Contains("PopupStore/popup [PopupAnimationsBehaviour]", poor);
-		Assert.Equal(2, Wallet(Screens(poor)[0], "premiumCurrency"));
-		Assert.Equal(2, ItemsInMachine(Screens(poor)[0]));
+		Assert.Equal(2, Wallet(TheStart.Screens(poor)[0], "premiumCurrency"));
+		Assert.Equal(2, ItemsInMachine(TheStart.Screens(poor)[0]));
 		Assert.DoesNotContain("[exception]", string.Concat(resetting) + poor);
 	}
 }

@@ -17,7 +17,7 @@ public class StoreTests
 	// limitedOfferTime yesterday noon: the starter pack's window is today, until midnight.
 	internal static string InOfferWindow => ",\"limitedOfferTime\":\"" + DateTime.Now.Date.AddDays(-1).AddHours(12).ToString("yyyy-MM-ddTHH:mm:ss") + "\"";
 
-	static string LastScreen(string output) => output.Substring(output.LastIndexOf("> screen"));
+	static string LastScreen(string output) => TheStart.Screens(output)[^1];
 
 	// Store: two coin packs bought with gems, a real-money pack refused (billing answers unpaid), too few gems for the third coin pack refused.
 	[Fact]

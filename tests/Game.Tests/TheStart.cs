@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -41,6 +42,9 @@ public static class TheStart
 		Assert.Equal(0, process.ExitCode);
 		return output.Result + errors.Result;
 	}
+
+	// What each "screen" printed, in order (the lines between "> screen" and the next input).
+	public static string[] Screens(string output) => Regex.Split(output, "(?=\n> )").Where(b => b.StartsWith("\n> screen")).ToArray();
 
 	// A new data folder holding a plain profile past the tutorial (the game takes a plain JSON profile and saves it again
 	// encrypted): 500 coins, 50 gems, and these PlayerData fields ("\"a\":1,\"b\":2"), which add to or replace those.

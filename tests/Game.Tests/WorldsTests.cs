@@ -8,8 +8,8 @@ public class WorldsTests
 {
 	static string WithProfile(string fields) => TheStart.PastTheTutorial(fields);
 
-	// The part of the output that the n-th "screen" printed (n from 1).
-	static string Screen(string output, int n) => Regex.Split(output, "^> screen$", RegexOptions.Multiline)[n].Split("\n> ")[0];
+	// What the n-th "screen" printed (n from 1).
+	static string Screen(string output, int n) => TheStart.Screens(output)[n - 1];
 
 	// Swipe to the next world, try a locked one (the locked popup opens instead), then travel to an open one and play there.
 	[Fact]
