@@ -174,8 +174,10 @@ public class PlayerManager : Singleton<PlayerManager>
             task = null;
         }
 
-        this.StartCoroutineAsync(__SavePlayer(), out task);
-        yield return StartCoroutine(task.Wait());
+        CielaSpike.Task own;
+        this.StartCoroutineAsync(__SavePlayer(), out own);
+        task = own;
+        yield return StartCoroutine(own.Wait());
     }
 
 
