@@ -17,23 +17,26 @@ namespace StandIn
 	//   game-server.example  GET …/{player}/{code} -> BaseResponse / SuccessCodeResponse JSON
 	//   localhost:8080       GET /config.json -> where this version's data model is; GET /datamodel.json -> Resources/metadata/theClaw.json
 	// Codes come from Servers/promo_codes.json and the games from Servers/cross_promotion.json next to the program;
-	// claims are remembered while the servers run. StopAll() stops them and removes their GAME_HOSTS entries.
+	// claims are kept in servers/claims.json under the data folder (GAME_DATA_DIR), read back at start and written on each
+	// new claim. StopAll() stops the servers and removes their GAME_HOSTS entries.
 	public static class Servers
 	{
 		struct Reply { public int status; public string type; public byte[] body; }
 
 		static readonly object s_Gate = new object();
 		static readonly List<HttpListener> s_Listeners = new List<HttpListener>();
-		static readonly Dictionary<string, string> s_Claims = new Dictionary<string, string>();   // "uuid code" -> created
+		static Dictionary<string, string> s_Claims = new Dictionary<string, string>();   // "uuid code" -> created
 		static readonly string[] s_Hosts = { "promo.example", "game-server.example", "localhost:8080" };
 
 		static string DataDir => Path.Combine(AppContext.BaseDirectory, "Servers");
+		static string ClaimsFile => Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? "", "servers", "claims.json");
 
 		public static void StartAll()
 		{
 			lock (s_Gate)
 			{
 				if (s_Listeners.Count > 0) return;
+				s_Claims = File.Exists(ClaimsFile) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(ClaimsFile)) : new Dictionary<string, string>();
 				int[] ports = { Start(Promo), Start(GameServer), Start(DataModel) };
 				SetHosts(s_Hosts.Select((h, i) => h + "=127.0.0.1:" + ports[i]));
 			}
@@ -45,7 +48,6 @@ namespace StandIn
 			{
 				foreach (HttpListener l in s_Listeners) l.Close();
 				s_Listeners.Clear();
-				s_Claims.Clear();
 				SetHosts(Enumerable.Empty<string>());
 			}
 		}
@@ -127,8 +129,15 @@ namespace StandIn
 					return Json(200, new { slug = code, game, token = "", status = "already_claimed", created, reply = "Code already claimed", bundles = new object[0] });
 				created = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
 				s_Claims[key] = created;
+				SaveClaims();
 			}
 			return Json(200, new { slug = code, game, token = Guid.NewGuid().ToString("N"), status = "claimed", created, reply = (string)entry["reply"], bundles = entry["bundles"] });
+		}
+
+		static void SaveClaims()
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(ClaimsFile));
+			File.WriteAllText(ClaimsFile, JsonConvert.SerializeObject(s_Claims));
 		}
 
 		static Dictionary<string, string> ReadForm(HttpListenerRequest req)
@@ -160,6 +169,7 @@ namespace StandIn
 				string key = "passcode " + player + " " + code.ToUpperInvariant();
 				if (s_Claims.ContainsKey(key)) return Json(200, new { date, success = false, responseCode = 409 });
 				s_Claims[key] = date.ToString();
+				SaveClaims();
 			}
 			return Json(200, new { date, success = true, responseCode = 200, response = reward });
 		}

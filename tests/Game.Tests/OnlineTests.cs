@@ -92,11 +92,13 @@ public class OnlineTests
 		Assert.Contains("coins [Text] \"500\"", output);
 	}
 
-	// Promo codes: the server's bundle is granted once (again it says "already claimed"); an unknown code shows the failure and grants nothing.
+	// Promo codes: the server's bundle is granted once (again, and after a restart, it says "already claimed"); an unknown
+	// code shows the failure and grants nothing.
 	[Fact]
 	public void PromoCode_GrantedOnce_AnUnknownCodeShowsTheFailure()
 	{
-		string output = TheStart.Run(Profile(), With(OpenPasscode,
+		string data = Profile();
+		string output = TheStart.Run(data, With(OpenPasscode,
 			"tap InputField.set_text freegems", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen",
 			"tap InputField.set_text freegems", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen",
 			"tap InputField.set_text nosuchcode", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen"));
@@ -108,6 +110,13 @@ public class OnlineTests
 		Assert.Contains("premiumCurrency [Text] \"75\"", screens[1]);
 		Assert.Contains("premiumCurrency [Text] \"75\"", screens[3]);
 		Assert.DoesNotContain("[exception]", output);
+
+		string restarted = TheStart.Run(data, With(OpenPasscode,
+			"tap InputField.set_text freegems", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen",
+			"tap InputField.set_text coinrain", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen"));
+		Assert.Contains("field [InputField] \"Code already claimed\"", Screens(restarted)[1]);
+		Assert.Contains("premiumCurrency [Text] \"75\"", Screens(restarted)[1]);
+		Assert.Contains("field [InputField] \"Coins and a double-reward boost!\"", Screens(restarted)[2]);
 	}
 
 	// Share: the new toy's screen goes to the share sheet with the Config share text and the screenshot.
