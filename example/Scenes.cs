@@ -226,7 +226,7 @@ public static class Scenes
 			E("/Canvas/StoreButton", "StoreController", "StoreButtonController"),
 
 			// the world's sign, buttons and page dots
-			E("/CanvasBottom/WorldSelectUI", "WorldSelectMachineController"),
+			E("/CanvasBottom/WorldSelectUI", "WorldSelectMachineController {\"collectionContentController\": \"" + P + "PopupCollectionContent\"}"),
 			E("/CanvasBottom/WorldSelectUI/goButton", "Button", "Text {\"text\": \"Go\"}"),
 			E("/CanvasBottom/WorldSelectUI/unlockButton", "Button", "Text {\"text\": \"Unlock\"}"),
 			E("/CanvasBottom/WorldSelectUI/lockedGoButton", "Button", "Text {\"text\": \"Locked\"}"),

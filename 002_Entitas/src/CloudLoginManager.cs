@@ -88,10 +88,6 @@ public class CloudLoginManager : Singleton<CloudLoginManager>
                 ready = true;
             }
         }
-        else
-        {
-            ready = true;
-        }
     }
 
 }

@@ -66,9 +66,9 @@ public class PopupBuyLimitedOffer : PopupBaseController {
     public void BuyOffer() {
         Util.BlockUI();
 
-        PlayerPrefs.SetInt("GotCoin", 1);
         Singleton<IAPController>.Instance.BuyConsumable(item.id, resp => {
             if (resp.response) {
+                PlayerPrefs.SetInt("GotCoin", 1);
                 Singleton<PlayerManager>.Instance.GiveStoreItemToPlayer(resp.purchaseId);
 
                 ToggleVisibility();

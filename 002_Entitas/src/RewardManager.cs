@@ -227,7 +227,7 @@ public class RewardManager : Singleton<RewardManager>
                     {
                         //if this machine's puzzle is complete
                         PlayerPrefs.DeleteKey("LastPuzzleMachine");
-                        if (!Singleton<PlayerManager>.Instance.GrantNewPuzzlePiece())
+                        if (machineId == Singleton<PlayerManager>.Instance.GetCurrentMachine() || !Singleton<PlayerManager>.Instance.GrantNewPuzzlePiece())
                         {
                             removeIndex.Add(index);
                         }

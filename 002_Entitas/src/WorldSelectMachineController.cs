@@ -333,6 +333,7 @@ public class WorldSelectMachineController : MonoBehaviour {
         SetupTimeLimitedWorld( selectedMachineId );
 
         worldBackgroundsController.SelectMachineBackground( selectedMachineId );
+        collectionContentController.Init( selectedMachineId );
 
         if ( worldClawbertController != null ) {
             // Registers _GoToSelectedWorld with the Clawbert controller; GoToSelectedWorld runs

@@ -39,7 +39,7 @@ public class CollectionTests
 	}
 
 	// Puzzles: a first piece from an egg once 3 toys are owned, then duplicates of world 2 bring its second piece; each
-	// tap reveals the new piece and is saved (the next start shows it); the next grant pays the finished world's reward.
+	// tap reveals the new piece and is saved (the next start shows it); the next grant pays the finished world's reward, once.
 	[Fact]
 	public void PuzzlePieces_AreGrantedRevealedAndSaved_ThenTheFinishedWorldPays()
 	{
@@ -62,7 +62,7 @@ public class CollectionTests
 		Assert.Contains("\"Well done! You finished a beach made of candy.\"", finished);
 		string paid = ScreenAfter(next, "tap ItemController.OnItemTap");
 		Assert.Contains("PopupGetGem/popup/text [Text] \"15\"", paid);
-		Assert.DoesNotContain("Currencies/premiumCurrency [Text] \"50\"", paid);
+		Assert.Contains("Currencies/premiumCurrency [Text] \"65\"", paid);
 		Assert.DoesNotContain("[exception]", first + next);
 	}
 

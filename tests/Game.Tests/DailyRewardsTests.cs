@@ -27,7 +27,7 @@ public class DailyRewardsTests
 	}
 
 	// A copy of the data in which these rewards only ever give the one type (the other rows weigh 0).
-	static string RewardsOnly(string type, params string[] rewardIds)
+	internal static string RewardsOnly(string type, params string[] rewardIds)
 	{
 		string resources = TheStart.CopyOfResources();
 		string file = Path.Combine(resources, "metadata", "theClaw.json");
@@ -38,7 +38,7 @@ public class DailyRewardsTests
 		return resources;
 	}
 
-	static int Shown(string screen, string label) => int.Parse(Regex.Matches(screen, label + " \\[Text\\] \"(\\d+)\"").Last().Groups[1].Value);
+	internal static int Shown(string screen, string label) => int.Parse(Regex.Matches(screen, label + " \\[Text\\] \"(\\d+)\"").Last().Groups[1].Value);
 
 	// Daily spin: the free spin pays what it shows and is counted and saved, so for the rest of the day (after a restart too)
 	// the wheel offers only the ad spin, which pays as well.

@@ -41,17 +41,20 @@ public class StoreTests
 		Assert.Contains("Currencies/coins [Text] \"950\"", TheStart.Run(data, "wait 3s", "screen"));
 	}
 
-	// Starter pack: in its window the offer shows its countdown and price; buying it answers unpaid and grants nothing.
+	// Starter pack: in its window the offer shows its countdown and price; buying it answers unpaid and grants nothing, not
+	// even a change to the next coin prize.
 	[Fact]
 	public void StarterPack_InItsWindow_ShowsCountdownAndPrice_UnpaidGrantsNothing()
 	{
-		string output = TheStart.Run(NewProfile(500, 50, InOfferWindow), "wait 3s",
-			"tap LimitedOfferController.OnButtonTap", "screen", "tap PopupBuyLimitedOffer.BuyOffer", "wait 1s", "screen");
+		string output = TheStart.RunWithResources(NewProfile(500, 50, InOfferWindow), DailyRewardsTests.RewardsOnly("COINS", "REWARD_CHEST_NORMAL"), "wait 3s",
+			"tap LimitedOfferController.OnButtonTap", "screen", "tap PopupBuyLimitedOffer.BuyOffer", "wait 1s", "screen",
+			"tap PopupDailyChestController.ToggleVisibility", "tap PopupDailyChestController.NormalButton", "wait 2s", "screen");
 
 		Assert.Matches("LimitedOffer/timerToHideButton/countdownTextTMPro \\[TextMeshPro\\] \"\\d", output);
 		Assert.Contains("PopupStarterPack/popup/price [Text] \"$2.99\"", output);
 		Assert.Contains("[billing] purchase com.rensavia.clawberta.starterpack: not paid", output);
-		Assert.Contains("Currencies/premiumCurrency [Text] \"50\"", LastScreen(output));
+		Assert.Contains("Currencies/premiumCurrency [Text] \"50\"", TheStart.Screens(output)[1]);
+		Assert.Equal(500 + DailyRewardsTests.Shown(LastScreen(output), "PopupGetCoin/popup/text"), DailyRewardsTests.Shown(LastScreen(output), "Currencies/coins"));
 		Assert.DoesNotContain("[exception]", output);
 	}
 

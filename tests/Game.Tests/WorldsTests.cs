@@ -11,7 +11,7 @@ public class WorldsTests
 	// What the n-th "screen" printed (n from 1).
 	static string Screen(string output, int n) => TheStart.Screens(output)[n - 1];
 
-	// Swipe to the next world, try a locked one (the locked popup opens instead), then travel to an open one and play there.
+	// Swipe to the next world (its collection shows), try a locked one (the locked popup opens instead), then travel to an open one and play there.
 	[Fact]
 	public void Travel_BrowsesTheWorldsAndPlaysInAnOpenOne()
 	{
@@ -19,13 +19,16 @@ public class WorldsTests
 			+ "\"machineUnlockedPrizeRedeemed\":[\"MACHINE_0001\",\"MACHINE_0002\"]");
 
 		string output = TheStart.Run(data, "wait 3s", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s",
-			"touch 800 1000", "move 300 1000", "release", "wait 1s", "screen",
-			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.GoToSelectedWorld", "wait 1s", "screen",
+			"touch 800 1000", "move 300 1000", "release", "wait 1s", "tap PopupCollectionContentController.ToggleVisibility", "screen",
+			"tap PopupCollectionContentController.ToggleVisibility", "tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.GoToSelectedWorld", "wait 1s", "screen",
 			"tap PopupWorldLockedController.HidePopup", "tap WorldSelectMachineController.OnLeftButtonPressed", "wait 1s",
 			"tap WorldSelectMachineController.GoToSelectedWorld", "wait 4s", "screen");
 
 		Assert.Contains("machineNameText [Text, LocalizeMe] \"Candy Coast\"", Screen(output, 1));
 		Assert.Contains("/Canvas/Worlds/Machine_0002(Clone)", Screen(output, 1));
+		Assert.Contains("PopupCollectionContent/popup/amountOfItems [Text] \"0/5\"", Screen(output, 1));
+		Assert.Contains("GridContent/TOY_022 [CollectionItemController]", Screen(output, 1));
+		Assert.DoesNotContain("GridContent/TOY_001", Screen(output, 1));
 		Assert.Contains("description [Text] \"Unlock Space Station now with gems?\"", Screen(output, 2));
 		Assert.Contains("# scene WorldSelectorScene (active)", Screen(output, 2));
 		Assert.Contains("# scene MainScene (active)", Screen(output, 3));
