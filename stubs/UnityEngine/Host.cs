@@ -14,12 +14,15 @@
 //   Touch(x, y) / Move(x, y) / Release()   the finger, in screen pixels (1080x1920, origin bottom-left)
 //   Key(name)                 a key pressed for one frame (KeyCode name: "Escape", "A", "D" …)
 //   SetAxis(name, value), SetAcceleration(v)
-//   Tap("Type.Method", arg)   call a handler on the live, active component of that type ("Type#2" = the second one);
-//                             a handler that the scene wires to buttons (Button {"m_Handler": "Type.Method"}) is only
-//                             reached while one of those buttons is active and interactable; "StaticClass.Method"
-//                             calls a static class's parameterless method (a developer tool no object holds);
-//                             the method takes no parameter or one (arg converted to int/float/bool/string/enum;
-//                             a PointerEventData gets the finger's position). Returns false if nothing was called.
+//   Tap("Type.Method", arg)   a handler of the live, active component of that type ("Type#2" = the second one), as the
+//                             player reaches it: through a button (or toggle) that the scene wires to it
+//                             (Button {"m_Handler": "Type.Method"}, several separated by commas; each runs on the nearest
+//                             component of its type on the button's object or above it), of that same component, active
+//                             and interactable; the click runs all the button's handlers. OnPointer…/OnMouse… handlers and
+//                             an engine widget's members (InputField.set_text) are called on the active object itself;
+//                             "StaticClass.Method" calls a static class's parameterless method (a developer tool no
+//                             object holds). The method takes no parameter or one (arg converted to int/float/bool/
+//                             string/enum; a PointerEventData gets the finger's position). Returns false if nothing was called.
 //   Pause(paused)             OnApplicationPause(paused) to every live behaviour
 //   Screen()                  the player's view as text (format below)
 //   QuitRequested             Application.Quit was called (OnApplicationQuit has then been sent)
@@ -195,9 +198,44 @@ namespace UnityEngine.StandIn
 			if (comp == null) { Console.Out.WriteLine("[host] no active " + typePart + (nth > 1 ? " #" + nth : "")); return false; }
 			MethodInfo m = FindHandler(comp.GetType(), method, arg != null);
 			if (m == null) { Console.Out.WriteLine("[host] " + comp.GetType().Name + " has no method " + method + " with 0 or 1 parameter"); return false; }
-			var wired = Engine.FindLive(typeof(UI.Button), true).Cast<UI.Button>().Where(b => b.m_Handler == typePart + "." + method).ToList();
-			if (wired.Count > 0 && !wired.Any(b => b.gameObject.activeInHierarchy && b.interactable))
-			{ Console.Out.WriteLine("[host] the button for " + typePart + "." + method + " is not on screen"); return false; }
+			// pointer and mouse handlers, and typing into an engine widget, take the finger on the object itself
+			if (method.StartsWith("OnPointer") || method.StartsWith("OnMouse") || References.IsEngineType(type)) return Call(comp, m, arg);
+			// any other handler only through a button of this component that the scene wires to it
+			string handler = typePart + "." + method;
+			var wired = Engine.FindLive(typeof(UI.Selectable), true).Cast<UI.Selectable>()
+				.Where(b => Handlers(b).Contains(handler) && Target(b, type) == comp).ToList();
+			UI.Selectable button = wired.FirstOrDefault(b => b.gameObject.activeInHierarchy && b.interactable);
+			if (button == null)
+			{
+				Console.Out.WriteLine("[host] the button for " + handler + (wired.Any(b => b.gameObject.activeInHierarchy) ? " is not interactable" : " is not on screen"));
+				return false;
+			}
+			// the button's click runs every handler wired to it, in order
+			foreach (string h in Handlers(button))
+			{
+				int d = h.LastIndexOf('.');
+				Type t = TypeIndex.Find(h.Substring(0, d));
+				Component on = t == null ? null : Target(button, t);
+				MethodInfo hm = on == null ? null : FindHandler(on.GetType(), h.Substring(d + 1), arg != null);
+				if (hm == null) { Console.Out.WriteLine("[host] no " + h + " above " + button.transform.Path); continue; }
+				if (!Call(on, hm, arg)) return false;
+			}
+			return true;
+		}
+		// The handlers a button's click calls ("Type.Method", several separated by commas).
+		static string[] Handlers(UI.Selectable b) => (b.m_Handler ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+		// A wired handler's component: the nearest one of its type on the button's object or above it.
+		static Component Target(UI.Selectable b, Type type)
+		{
+			for (Transform t = b.transform; t != null; t = t.parent)
+			{
+				Component c = t.gameObject.GetComponent(type);
+				if (c != null) return c;
+			}
+			return null;
+		}
+		static bool Call(Component comp, MethodInfo m, string arg)
+		{
 			object[] args;
 			try { args = m.GetParameters().Select(p => Convert(arg, p)).ToArray(); }
 			catch (Exception e) { Console.Out.WriteLine("[host] bad argument '" + arg + "': " + e.Message); return false; }

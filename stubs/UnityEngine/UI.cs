@@ -77,6 +77,9 @@ namespace UnityEngine.UI
 		[SerializeField] Graphic m_TargetGraphic;
 		public bool interactable { get => m_Interactable; set => m_Interactable = value; }
 		public virtual bool IsInteractable() => m_Interactable;
+		// The handlers the scene wires to this button or toggle ("Type.Method", the inspector's persistent listeners; several
+		// separated by commas): the start's tap reaches them only through a button that is on screen and interactable.
+		[SerializeField] internal string m_Handler;
 	}
 
 	public class Button : Selectable
@@ -84,9 +87,6 @@ namespace UnityEngine.UI
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 		public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
-		// The handler the scene wires to this button ("Type.Method", the inspector's persistent listener): the start's
-		// tap reaches that handler only through a button that is on screen and interactable.
-		[SerializeField] internal string m_Handler;
 	}
 
 	public class Toggle : Selectable
