@@ -17,8 +17,8 @@
 //   Tap("Type.Method", arg)   a handler of the live, active component of that type ("Type#2" = the second one), as the
 //                             player reaches it: through a button (or toggle) that the scene wires to it
 //                             (Button {"m_Handler": "Type.Method"}, several separated by commas; each runs on the nearest
-//                             component of its type on the button's object or above it), of that same component, active
-//                             and interactable; the click runs all the button's handlers. OnPointer…/OnMouse… handlers and
+//                             component of its type on the button's object or above it, else on the live one), of that
+//                             same component, active and interactable; the click runs all the button's handlers. OnPointer…/OnMouse… handlers and
 //                             an engine widget's members (InputField.set_text) are called on the active object itself;
 //                             "StaticClass.Method" calls a static class's parameterless method (a developer tool no
 //                             object holds). The method takes no parameter or one (arg converted to int/float/bool/
@@ -224,7 +224,8 @@ namespace UnityEngine.StandIn
 		}
 		// The handlers a button's click calls ("Type.Method", several separated by commas).
 		static string[] Handlers(UI.Selectable b) => (b.m_Handler ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
-		// A wired handler's component: the nearest one of its type on the button's object or above it.
+		// A wired handler's component: the nearest one of its type on the button's object or above it, else the live one
+		// (active first), as a serialized reference is bound.
 		static Component Target(UI.Selectable b, Type type)
 		{
 			for (Transform t = b.transform; t != null; t = t.parent)
@@ -232,7 +233,7 @@ namespace UnityEngine.StandIn
 				Component c = t.gameObject.GetComponent(type);
 				if (c != null) return c;
 			}
-			return null;
+			return Engine.FindLive(type, false).Concat(Engine.FindLive(type, true)).OfType<Component>().FirstOrDefault();
 		}
 		static bool Call(Component comp, MethodInfo m, string arg)
 		{
