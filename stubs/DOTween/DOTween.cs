@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-	public enum Ease { Unset, Linear, OutQuad, InCubic, OutCirc, InBack, OutBack, InElastic, OutElastic, InOutElastic, InBounce, OutBounce, InOutBounce }
+	public enum Ease { Unset, Linear, InCubic, OutCirc, InBack, OutBack, OutElastic, InOutElastic, InBounce, InOutBounce }
 	public enum RotateMode { Fast, FastBeyond360 }
 	public enum PathType { Linear, CatmullRom }
 
@@ -27,7 +27,6 @@ namespace DG.Tweening
 		internal float TotalDuration => delay + (loops < 0 ? float.PositiveInfinity : duration * loops);
 
 		public void Play() { if (!killed) playing = true; }
-		public void Pause() { playing = false; }
 
 		public void Kill(bool complete = false)
 		{
@@ -221,11 +220,9 @@ namespace DG.Tweening
 				case Ease.OutCirc: return (float)Math.Sqrt(1 - (t - 1) * (t - 1));
 				case Ease.InBack: return C3 * t * t * t - C1 * t * t;
 				case Ease.OutBack: return 1 + C3 * (t - 1) * (t - 1) * (t - 1) + C1 * (t - 1) * (t - 1);
-				case Ease.InElastic: return 1 - OutElastic(1 - t);
 				case Ease.OutElastic: return OutElastic(t);
 				case Ease.InOutElastic: return t < 0.5f ? (1 - OutElastic(1 - 2 * t)) / 2 : (1 + OutElastic(2 * t - 1)) / 2;
 				case Ease.InBounce: return 1 - OutBounce(1 - t);
-				case Ease.OutBounce: return OutBounce(t);
 				case Ease.InOutBounce: return t < 0.5f ? (1 - OutBounce(1 - 2 * t)) / 2 : (1 + OutBounce(2 * t - 1)) / 2;
 				default: return 1 - (1 - t) * (1 - t);   // OutQuad, the default ease
 			}

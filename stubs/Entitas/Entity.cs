@@ -16,7 +16,6 @@ public partial class Entity {
 
     public int _creationIndex;
     public bool isEnabled { get; private set; }
-    public int retainCount { get { return _owners.Count; } }
 
     readonly Context _context;
     readonly IComponent[] _components;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace Entitas;
 
 public interface IEntityIndex {
-    void Activate();
     void Deactivate();
 }
 

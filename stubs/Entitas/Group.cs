@@ -18,7 +18,6 @@ public class Group {
     public event GroupChanged OnEntityRemoved;
 
     public IMatcher matcher { get; private set; }
-    public int count { get { return _entities.Count; } }
 
     readonly List<Entity> _entities = new List<Entity>();
     readonly HashSet<Entity> _entitySet = new HashSet<Entity>();

@@ -28,10 +28,6 @@ public class Matcher : IMatcher {
         return new Matcher { _allOf = merge(matchers), componentNames = namesOf(matchers) };
     }
 
-    public static IMatcher AnyOf(params int[] indices) {
-        return new Matcher { _anyOf = distinct(indices) };
-    }
-
     public static IMatcher AnyOf(params IMatcher[] matchers) {
         return new Matcher { _anyOf = merge(matchers), componentNames = namesOf(matchers) };
     }

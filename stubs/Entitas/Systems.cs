@@ -122,10 +122,6 @@ public class Systems : IInitializeSystem, IExecuteSystem, ICleanupSystem, ITearD
     }
 
     // Nested Systems pass these on to their own reactive systems.
-    public void ActivateReactiveSystems() {
-        eachReactive(system => system.Activate(), nested => nested.ActivateReactiveSystems());
-    }
-
     public void DeactivateReactiveSystems() {
         eachReactive(system => system.Deactivate(), nested => nested.DeactivateReactiveSystems());
     }

@@ -11,7 +11,6 @@ namespace Facebook.Unity
 
 	public interface ILoginResult
 	{
-		AccessToken AccessToken { get; }
 	}
 
 	public class AccessToken
@@ -25,7 +24,7 @@ namespace Facebook.Unity
 
 	public static class FB
 	{
-		sealed class LoginResult : ILoginResult { public AccessToken AccessToken { get; set; } }
+		sealed class LoginResult : ILoginResult { }
 
 		public static bool IsInitialized { get; private set; }
 		public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
@@ -54,7 +53,7 @@ namespace Facebook.Unity
 				Permissions = new List<string>(permissions ?? new string[0])
 			};
 			Debug.Log("[facebook] logged in (" + string.Join(", ", AccessToken.CurrentAccessToken.Permissions) + ")");
-			callback?.Invoke(new LoginResult { AccessToken = AccessToken.CurrentAccessToken });
+			callback?.Invoke(new LoginResult());
 		}
 
 		public static void LogOut()
@@ -69,7 +68,7 @@ namespace Facebook.Unity
 			{
 				AccessToken token = AccessToken.CurrentAccessToken;
 				if (token != null) token.ExpirationTime = DateTime.Now.AddDays(60);
-				callback?.Invoke(new LoginResult { AccessToken = token });
+				callback?.Invoke(new LoginResult());
 			}
 		}
 	}

@@ -11,13 +11,11 @@ public class IronSource
 {
 	public static IronSource Agent { get; } = new IronSource();
 
-	public void init(string appKey) => Debug.Log("[ironsource] init " + appKey);
-
 	public bool isRewardedVideoAvailable() => Environment.GetEnvironmentVariable("GAME_NO_ADS") != "1";
 
 	public void showRewardedVideo(string placementName = null)
 	{
-		var placement = new IronSourcePlacement(placementName ?? "DefaultRewardedVideo", "Virtual Item", 1);
+		var placement = new IronSourcePlacement(placementName ?? "DefaultRewardedVideo");
 		Debug.Log("[ironsource] rewarded video shown: " + placement.getPlacementName());
 		IronSourceEvents.RewardedVideoPlayed(placement);
 	}
@@ -31,17 +29,12 @@ public class IronSource
 
 public class IronSourcePlacement
 {
-	readonly string placementName, rewardName;
-	readonly int rewardAmount;
-	public IronSourcePlacement(string placementName, string rewardName, int rewardAmount)
+	readonly string placementName;
+	public IronSourcePlacement(string placementName)
 	{
 		this.placementName = placementName;
-		this.rewardName = rewardName;
-		this.rewardAmount = rewardAmount;
 	}
 	public string getPlacementName() => placementName;
-	public string getRewardName() => rewardName;
-	public int getRewardAmount() => rewardAmount;
 }
 
 public static class IronSourceEvents

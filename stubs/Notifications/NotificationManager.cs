@@ -10,20 +10,14 @@ public static class NotificationManager
 
 	public sealed class Scheduled
 	{
-		public string type, title, message;
-		public double seconds;
-		public int badgeCount;
 		public DateTime fireTime;
 	}
 
 	static readonly List<Scheduled> s_List = new List<Scheduled>();
 
-	// Every notification not cancelled or cleared, pending ones (fireTime in the future) and shown ones.
-	public static IReadOnlyList<Scheduled> ScheduledNotifications => s_List.AsReadOnly();
-
 	public static void CreateLocalNotification(string type, string title, string message, double seconds, int badgeCount = -1)
 	{
-		s_List.Add(new Scheduled { type = type, title = title, message = message, seconds = seconds, badgeCount = badgeCount, fireTime = DateTime.Now.AddSeconds(seconds) });
+		s_List.Add(new Scheduled { fireTime = DateTime.Now.AddSeconds(seconds) });
 		Debug.Log("[notification] scheduled " + type + " \"" + title + "\" in " + Math.Round(seconds).ToString(CultureInfo.InvariantCulture) + "s");
 	}
 

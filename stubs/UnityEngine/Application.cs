@@ -30,7 +30,6 @@ namespace UnityEngine
 		// The base of the build's version text (Bow3Version.version "0.2.2(5)").
 		public static string version => "0.2.2";
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
 		public static int targetFrameRate { get; set; } = -1;
 		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
 		public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL " + url);
@@ -81,7 +80,6 @@ namespace UnityEngine
 			}
 			return r is T t ? t : default;
 		}
-		public void Call(string methodName, params object[] args) { }
 		public T GetStatic<T>(string fieldName) => fieldName == "currentActivity" && typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(null, true) : default;
 		public void Dispose() { }
 	}

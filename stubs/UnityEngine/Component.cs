@@ -15,17 +15,11 @@ namespace UnityEngine
 		public Transform transform => m_GameObject?.m_Transform;
 		public override string name { get => m_GameObject != null ? m_GameObject.name : base.name; set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
 		public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
-		public bool CompareTag(string t) => m_GameObject.CompareTag(t);
 
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-		public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-		public Component[] GetComponents(Type type) => m_GameObject.GetComponents(type);
 		public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>();
 		public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-		public Component GetComponentInChildren(Type type) => m_GameObject.GetComponentInChildren(type);
-		public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
 	}
 
@@ -37,7 +31,6 @@ namespace UnityEngine
 			get => m_Enabled;
 			set { if (m_Enabled == value) return; m_Enabled = value; if (m_GameObject != null) Engine.Refresh(m_GameObject); }
 		}
-		public bool isActiveAndEnabled => m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -55,7 +48,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			return Coroutines.Start(this, routine, null);
+			return Coroutines.Start(this, routine);
 		}
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 		public Coroutine StartCoroutine(string methodName, object value)
@@ -69,11 +62,10 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			return Coroutines.Start(this, e, methodName);
+			return Coroutines.Start(this, e);
 		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) Coroutines.Stop(this, c => c == routine); }
 		public void StopCoroutine(IEnumerator routine) { if (routine != null) Coroutines.Stop(this, c => c.m_Root == routine); }
-		public void StopCoroutine(string methodName) => Coroutines.Stop(this, c => c.m_MethodName == methodName);
 		public void StopAllCoroutines() => Coroutines.Stop(this, c => true);
 
 	}

@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Root;
-		internal string m_MethodName;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal bool m_Done;
 		// What the coroutine waits for.
@@ -47,9 +46,9 @@ namespace UnityEngine.StandIn
 		static readonly List<Coroutine> s_All = new List<Coroutine>();
 		static int s_Tick;
 
-		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
 		{
-			var co = new Coroutine { m_Owner = owner, m_Root = routine, m_MethodName = methodName };
+			var co = new Coroutine { m_Owner = owner, m_Root = routine };
 			co.m_Stack.Push(routine);
 			owner.m_Coroutines.Add(co);
 			s_All.Add(co);

@@ -180,7 +180,7 @@ namespace UnityEngine.StandIn
 			{
 				if (mb.m_Started || !mb.m_EnabledCalled || mb.m_Destroyed) continue;
 				mb.m_Started = true;
-				if (Messages.Call(mb, "Start") is IEnumerator e && mb.m_GameObject.activeInHierarchy) Coroutines.Start(mb, e, "Start");
+				if (Messages.Call(mb, "Start") is IEnumerator e && mb.m_GameObject.activeInHierarchy) Coroutines.Start(mb, e);
 			}
 		}
 

@@ -13,17 +13,7 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> m_Listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) => m_Listeners.Add(call);
-		public void RemoveListener(UnityAction call) => m_Listeners.Remove(call);
 		public void RemoveAllListeners() => m_Listeners.Clear();
-		// Runs each listener; one that throws is logged and the rest still run.
-		public void Invoke()
-		{
-			foreach (UnityAction l in m_Listeners.ToArray())
-			{
-				try { l(); }
-				catch (Exception e) { Debug.LogException(e); }
-			}
-		}
 	}
 }
 

@@ -13,7 +13,6 @@
 //   RunSeconds(s)             run the frames covering s seconds of game time, and let at least s seconds of wall clock pass
 //   Touch(x, y) / Move(x, y) / Release()   the finger, in screen pixels (1080x1920, origin bottom-left)
 //   Key(name)                 a key pressed for one frame (KeyCode name: "Escape", "A", "D" …)
-//   SetAxis(name, value), SetAcceleration(v)
 //   Tap("Type.Method", arg)   call a handler on the live, active component of that type ("Type#2" = the second one);
 //                             a handler that the scene wires to buttons (Button {"m_Handler": "Type.Method"}) is only
 //                             reached while one of those buttons is active and interactable; "StaticClass.Method"
@@ -55,7 +54,6 @@ namespace UnityEngine.StandIn
 	{
 		internal sealed class Entry { internal string name; internal int buildIndex; internal SceneEntry[] entries; }
 		static readonly List<Entry> s_Scenes = new List<Entry>();
-		internal static int Count => s_Scenes.Count;
 		internal static void Add(string name, int buildIndex, SceneEntry[] entries)
 		{
 			s_Scenes.RemoveAll(s => s.name == name || s.buildIndex == buildIndex);
@@ -177,8 +175,6 @@ namespace UnityEngine.StandIn
 			Input.HostKey(k);
 			return true;
 		}
-		public static void SetAxis(string name, float value) => Input.HostAxis(name, value);
-		public static void SetAcceleration(Vector3 v) => Input.acceleration = v;
 		public static void Pause(bool paused) => Engine.SendApplicationPause(paused);
 
 		// ---- tap a handler ----

@@ -44,7 +44,6 @@ namespace UnityEngine
 		}
 		public static Vector3 mousePosition => new Vector3(s_Touch.position.x, s_Touch.position.y, 0);
 		public static bool GetKeyDown(KeyCode key) => s_KeysDown.Contains(key);
-		public static bool GetKey(KeyCode key) => s_KeysDown.Contains(key);
 		public static float GetAxis(string axisName) => s_Axes.TryGetValue(axisName, out float v) ? v : 0f;
 		public static Vector3 acceleration { get; internal set; }
 
@@ -53,8 +52,6 @@ namespace UnityEngine
 		internal static void HostMove(Vector2 p) { s_Pos = p; }
 		internal static void HostRelease() { if (s_Held || s_PendingDown) s_PendingUp = true; }
 		internal static void HostKey(KeyCode k) { s_PendingKeys.Add(k); }
-		internal static void HostAxis(string name, float v) { s_Axes[name] = v; }
-		internal static bool IsHeld => s_Held || s_PendingDown;
 		internal static Vector2 HostPosition => s_Pos;
 
 		// Turns what the host did since the last frame into this frame's touch and keys.

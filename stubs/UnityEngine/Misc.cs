@@ -10,13 +10,9 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Write("log", message);
-		public static void Log(object message, Object context) => Write("log", message);
 		public static void LogWarning(object message) => Write("warning", message);
-		public static void LogWarning(object message, Object context) => Write("warning", message);
 		public static void LogError(object message) => Write("error", message);
-		public static void LogError(object message, Object context) => Write("error", message);
 		public static void LogException(Exception e) => Write("exception", Describe(e));
-		public static void LogException(Exception e, Object context) => LogException(e);
 
 		static string Describe(Exception e)
 		{
@@ -55,10 +51,8 @@ namespace UnityEngine
 		readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
 		string m_State = "";
 		public void Play(string stateName) => Play(stateName, -1, 0f);
-		public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
 		public void Play(string stateName, int layer, float normalizedTime) { m_State = stateName ?? ""; }
 		public void SetBool(string name, bool value) => m_Params[name] = value;
-		public void SetFloat(string name, float value) => m_Params[name] = value;
 		// States have no length here: the current one always reports that it has played through.
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(m_State);
 		public bool IsInTransition(int layerIndex) => false;
@@ -114,7 +108,6 @@ namespace UnityEngine
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}
 	public sealed class AudioListener : Behaviour { }
 
@@ -138,14 +131,10 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-		public Color color { get; set; } = Color.white;
 		public void SetTextureOffset(string name, Vector2 offset) => m_Offsets[name] = offset;
 	}
 	public class Renderer : Component
 	{
-		[SerializeField] bool m_Enabled = true;
-		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-		public Material material { get; set; }
 	}
 
 	public class Texture : Object
@@ -193,7 +182,6 @@ namespace UnityEngine
 		public Rect rect { get; private set; }
 		public Vector2 pivot { get; private set; }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot);
 	}
 
 	public static class Gizmos
@@ -209,7 +197,6 @@ namespace UnityEngine.U2D
 	public class SpriteAtlas : Object
 	{
 		readonly Dictionary<string, Sprite> m_Sprites = new Dictionary<string, Sprite>();
-		public int spriteCount => m_Sprites.Count;
 		// Each name gets one blank sprite of that name.
 		public Sprite GetSprite(string name)
 		{
@@ -223,8 +210,5 @@ namespace UnityEngine.Audio
 {
 	public class AudioMixer : Object
 	{
-		readonly Dictionary<string, float> m_Values = new Dictionary<string, float>();
-		public bool SetFloat(string name, float value) { m_Values[name] = value; return true; }
-		public bool GetFloat(string name, out float value) => m_Values.TryGetValue(name, out value);
 	}
 }

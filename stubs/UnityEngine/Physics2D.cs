@@ -14,7 +14,6 @@ namespace UnityEngine
 		// Unity's built-in layers plus the ones the game names.
 		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "MovingClaw", "GrabbingClaw" };
 		[SerializeField] int m_Mask;
-		public int value { get => m_Mask; set => m_Mask = value; }
 		public static implicit operator int(LayerMask m) => m.m_Mask;
 		public static implicit operator LayerMask(int v) => new LayerMask { m_Mask = v };
 		public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Names, layerName);
@@ -27,13 +26,11 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		[SerializeField] Vector2 m_Offset;
-		public Vector2 offset { get => m_Offset; set => m_Offset = value; }
 		public bool isTrigger { get; set; }
 		public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 		internal Vector2 Center { get { Vector3 p = transform.TransformPoint(new Vector3(m_Offset.x, m_Offset.y, 0)); return new Vector2(p.x, p.y); } }
 		internal virtual Vector2 HalfExtents => Vector2.zero;
 		internal virtual bool IsCircle => false;
-		internal float Radius => HalfExtents.x;
 	}
 	public class BoxCollider2D : Collider2D
 	{
@@ -79,13 +76,11 @@ namespace UnityEngine
 		public Collider2D collider { get; internal set; }
 		public Vector2 point { get; internal set; }
 		public float distance { get; internal set; }
-		public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 	}
 
 	public class Collision2D
 	{
 		public Collider2D collider { get; internal set; }
-		public GameObject gameObject => collider != null ? collider.gameObject : null;
 	}
 
 	public static class Physics2D
@@ -121,8 +116,6 @@ namespace UnityEngine
 		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) =>
 			LiveColliders(layerMask).Where(c => DistanceTo(c, point) <= radius).OrderBy(c => (c.Center - point).sqrMagnitude).ToArray();
 
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, DefaultRaycastLayers);
 		// A zero direction tests the point only. Hits are ordered by distance, then by z (nearest the camera first).
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{

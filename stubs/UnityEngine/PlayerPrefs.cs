@@ -33,12 +33,9 @@ namespace UnityEngine
 
 		static void Set(string key, JToken value) { lock (s_Lock) { Values[key] = value; Save(); } }
 		public static void SetInt(string key, int value) => Set(key, new JValue(value));
-		public static void SetFloat(string key, float value) => Set(key, new JValue(value));
 		public static void SetString(string key, string value) => Set(key, new JValue(value ?? ""));
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) { lock (s_Lock) return Values.TryGetValue(key, out JToken v) && v.Type == JTokenType.Integer ? (int)v : defaultValue; }
-		public static float GetFloat(string key) => GetFloat(key, 0f);
-		public static float GetFloat(string key, float defaultValue) { lock (s_Lock) return Values.TryGetValue(key, out JToken v) && v.Type == JTokenType.Float ? (float)v : defaultValue; }
 		public static string GetString(string key) => GetString(key, "");
 		public static string GetString(string key, string defaultValue) { lock (s_Lock) return Values.TryGetValue(key, out JToken v) && v.Type == JTokenType.String ? (string)v : defaultValue; }
 		public static bool HasKey(string key) { lock (s_Lock) return Values.ContainsKey(key); }

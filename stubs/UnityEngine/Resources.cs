@@ -14,7 +14,6 @@ namespace UnityEngine
 {
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
 		public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
 	}
 
@@ -23,8 +22,6 @@ namespace UnityEngine
 		readonly string m_Text;
 		public TextAsset() : this("") { }
 		public TextAsset(string text) { m_Text = text ?? ""; }
-		public string text => m_Text;
-		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(m_Text);
 		public override string ToString() => m_Text;
 	}
 

@@ -33,8 +33,6 @@ namespace UnityEngine.SceneManagement
 		public int buildIndex => m_Data?.buildIndex ?? -1;
 		public int handle => m_Data?.handle ?? 0;
 		public GameObject[] GetRootGameObjects() => m_Data == null ? new GameObject[0] : m_Data.roots.Where(g => g).ToArray();
-		public static bool operator ==(Scene a, Scene b) => a.m_Data == b.m_Data;
-		public static bool operator !=(Scene a, Scene b) => a.m_Data != b.m_Data;
 		public override bool Equals(object o) => o is Scene s && s.m_Data == m_Data;
 		public override int GetHashCode() => handle;
 	}
@@ -53,7 +51,6 @@ namespace UnityEngine.SceneManagement
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-		public static int sceneCount => Engine.Scenes.Count;
 		public static Scene GetActiveScene() => new Scene(Engine.ActiveScene);
 		public static bool SetActiveScene(Scene scene)
 		{
@@ -68,12 +65,7 @@ namespace UnityEngine.SceneManagement
 		}
 		public static Scene GetSceneByName(string name) => new Scene(Engine.Scenes.FirstOrDefault(s => s.name == name));
 
-		public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-		public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
 		public static void LoadScene(string sceneName, LoadSceneMode mode) => Queue(SceneTable.Find(sceneName), sceneName, mode, true);
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => Queue(SceneTable.Find(sceneBuildIndex), "#" + sceneBuildIndex, mode, true);
-		public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Queue(SceneTable.Find(sceneName), sceneName, mode, false);
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => Queue(SceneTable.Find(sceneBuildIndex), "#" + sceneBuildIndex, mode, false);
 

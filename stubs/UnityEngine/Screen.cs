@@ -16,7 +16,6 @@ namespace UnityEngine
 	{
 		static GameObject s_Fallback;
 
-		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5f;
 		public RenderTexture targetTexture { get; set; }
 		public void Render() { }

@@ -297,8 +297,6 @@ namespace UnityEngine
 			ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
 			ObjectCreationHandling = ObjectCreationHandling.Replace,
 		};
-		public static string ToJson(object obj) => ToJson(obj, false);
-		public static string ToJson(object obj, bool prettyPrint) => obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, Settings);
 		public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
 		public static object FromJson(string json, Type type)
 		{
@@ -307,6 +305,5 @@ namespace UnityEngine
 			JsonConvert.PopulateObject(json, o, Settings);
 			return o;
 		}
-		public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite, Settings);
 	}
 }

@@ -122,14 +122,11 @@ namespace UnityEngine
 	public sealed class RectTransform : Transform
 	{
 		[SerializeField] internal Vector2 m_SizeDelta = new Vector2(100, 100);
-		[SerializeField] internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f), m_Pivot = new Vector2(0.5f, 0.5f);
+		[SerializeField] internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
 		// Anchors are treated as centred on the parent: anchoredPosition is the local x/y.
 		public Vector2 anchoredPosition { get => new Vector2(m_LocalPosition.x, m_LocalPosition.y); set { m_LocalPosition.x = value.x; m_LocalPosition.y = value.y; } }
 		public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
-		public Vector2 anchorMin { get => m_AnchorMin; set => m_AnchorMin = value; }
-		public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
-		public Vector2 pivot { get => m_Pivot; set => m_Pivot = value; }
 		public Rect rect => new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y);
 
 		// Bottom-left, top-left, top-right, bottom-right.

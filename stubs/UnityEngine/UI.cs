@@ -35,8 +35,6 @@ namespace UnityEngine.UI
 		public virtual Color color { get => m_Color; set => m_Color = value; }
 		public virtual Material material { get => m_Material; set => m_Material = value; }
 		public virtual bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
-		public RectTransform rectTransform => (RectTransform)transform;
-		public Canvas canvas => GetComponentInParent<Canvas>();
 	}
 
 	public class MaskableGraphic : Graphic
@@ -47,36 +45,27 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		[SerializeField] string m_Text = "";
-		[SerializeField] int m_FontSize = 14;
 		public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
-		public int fontSize { get => m_FontSize; set => m_FontSize = value; }
 	}
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
 		[SerializeField] Sprite m_Sprite;
-		[SerializeField] Type m_Type;
 		[SerializeField] float m_FillAmount = 1f;
 		public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
-		public Type type { get => m_Type; set => m_Type = value; }
 		public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
 	}
 
 	public class RawImage : MaskableGraphic
 	{
-		[SerializeField] Texture m_Texture;
 		[SerializeField] Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
-		public Texture texture { get => m_Texture; set => m_Texture = value; }
 		public Rect uvRect { get => m_UVRect; set => m_UVRect = value; }
 	}
 
 	public class Selectable : UIBehaviour
 	{
 		[SerializeField] bool m_Interactable = true;
-		[SerializeField] Graphic m_TargetGraphic;
 		public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-		public virtual bool IsInteractable() => m_Interactable;
 	}
 
 	public class Button : Selectable
@@ -98,8 +87,6 @@ namespace UnityEngine.UI
 	public class Slider : Selectable
 	{
 		[SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
-		public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
-		public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
 		// Kept within [minValue, maxValue].
 		public virtual float value { get => m_Value; set => m_Value = Mathf.Clamp(value, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue)); }
 	}
@@ -120,7 +107,7 @@ namespace UnityEngine.UI
 
 	public class GridLayoutGroup : LayoutGroup
 	{
-		[SerializeField] Vector2 m_CellSize = new Vector2(100, 100), m_Spacing;
+		[SerializeField] Vector2 m_CellSize = new Vector2(100, 100);
 		public Vector2 cellSize { get => m_CellSize; set => m_CellSize = value; }
 	}
 }
