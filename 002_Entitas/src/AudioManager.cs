@@ -17,7 +17,6 @@ public class AudioManager : Singleton<AudioManager>
     public bool isMusicOn = true;
     public bool isSfxOn = true;
 
-    private AudioMixer masterMixer;
     private List<AudioSource> sfxSources = new List<AudioSource>();
     private List<AudioSource> musicSources = new List<AudioSource>();
     private List<AudioSource> uniqueSfxSources = new List<AudioSource>();
@@ -26,7 +25,6 @@ public class AudioManager : Singleton<AudioManager>
 
     public void Init(AudioMixer mixer, List<AudioSource> sfx, List<AudioSource> music, List<AudioSource> uniqueSfx)
     {
-        masterMixer = mixer;
         sfxSources = sfx;
         musicSources = music;
         uniqueSfxSources = uniqueSfx;
@@ -39,7 +37,6 @@ public class AudioManager : Singleton<AudioManager>
     public void Reset()
     {
         StopAllCoroutines();
-        masterMixer = null;
         sfxSources = new List<AudioSource>();
         musicSources = new List<AudioSource>();
         uniqueSfxSources = new List<AudioSource>();
