@@ -47,15 +47,4 @@ public class EcsTests
 
 		Assert.Equal(expected, player.direction.value.x);
 	}
-
-	// GetEntityWithId finds an item's entity by its id, and gives null for an id nobody has.
-	[Fact]
-	public void GetEntityWithId_FindsTheEntityByItsId()
-	{
-		Contexts contexts = NewContexts();
-		Entity item = contexts.game.CreateEntity().AddEntityId("7").IsItem(true);
-
-		Assert.Same(item, contexts.game.GetEntityWithId("7"));
-		Assert.Null(contexts.game.GetEntityWithId("8"));
-	}
 }

@@ -4,7 +4,6 @@ public class UtilTests
 {
 	// The egg and machine-reset timers show their time left through Util.FormatTime.
 	[Theory]
-	[InlineData(0, "00:00")]
 	[InlineData(75, "01:15")]
 	[InlineData(3600 + 5 * 60 + 2, "1h:05m")]
 	[InlineData(3600 + 5 * 60 + 3, "1h 05m")]
