@@ -1,4 +1,6 @@
-// Currency kinds; the names are compared with the data's currency strings through ToString().
+/*
+ * Currency kinds; the names are compared with the data's currency strings through ToString().
+ */
 public enum Currencies
 {
     COIN,

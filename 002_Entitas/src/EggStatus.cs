@@ -1,4 +1,6 @@
-// NOT_OPENING comes first: a new EggInstance starts in it, so StartOpening can begin the hatch.
+/*
+ * NOT_OPENING comes first: a new EggInstance starts in it, so StartOpening can begin the hatch.
+ */
 public enum EggStatus
 {
     NOT_OPENING,
