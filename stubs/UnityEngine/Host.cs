@@ -13,16 +13,16 @@
 //   RunSeconds(s)             run the frames covering s seconds of game time, and let at least s seconds of wall clock pass
 //   Touch(x, y) / Move(x, y) / Release()   the finger, in screen pixels (1080x1920, origin bottom-left)
 //   Key(name)                 a key pressed for one frame (KeyCode name: "Escape", "A", "D" …)
-//   SetAxis(name, value), SetAcceleration(v)
 //   Tap("Type.Method", arg)   a handler of the live, active component of that type ("Type#2" = the second one), as the
 //                             player reaches it: through a button (or toggle) that the scene wires to it
 //                             (Button {"m_Handler": "Type.Method"}, several separated by commas; each runs on the nearest
 //                             component of its type on the button's object or above it, else on the live one), of that
-//                             same component, active and interactable; the click runs all the button's handlers. OnPointer…/OnMouse… handlers and
-//                             an engine widget's members (InputField.set_text) are called on the active object itself;
-//                             "StaticClass.Method" calls a static class's parameterless method (a developer tool no
-//                             object holds). The method takes no parameter or one (arg converted to int/float/bool/
-//                             string/enum; a PointerEventData gets the finger's position). Returns false if nothing was called.
+//                             same component, active and interactable; the click runs all the button's handlers.
+//                             OnPointer…/OnMouse… handlers and an engine widget's members (InputField.set_text) are
+//                             called on the active object itself; "StaticClass.Method" calls a static class's
+//                             parameterless method (a developer tool no object holds). The method takes no parameter or
+//                             one (arg converted to int/float/bool/string/enum; a PointerEventData gets the finger's
+//                             position). Returns false if nothing was called.
 //   Pause(paused)             OnApplicationPause(paused) to every live behaviour
 //   Screen()                  the player's view as text (format below)
 //   QuitRequested             Application.Quit was called (OnApplicationQuit has then been sent)
@@ -58,7 +58,6 @@ namespace UnityEngine.StandIn
 	{
 		internal sealed class Entry { internal string name; internal int buildIndex; internal SceneEntry[] entries; }
 		static readonly List<Entry> s_Scenes = new List<Entry>();
-		internal static int Count => s_Scenes.Count;
 		internal static void Add(string name, int buildIndex, SceneEntry[] entries)
 		{
 			s_Scenes.RemoveAll(s => s.name == name || s.buildIndex == buildIndex);
@@ -180,8 +179,6 @@ namespace UnityEngine.StandIn
 			Input.HostKey(k);
 			return true;
 		}
-		public static void SetAxis(string name, float value) => Input.HostAxis(name, value);
-		public static void SetAcceleration(Vector3 v) => Input.acceleration = v;
 		public static void Pause(bool paused) => Engine.SendApplicationPause(paused);
 
 		// ---- tap a handler ----
