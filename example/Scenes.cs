@@ -19,6 +19,7 @@ public static class Scenes
 			E("/Canvas/Splash/PopupFreeSpace", "PopupFreeDiskSpaceController"),
 			Off("/Canvas/Splash/PopupFreeSpace/popup"),
 			E("/Canvas/Splash/PopupFreeSpace/popup/content", "Text"),
+			E("/Canvas/Splash/PopupFreeSpace/popup/closeButton", "Button {\"m_Handler\": \"PopupFreeDiskSpaceController.ClosePopup, SplashController.DismissFreeSpaceWarn\"}"),
 			E("/Canvas/PopupConflictingData", "PopupConflictingDataController {\"confirmPopup\": \"/Canvas/PopupConflictingDataConfirm\"}"),
 			Off("/Canvas/PopupConflictingData/Popup"),
 			E("/Canvas/PopupConflictingData/Popup/content", "Text"),
@@ -89,8 +90,10 @@ public static class Scenes
 			E("/Canvas/HyperCrossInterstatial/webPageBtn", "GoToWeb"),
 			E("/Canvas/HyperCrossInterstatial/background", "Image"),
 			E("/Canvas/Debug", "DebugButtonController", "HideIfNotInDebugMode"),
-			// the editor's data-model compare, set up with the shipped data model and the previous one; run by tapping its Start
-			E("/DataModelCompare", "CompareDatamodel {\"enabled\": false, \"first\": \"metadata/theClaw\", \"second\": \"metadata/theClaw_previous\"}"),
+			// the editor's data-model compare, set up with the shipped data model and the previous one; no player button: the
+			// Button stands for the developer's run in the editor (Play with the component enabled), which calls its Start
+			E("/DataModelCompare", "CompareDatamodel {\"enabled\": false, \"first\": \"metadata/theClaw\", \"second\": \"metadata/theClaw_previous\"}",
+				"Button {\"m_Handler\": \"CompareDatamodel.Start\"}"),
 			E("/Canvas/Tutorial", "TutorialController {\"HiddenThings\": [\"/Canvas/Buttons\"]}"),
 
 			// the menu buttons (hidden during the tutorial); a "Notify" child holds the NotifyController that shows the button's badge
@@ -119,9 +122,11 @@ public static class Scenes
 			E("/Canvas/Buttons/LimitedOffer/timerToActivate", "TimerBehaviour"),
 			E("/Canvas/Buttons/LimitedOffer/timerToHideButton", "TimerBehaviour"),
 			E("/Canvas/Buttons/StaticAd", "StaticAdButtonController {\"watchAdBehaviour\": \"/Canvas/Buttons/StaticAd\"}", "WatchAdBehaviour"),
-			E("/Canvas/Buttons/Menu", "MenuButtonController"),
+			Off("/Canvas/Buttons/StaticAd/buttonContainer", "Button {\"m_Handler\": \"StaticAdButtonController.OnStaticAdButtonTap\"}"),   // shown by the code when the slots are full
+			E("/Canvas/Buttons/StaticAd/buttonContainer/coinsAmount", "Text"),
+			E("/Canvas/Buttons/Menu", "MenuButtonController", "Button {\"m_Handler\": \"MenuButtonController.OnButtonTap\"}"),
 			E("/Canvas/Buttons/Menu/Notify", "@Scenes/Notify", "NotifyController {\"button\": \"ANY_NOTIFICATION\"}"),
-			E("/Canvas/Buttons/Settings", "SettingsController"),
+			E("/Canvas/Buttons/Settings", "SettingsController", "Button {\"m_Handler\": \"SettingsController.OpenSettings\"}"),
 			E("/Canvas/DailySpinListener", "DailySpinListener"),   // after the badges, so they hear the spin it announces at start
 
 			// currencies and the egg slots
@@ -181,24 +186,30 @@ public static class Scenes
 			E(P + "PopupSettings/popup/userId", "Text"),
 			E(P + "PopupSettings/popup/gameVersion", "Text"),
 			E(P + "PopupSettings/popup/langName", "Text"),
-			E(P + "PopupSettings/popup/musicToggle", "Toggle"),
-			E(P + "PopupSettings/popup/sfxToggle", "Toggle"),
-			E(P + "PopupSettings/popup/localNotificationToggle", "Toggle"),
+			E(P + "PopupSettings/popup/languageButton", "Button {\"m_Handler\": \"PopupSettings.OpenLanguagePopup\"}"),
+			E(P + "PopupSettings/popup/musicToggle", "Toggle {\"m_Handler\": \"PopupSettings.ChangeMusic\"}"),
+			E(P + "PopupSettings/popup/sfxToggle", "Toggle {\"m_Handler\": \"PopupSettings.ChangeSfx\"}"),
+			E(P + "PopupSettings/popup/localNotificationToggle", "Toggle {\"m_Handler\": \"PopupSettings.ChangeLocalNotification\"}"),
 			E(P + "PopupLanguages", "@Scenes/Popup", "PopupLanguagesController {\"languagePopup\": \"@UI/Language\"}"),
 			E(P + "PopupLanguages/popup/languageContainer"),
 			E(P + "PopupMenu", "@Scenes/Popup", "PopupMenuController"),
-			E(P + "PopupMenu/popup/GooglePlay", "GooglePlayController"),
+			E(P + "PopupMenu/popup/GooglePlay", "GooglePlayController", "Button {\"m_Handler\": \"GooglePlayController.OnClick\"}"),
 			E(P + "PopupMenu/popup/GooglePlay/signInTextTMPro", "TextMeshProUGUI", "LocalizeMe"),
 			E(P + "PopupMenu/popup/Counters", "MainMenuCounters"),
 			E(P + "PopupMenu/popup/Counters/checkListTimer", "TimerBehaviour"),
 			E(P + "PopupMenu/popup/Counters/dailySpinTimer", "TimerBehaviour"),
+			E(P + "PopupMenu/popup/Facebook", "OpenUrlBehaviour", "Button {\"m_Handler\": \"OpenUrlBehaviour.GoToFacebookPage\"}"),
 			E(P + "PopupMenu/popup/RateUs", "ChooseButtonByPlatformBehaviour", "OpenUrlBehaviour"),
-			E(P + "PopupMenu/popup/MoreGames", "HideShowGO"),
-			E(P + "PopupMenu/popup/Passcode", "PasscodeController"),
+			E(P + "PopupMenu/popup/MoreGames", "HideShowGO", "Button {\"m_Handler\": \"HideShowGO.ShowCrossPromo\"}"),
+			E(P + "PopupMenu/popup/Passcode", "PasscodeController", "Button {\"m_Handler\": \"PasscodeController.ShowPasscodeDialog\"}"),
+			E(P + "PopupMenu/popup/FacebookLogin", "Button {\"m_Handler\": \"FacebookManager.Login\"}"),
+			E(P + "PopupMenu/popup/FacebookLogout", "Button {\"m_Handler\": \"FacebookManager.Logout\"}"),
 			E(P + "PopupPasscode", "@Scenes/Popup", "PopupPasscodeController"),
+			E(P + "PopupPasscode/popup/checkButton", "Button {\"m_Handler\": \"PopupPasscodeController.CheckCode\"}"),
 			E(P + "PopupDebug", "@Scenes/Popup", "PopupDebugController"),
 			E(P + "PopupKiip", "@Scenes/Popup", "PopupKiipController"),
 			E(P + "PopupConfirmAdWatch", "@Scenes/Popup", "PopupConfirmAdWatchController", "WatchAdBehaviour"),
+			E(P + "PopupConfirmAdWatch/popup/watchAdButton", "Button {\"m_Handler\": \"PopupConfirmAdWatchController.OnWatchAdTap\"}"),
 			E(P + "PopupGetEgg", "@Scenes/Popup", "PopupGetEggController"),
 			E(P + "PopupChargeCoinsPerPlay", "@Scenes/Popup", "PopupChargeCoinsPerPlayController"),
 			E(P + "PopupChargeCoinsPerPlay/popup/ChargeCoinsAmount", "Text"),
@@ -211,7 +222,9 @@ public static class Scenes
 			E(P + "PopupOfferWallSuccess", "@Scenes/Popup", "PopupBaseController"),
 			Off(P + "PopupOfferWallSuccess/popup", "OfferWallStuff {\"giveRewardOnClose\": true}"),
 			E(P + "PopupConflictingDataOnSave", "@Scenes/Popup", "PopupOnlineSavedData"),
+			E(P + "PopupConflictingDataOnSave/popup/onlineButton", "Button {\"m_Handler\": \"PopupOnlineSavedData.OnlineButton\"}"),
 			E(P + "PopupConflictingDataOnSaveConfirm", "@Scenes/Popup", "PopupConflictingDataOnSaveConfirmController"),
+			E(P + "PopupConflictingDataOnSaveConfirm/popup/quitButton", "Button {\"m_Handler\": \"PopupConflictingDataOnSaveConfirmController.Quit\"}"),
 
 		}.Concat(SharedPopups()).ToArray());
 
@@ -262,6 +275,7 @@ public static class Scenes
 	static SceneEntry[] SharedPopups() => new[] {
 		E(P + "PopupBlockingOverlay", "@Scenes/Popup", "PopupBlockingOverlay"),
 		E(P + "PopupQuitGame", "@Scenes/Popup", "PopupQuitGameController"),
+		E(P + "PopupQuitGame/popup/quitButton", "Button {\"m_Handler\": \"PopupQuitGameController.QuitGame\"}"),
 		E(P + "PopupStore", "@Scenes/Popup", "PopupStoreController"),
 		E(P + "PopupStore/popup/CoinContent"),
 		E(P + "PopupStore/popup/GemContent"),
@@ -295,9 +309,13 @@ public static class Scenes
 		E(P + "PopupCollectEgg/popup/rgc", "RarityGroupController"),
 		E(P + "PopupCollectEgg/popup/toyImageController", "ToyImageController"),
 		E(P + "PopupCollectEgg/popup/Share", "ShareScreenshotBehaviour", "NativeShare"),
-		E(P + "PopupCollectEgg/popup/Share/screenShotButton"),
+		E(P + "PopupCollectEgg/popup/Share/screenShotButton", "Button {\"m_Handler\": \"ShareScreenshotBehaviour.OnShareButtonTap\"}"),
 		E(P + "PopupFun", "@Scenes/Popup", "PopupFunController"),
+		E(P + "PopupFun/popup/yesButton", "Button {\"m_Handler\": \"PopupFunController.OnYesTap\"}"),
 		E(P + "PopupRateUS", "@Scenes/Popup", "RateUsPopupController"),
+		E(P + "PopupRateUS/popup/buttonAndroid", "Button {\"m_Handler\": \"RateUsPopupController.RateUs\"}"),   // the code shows the one of the platform
+		E(P + "PopupRateUS/popup/buttonIOS", "Button {\"m_Handler\": \"RateUsPopupController.RateUs\"}"),
+		E(P + "PopupRateUS/popup/buttonAmazon", "Button {\"m_Handler\": \"RateUsPopupController.RateUs\"}"),
 		E(P + "PopupCollectionItem", "@Scenes/Popup", "PopupCollectionItem"),
 		E(P + "PopupCollectionItem/popup/title", "Text"),
 		E(P + "PopupCollectionItem/popup/description", "Text"),

@@ -19,7 +19,6 @@ public class PopupFreeDiskSpaceController : MonoBehaviour
     public void ClosePopup()
     {
         popup.SetActive(false);
-        FindObjectOfType<SplashController>().DismissFreeSpaceWarn();
     }
 
     public void CloseClawbert()

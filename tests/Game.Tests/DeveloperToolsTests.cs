@@ -33,12 +33,14 @@ public class DeveloperToolsTests
 		Assert.DoesNotContain("not found", output);
 	}
 
-	// The debug handlers grant what they name: a toy not owned yet, a hat not owned yet.
+	// The debug handlers' buttons are hidden for good (HideIfNotInDebugMode); the cheats that every player can type in
+	// the passcode popup grant what they name: a toy not owned yet, a hat not owned yet.
 	[Fact]
-	public void DebugHandlers_GrantAToyAndAHat()
+	public void DebugCheats_GrantAToyAndAHat()
 	{
-		string output = TheStart.Run(TheStart.PastTheTutorial(), "wait 3s", "tap CollectEggController.Debug_GrantToy", "wait 1s",
-			"tap PopupHatSelectorController.DEBUG_GiveHat", "wait 1s", "screen");
+		string output = TheStart.Run(TheStart.PastTheTutorial(), "wait 3s", "tap MenuButtonController.OnButtonTap", "tap PasscodeController.ShowPasscodeDialog",
+			"tap InputField.set_text IWantToyID:1", "tap PopupPasscodeController.CheckCode", "wait 1s",
+			"tap InputField.set_text IWantHatID:003", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen");
 
 		Assert.Contains("[analytics] TOY_1_UNLOCKED", output);
 		Assert.Matches("PopupGetHat/popup/hatName \\[Text, LocalizeMe\\] \"[^\"]+\"", output);

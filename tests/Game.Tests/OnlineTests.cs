@@ -52,15 +52,22 @@ public class OnlineTests
 		Assert.DoesNotContain("achievement_toys_010", output);
 	}
 
-	// Ads for coins: the flying balloon pays coins_per_ad (20), the static ad button the coins for the toys owned (10).
+	// The only open slot holds a ready egg (a guaranteed toy, so no coins come from it).
+	const string FullSlot = ",\"elementsInSlot\":[{\"time\":\"2020-01-01T00:00:00\",\"element\":\"EGG_001\",\"index\":0,\"appliedBoosts\":[\"GUARANTEEDTOY\"]},null,null]";
+
+	// Hatching the egg of a full row of slots, once ads are ready (5 s after the start and after each ad), shows the static ad button.
+	static readonly string[] HatchTheFullSlot = { "wait 6s", "tap ItemController.OnItemTap", "wait 1s", "tap CollectEggController.HidePopup", "wait 1s" };
+
+	// Ads for coins: the flying balloon pays coins_per_ad (20), the static ad button (shown with the slots full) the coins for the toys owned (10).
 	[Fact]
 	public void Ads_TheBalloonAndTheStaticButtonPayCoins()
 	{
-		string data = Profile(",\"timeOfLastFlyingAdSeen\":\"2020-01-01T00:00:00\"");
+		string data = Profile(",\"timeOfLastFlyingAdSeen\":\"2020-01-01T00:00:00\"" + FullSlot);
 
-		string output = TheStart.Run(data, "wait 3s", "screen",
+		string output = TheStart.Run(data, With(["wait 3s", "screen",
 			"tap WatchAdBehaviour.OpenConfirmationPopupForFlyingAd", "tap PopupConfirmAdWatchController.OnWatchAdTap", "wait 1s", "screen",
-			"tap StaticAdButtonController.OnStaticAdButtonTap", "tap PopupConfirmAdWatchController.OnWatchAdTap", "wait 2s", "screen");
+			"tap PopupGetCoinController.HidePopup", .. HatchTheFullSlot],
+			"tap StaticAdButtonController.OnStaticAdButtonTap", "tap PopupConfirmAdWatchController.OnWatchAdTap", "wait 2s", "screen"));
 
 		string[] screens = Screens(output);
 		Assert.Contains("/Canvas/FlyingAds/Right/FlyingAd(Clone)", screens[1]);
@@ -72,20 +79,22 @@ public class OnlineTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
-	// An ad while none is ready (GAME_NO_ADS=1, a device offline): no balloon flies, and a confirmed ad plays nothing and pays nothing.
+	// An ad while none is ready (GAME_NO_ADS=1, a device offline): no balloon flies, and with the slots full the static ad
+	// button stays hidden, so no ad plays and nothing is paid.
 	[Fact]
 	public void Ads_NoneReady_NoBalloonAndNoCoins()
 	{
-		string data = Profile(",\"timeOfLastFlyingAdSeen\":\"2020-01-01T00:00:00\"");
+		string data = Profile(",\"timeOfLastFlyingAdSeen\":\"2020-01-01T00:00:00\"" + FullSlot);
 		string output;
 		Environment.SetEnvironmentVariable("GAME_NO_ADS", "1");
 		try
 		{
-			output = TheStart.Run(data, "wait 3s", "tap StaticAdButtonController.OnStaticAdButtonTap",
-				"tap PopupConfirmAdWatchController.OnWatchAdTap", "wait 1s", "screen");
+			output = TheStart.Run(data, With(["wait 3s", .. HatchTheFullSlot], "tap StaticAdButtonController.OnStaticAdButtonTap",
+				"tap PopupConfirmAdWatchController.OnWatchAdTap", "wait 1s", "screen"));
 		}
 		finally { Environment.SetEnvironmentVariable("GAME_NO_ADS", null); }
 
+		Assert.Contains("[host] the button for StaticAdButtonController.OnStaticAdButtonTap is not on screen", output);
 		Assert.DoesNotContain("FlyingAd(Clone)", output);
 		Assert.DoesNotContain("rewarded video shown", output);
 		Assert.DoesNotContain("PopupGetCoin/popup", output);
@@ -156,16 +165,18 @@ public class OnlineTests
 		Assert.Contains("OpenURL https://promo.example/store/sample-runner/android", output);
 	}
 
-	// Analytics: start-up events go to the analytics log, Facebook app events on start and on resume; Facebook login and logout reach the SDK.
+	// Analytics: start-up events go to the analytics log, Facebook app events on start and on resume; Facebook login and
+	// logout (the menu's buttons, which a new player in the tutorial doesn't have yet) reach the SDK.
 	[Fact]
 	public void Analytics_EventsAndFacebookAppEventsAreLogged()
 	{
-		string output = TheStart.Run(TheStart.NewDataFolder(), "wait 3s", "pause", "resume", "tap FacebookManager.Login", "tap FacebookManager.Logout");
+		string output = TheStart.Run(TheStart.NewDataFolder(), "wait 3s", "pause", "resume");
+		string login = TheStart.Run(Profile(), "wait 3s", "tap MenuButtonController.OnButtonTap", "tap FacebookManager.Login", "tap FacebookManager.Logout");
 
 		Assert.Contains("[analytics] TUTORIAL_0 {}", output);
 		Assert.Contains("[analytics] TUTORIAL_START {}", output);
 		Assert.Equal(2, Regex.Matches(output, @"\[facebook\] app activated").Count);
-		Assert.Contains("[facebook] logged in (public_profile, email, user_friends)", output);
-		Assert.Contains("[facebook] logged out", output);
+		Assert.Contains("[facebook] logged in (public_profile, email, user_friends)", login);
+		Assert.Contains("[facebook] logged out", login);
 	}
 }
