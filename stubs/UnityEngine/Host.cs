@@ -17,7 +17,7 @@
 //                             player reaches it: through a button (or toggle) that the scene wires to it
 //                             (Button {"m_Handler": "Type.Method"}, several separated by commas; each runs on the nearest
 //                             component of its type on the button's object or above it, else on the live one), of that
-//                             same component, active and interactable; the click runs all the button's handlers.
+//                             same component, active, enabled and interactable; the click runs all its handlers.
 //                             OnPointer…/OnMouse… handlers and an engine widget's members (InputField.set_text) are
 //                             called on the active object itself; "StaticClass.Method" calls a static class's
 //                             parameterless method (a developer tool no object holds). The method takes no parameter or
@@ -201,7 +201,7 @@ namespace UnityEngine.StandIn
 			string handler = typePart + "." + method;
 			var wired = Engine.FindLive(typeof(UI.Selectable), true).Cast<UI.Selectable>()
 				.Where(b => Handlers(b).Contains(handler) && Target(b, type) == comp).ToList();
-			UI.Selectable button = wired.FirstOrDefault(b => b.gameObject.activeInHierarchy && b.interactable);
+			UI.Selectable button = wired.FirstOrDefault(b => b.gameObject.activeInHierarchy && b.enabled && b.interactable);
 			if (button == null)
 			{
 				Console.Out.WriteLine("[host] the button for " + handler + (wired.Any(b => b.gameObject.activeInHierarchy) ? " is not interactable" : " is not on screen"));
