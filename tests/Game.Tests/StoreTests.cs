@@ -148,7 +148,7 @@ public class StorePaidTests
 			Assert.Equal(500 + 3000, player.GetCoins());
 			Assert.Equal(3, player.GetInGameCurrencyAmount("tickets"));
 			Assert.Null(player.CalculateTimeLimitedOffer());
-			Assert.False(GameObject.Find("/Canvas/Popups/PopupStarterPack").transform.Find("limitedOfferButton").gameObject.activeSelf);
+			Assert.False(GameObject.Find("/Canvas/Popups/PopupStarterPack").transform.Find("popup/limitedOfferButton").gameObject.activeSelf);
 			Assert.DoesNotContain(log, line => line.StartsWith("[exception]"));
 		}
 		finally
