@@ -103,6 +103,24 @@ public class HatchingTests
 		Assert.DoesNotContain("[exception]", output + next);
 	}
 
+	// A player reaches a handler only through its button on screen: a boost already applied (its button disabled) and a
+	// free refill not earned (its button hidden) are refused, and nothing is spent.
+	[Fact]
+	public void HiddenOrDisabledButtons_AreRefused()
+	{
+		string data = WithProfile("\"coins\":500,\"premiumCurrency\":20,\"unlockables\":[\"SPEEDUP\"],\"elementsInSlot\":[{\"element\":\"EGG_002\",\"index\":0},null,null]");
+
+		string output = TheStart.Run(data, "wait 3s", "tap ItemController.OnItemTap", "tap BoostController.OnClick", "tap PopupBoostSystemController.BuyBoost",
+			"tap BoostController.OnClick", "tap PopupSpeedUpEggHatchingController.HidePopup", "wait 1s",
+			"tap ResetMachineButtonController.OnButtonTap", "tap PopupResetMachineController.ResetMachineForFree", "wait 1s", "screen");
+
+		Assert.Contains("[host] the button for BoostController.OnClick is not interactable", After(output, "tap BoostController.OnClick"));
+		Assert.Contains("[host] the button for PopupResetMachineController.ResetMachineForFree is not on screen", output);
+		Assert.Contains("PopupResetMachine/popup [", After(output, "screen"));
+		Assert.Contains("/Currencies/premiumCurrency [Text] \"17\"", After(output, "screen"));
+		Assert.DoesNotContain("[exception]", output);
+	}
+
 	// Too little currency to speed up, to buy a slot or to buy a boost: nothing is spent, the egg stays, the store opens.
 	[Theory]
 	[InlineData("tap ItemController.OnItemTap", "tap PopupSpeedUpEggHatchingController.OnOpenWithCoinsTap")]

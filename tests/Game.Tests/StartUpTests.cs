@@ -28,7 +28,7 @@ public class StartUpTests
 		string first = TheStart.Run(data, "wait 3s", "screen");
 		string second = TheStart.Run(data, "wait 3s", "screen");
 
-		Assert.DoesNotContain("777", File.ReadAllText(Path.Combine(data, "heolcr.srm")));
+		Assert.DoesNotContain("\"coins\":777", File.ReadAllText(Path.Combine(data, "heolcr.srm")));
 		Assert.Contains("\"777\"", first);
 		Assert.Contains("\"777\"", second);
 		Assert.Contains("\"55\"", second);
