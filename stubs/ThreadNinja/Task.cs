@@ -8,7 +8,8 @@ namespace CielaSpike
 {
 	internal enum TaskState { Init, Running, Done, Cancelled, Error }
 
-	// Used as a coroutine (StartCoroutine(task)); starts in the background. Its MoveNext runs on the main loop:
+	// Used as a coroutine (StartCoroutine(task)); starts in the background and is looked at again from the next frame on,
+	// as a coroutine is. Its MoveNext runs on the main loop:
 	// while on the main loop it steps the routine itself (passing other yields such as WaitForSeconds to the
 	// engine); after Ninja.JumpBack it runs the routine's steps on a worker thread and yields null each frame
 	// until the routine jumps back to Unity or ends.
@@ -41,7 +42,7 @@ namespace CielaSpike
 		public bool MoveNext()
 		{
 			current = null;
-			if (State == TaskState.Init) { State = TaskState.Running; StartWorker(); }
+			if (State == TaskState.Init) { State = TaskState.Running; StartWorker(); return true; }
 			if (State != TaskState.Running) return false;
 			if (worker != null)
 			{
