@@ -17,7 +17,8 @@
 //                             player reaches it: through a button (or toggle) that the scene wires to it
 //                             (Button {"m_Handler": "Type.Method"}, several separated by commas; each runs on the nearest
 //                             component of its type on the button's object or above it, else on the live one), of that
-//                             same component, active, enabled and interactable; the click runs all its handlers.
+//                             same component, active, enabled and interactable; the click runs all its handlers (a
+//                             toggle's click sets its isOn to arg, or flips it, and hands that value on).
 //                             OnPointer…/OnMouse… handlers and an engine widget's members (InputField.set_text) are
 //                             called on the active object itself; "StaticClass.Method" calls a static class's
 //                             parameterless method (a developer tool no object holds). The method takes no parameter or
@@ -207,6 +208,8 @@ namespace UnityEngine.StandIn
 				Console.Out.WriteLine("[host] the button for " + handler + (wired.Any(b => b.gameObject.activeInHierarchy) ? " is not interactable" : " is not on screen"));
 				return false;
 			}
+			// a toggle's click sets it to the value given (flips it when none is) and hands its new value to the handlers
+			if (button is UI.Toggle toggle) arg = (toggle.isOn = arg == null ? !toggle.isOn : bool.Parse(arg)).ToString();
 			// the button's click runs every handler wired to it, in order
 			foreach (string h in Handlers(button))
 			{

@@ -15,10 +15,11 @@ public class SettingsTests
 	{
 		string data = DataWithProfile();
 
-		string first = TheStart.Run(data, "wait 3s", "tap SettingsController.OpenSettings", "screen", "tap PopupSettings.ChangeMusic false");
+		string first = TheStart.Run(data, "wait 3s", "tap SettingsController.OpenSettings", "screen", "tap PopupSettings.ChangeMusic false", "screen");
 		string second = TheStart.Run(data, "wait 3s", "tap SettingsController.OpenSettings", "screen", "tap PopupSettings.ChangeMusic true");
 
-		Assert.Contains("popup/musicToggle [Toggle] \"on\"", first);
+		Assert.Contains("popup/musicToggle [Toggle] \"on\"", TheStart.Screens(first)[0]);
+		Assert.Contains("popup/musicToggle [Toggle] \"off\"", TheStart.Screens(first)[1]);
 		Assert.Contains("popup/userId [Text] \"Player ID: ", first);
 		Assert.Contains("popup/musicToggle [Toggle] \"off\"", second);
 		Assert.Contains("popup/sfxToggle [Toggle] \"on\"", second);
