@@ -13,12 +13,13 @@
 //   RunSeconds(s)             run the frames covering s seconds of game time, and let at least s seconds of wall clock pass
 //   Touch(x, y) / Move(x, y) / Release()   the finger, in screen pixels (1080x1920, origin bottom-left)
 //   Key(name)                 a key pressed for one frame (KeyCode name: "Escape", "A", "D" …)
-//   Tap("Type.Method", arg)   a handler of the live, active component of that type ("Type#2" = the second one), as the
-//                             player reaches it: through a button (or toggle) that the scene wires to it
-//                             (Button {"m_Handler": "Type.Method"}, several separated by commas; each runs on the nearest
-//                             component of its type on the button's object or above it, else on the live one), of that
-//                             same component, active, enabled and interactable; the click runs all its handlers (a
-//                             toggle's click sets its isOn to arg, or flips it, and hands that value on).
+//   Tap("Type.Method", arg)   a handler of the live, active component of that type (the one whose button is on screen;
+//                             "Type#2" = the second one), as the player reaches it: through a button (or toggle) that
+//                             the scene wires to it (Button {"m_Handler": "Type.Method"}, several separated by commas;
+//                             each runs on the nearest component of its type on the button's object or above it,
+//                             else on the live one), of that same component, active, enabled and interactable; the
+//                             click runs all its handlers (a toggle's click sets its isOn to arg, or flips it, and
+//                             hands that value on).
 //                             OnPointer…/OnMouse… handlers and an engine widget's members (InputField.set_text) are
 //                             called on the active object itself; "StaticClass.Method" calls a static class's
 //                             parameterless method (a developer tool no object holds). The method takes no parameter or
@@ -32,8 +33,9 @@
 //
 // Screen(): one "# scene <name>" line per loaded scene (then "# DontDestroyOnLoad"), then one line per active object
 // that holds a non-empty text (any component with a public string property "text", TMPro included; a Toggle shows
-// "on"/"off") or a project MonoBehaviour:  <indent by depth>/Path/To/Object [TypeA, TypeB] "text"; an object with a
-// Rigidbody2D (the claw, the machine's items) ends with its world position " @(x, y)".
+// "on"/"off"), a project MonoBehaviour or a wired button:  <indent by depth>/Path/To/Object [TypeA, TypeB] "text"; a wired
+// button or toggle adds " -> Type.Method" (what a tap on it runs); an object with a Rigidbody2D (the claw, the machine's
+// items) ends with its world position " @(x, y)".
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -192,17 +194,20 @@ namespace UnityEngine.StandIn
 			if (hash >= 0) { int.TryParse(typePart.Substring(hash + 1), out nth); typePart = typePart.Substring(0, hash); }
 			Type type = TypeIndex.Find(typePart);
 			if (type == null) return TapStatic(typePart, method);
-			Component comp = Engine.FindLive(type, false).OfType<Component>().Skip(Math.Max(nth, 1) - 1).FirstOrDefault();
+			string handler = typePart + "." + method;
+			bool direct = method.StartsWith("OnPointer") || method.StartsWith("OnMouse") || References.IsEngineType(type);
+			var live = Engine.FindLive(type, false).OfType<Component>().ToList();
+			// without "#n", the one whose wired button is on screen (the one the player sees), else the first
+			Component comp = hash < 0 && !direct ? live.FirstOrDefault(c => Clickable(Wired(handler, type, c)) != null) ?? live.FirstOrDefault()
+				: live.Skip(Math.Max(nth, 1) - 1).FirstOrDefault();
 			if (comp == null) { Console.Out.WriteLine("[host] no active " + typePart + (nth > 1 ? " #" + nth : "")); return false; }
 			MethodInfo m = FindHandler(comp.GetType(), method, arg != null);
 			if (m == null) { Console.Out.WriteLine("[host] " + comp.GetType().Name + " has no method " + method + " with 0 or 1 parameter"); return false; }
 			// pointer and mouse handlers, and typing into an engine widget, take the finger on the object itself
-			if (method.StartsWith("OnPointer") || method.StartsWith("OnMouse") || References.IsEngineType(type)) return Call(comp, m, arg);
+			if (direct) return Call(comp, m, arg);
 			// any other handler only through a button of this component that the scene wires to it
-			string handler = typePart + "." + method;
-			var wired = Engine.FindLive(typeof(UI.Selectable), true).Cast<UI.Selectable>()
-				.Where(b => Handlers(b).Contains(handler) && Target(b, type) == comp).ToList();
-			UI.Selectable button = wired.FirstOrDefault(b => b.gameObject.activeInHierarchy && b.enabled && b.interactable);
+			var wired = Wired(handler, type, comp);
+			UI.Selectable button = Clickable(wired);
 			if (button == null)
 			{
 				Console.Out.WriteLine("[host] the button for " + handler + (wired.Any(b => b.gameObject.activeInHierarchy) ? " is not interactable" : " is not on screen"));
@@ -222,6 +227,10 @@ namespace UnityEngine.StandIn
 			}
 			return true;
 		}
+		// The buttons wired to handler whose target is comp, and the first of them on screen, enabled and interactable.
+		static List<UI.Selectable> Wired(string handler, Type type, Component comp) => Engine.FindLive(typeof(UI.Selectable), true).Cast<UI.Selectable>()
+			.Where(b => Handlers(b).Contains(handler) && Target(b, type) == comp).ToList();
+		static UI.Selectable Clickable(List<UI.Selectable> wired) => wired.FirstOrDefault(b => b.gameObject.activeInHierarchy && b.enabled && b.interactable);
 		// The handlers a button's click calls ("Type.Method", several separated by commas).
 		static string[] Handlers(UI.Selectable b) => (b.m_Handler ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
 		// A wired handler's component: the nearest one of its type on the button's object or above it, else the live one
@@ -306,10 +315,15 @@ namespace UnityEngine.StandIn
 				if (!string.IsNullOrEmpty(text)) { texts.Add(text.Replace("\n", "\\n")); types.Add(c.GetType().Name); }
 				else if (c is MonoBehaviour && !References.IsEngineType(c.GetType())) types.Add(c.GetType().Name);
 			}
+			// what a tap on the object's button or toggle runs
+			var clicks = go.m_Components.OfType<UI.Selectable>().Where(s => !s.m_Destroyed && s.enabled && Handlers(s).Length > 0)
+				.Select(s => string.Join(", ", Handlers(s)) + (s.interactable ? "" : " (not interactable)")).ToList();
+			if (types.Count == 0 && clicks.Count > 0) types.Add("Button");
 			if (types.Count > 0)
 			{
 				sb.Append(' ', depth * 2).Append(go.transform.Path).Append(" [").Append(string.Join(", ", types)).Append(']');
 				if (texts.Count > 0) sb.Append(" \"").Append(string.Join("\" \"", texts)).Append('"');
+				if (clicks.Count > 0) sb.Append(" -> ").Append(string.Join("; ", clicks));
 				if (go.GetComponent<Rigidbody2D>() != null) sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0.00}, {1:0.00})", go.transform.position.x, go.transform.position.y));
 				sb.Append('\n');
 			}

@@ -15,7 +15,8 @@ public class OnlineTests
 
 	static string[] With(string[] first, params string[] then) => [.. first, .. then];
 
-	// Cloud save: signed out, the device plays another profile; signing in offers the cloud copy, and the chosen copy is the one the next start loads.
+	// Cloud save: signed out, the device plays another profile; signing in offers the cloud copy, and the chosen copy is the one the next start loads
+	// (Local keeps the device's profile).
 	[Fact]
 	public void CloudSave_SigningInOffersTheCloudCopy_TheChosenOneIsLoadedNext()
 	{
@@ -24,6 +25,8 @@ public class OnlineTests
 		File.WriteAllText(Path.Combine(data, "heolcr.srm"),
 			"{\"coins\":111,\"tutorialDone\":true,\"tutorialStep\":7,\"LastSavedTime\":\"2026-01-01T00:00:00\"}");
 
+		string local = TheStart.Run(TheStart.CopyOf(data), "wait 3s", "tap MenuButtonController.OnButtonTap", "tap GooglePlayController.OnClick",
+			"tap PopupOnlineSavedData.LocalButton", "wait 1s", "screen");
 		string choose = TheStart.Run(data, "wait 3s", "tap MenuButtonController.OnButtonTap", "tap GooglePlayController.OnClick", "screen",
 			"tap PopupOnlineSavedData.OnlineButton", "wait 1s", "tap PopupConflictingDataOnSaveConfirmController.Quit");
 		string next = TheStart.Run(data, "wait 3s", "screen");
@@ -33,6 +36,9 @@ public class OnlineTests
 		Assert.Contains("\"Online data: 2 toys. This device: 0 toys. Which one do you want?\"", choose);
 		Assert.Contains("coins [Text] \"111\"", choose);
 		Assert.Contains("Application.Quit", choose);
+		Assert.Contains("coins [Text] \"111\"", local);
+		Assert.DoesNotContain("PopupConflictingDataOnSave/popup ", TheStart.Screens(local)[0]);
+		Assert.DoesNotContain("Application.Quit", local);
 		Assert.Contains("coins [Text] \"500\"", next);
 		Assert.DoesNotContain("[exception]", choose + next);
 	}

@@ -19,7 +19,8 @@ public class StoreTests
 
 	static string LastScreen(string output) => TheStart.Screens(output)[^1];
 
-	// Store: two coin packs bought with gems, a real-money pack refused (billing answers unpaid), too few gems for the third coin pack refused.
+	// Store: two coin packs bought with gems, a real-money pack refused (billing answers unpaid), too few gems for the third coin pack refused;
+	// the free-gems button leads to the offer wall, whose popup then closes.
 	[Fact]
 	public void Store_CoinPacksForGems_PremiumPackUnpaid_TooFewGemsRefused()
 	{
@@ -29,14 +30,18 @@ public class StoreTests
 			"tap StoreItemController.BuyItem", "tap PopupBuyCoins.BuyCoins", "wait 1s", "tap PopupGetCoinController.HidePopup",
 			"tap StoreItemController#2.BuyItem", "tap PopupBuyCoins.BuyCoins", "wait 1s", "tap PopupGetCoinController.HidePopup",
 			"tap StoreItemController#3.BuyItem", "tap PopupBuyCoins.BuyCoins", "wait 1s",
-			"tap StoreItemController#4.BuyItem", "wait 1s", "screen");
+			"tap StoreItemController#4.BuyItem", "wait 1s", "screen", "tap PopupStoreController.OpenOfferWallPopUp", "wait 1s",
+			"tap OfferWallStuff.ShowOfferWall", "tap PopupBaseController.HidePopup", "wait 1s", "screen");
 
-		string screen = LastScreen(output);
+		string screen = TheStart.Screens(output)[0];
 		Assert.Contains("Currencies/coins [Text] \"950\"", screen);
 		Assert.Contains("Currencies/premiumCurrency [Text] \"30\"", screen);
 		Assert.DoesNotContain("PopupBuyCoins/popup", screen);
 		Assert.DoesNotContain("store.coins_large_PURCHASED", output);
 		Assert.Contains("[billing] purchase store.gems_small: not paid", output);
+		Assert.Contains("[ironsource] offer wall shown", output);
+		Assert.DoesNotContain("/PopupOfferWallExit/popup", LastScreen(output));
+		Assert.DoesNotContain("/PopupStore/popup ", LastScreen(output));
 		Assert.DoesNotContain("[exception]", output);
 		Assert.Contains("Currencies/coins [Text] \"950\"", TheStart.Run(data, "wait 3s", "screen"));
 	}
@@ -58,8 +63,8 @@ public class StoreTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
-	// Hat selector: the chicken hat bought with coins and equipped (the claw swaps, also on the next start), the top hat
-	// bought with gems, the crown's real-money purchase answers unpaid.
+	// Hat selector: the chicken hat bought with coins and equipped (the claw swaps), the top hat bought with gems, the crown's
+	// real-money purchase answers unpaid; the top hat then worn from the shelf (also on the next start).
 	[Fact]
 	public void HatSelector_BuyWithCoinsAndEquip_BuyWithGems_CrownUnpaid()
 	{
@@ -67,19 +72,21 @@ public class StoreTests
 
 		string output = TheStart.Run(data, "wait 3s", "tap HatSelectorButtonController.OnButtonTap",
 			"tap HatCollectionItemController#2.OnCollectionItemClick", "tap PopupHatSelectorController.BuySelectedHat",
-			"tap PopupConfirmBuyHatController.ConfirmBuyHat", "tap PopupGetHatController.OnEquipTap", "wait 1s",
+			"tap PopupConfirmBuyHatController.ConfirmBuyHat", "tap PopupGetHatController.OnEquipTap", "wait 1s", "screen",
 			"tap HatCollectionItemController#3.OnCollectionItemClick", "tap PopupHatSelectorController.BuySelectedHat",
 			"tap PopupConfirmBuyHatController.ConfirmBuyHat", "wait 1s", "tap PopupGetHatController.ToggleVisibility",
-			"tap HatCollectionItemController#4.OnCollectionItemClick", "tap PopupHatSelectorController.BuySelectedHat", "wait 1s", "screen");
+			"tap HatCollectionItemController#4.OnCollectionItemClick", "tap PopupHatSelectorController.BuySelectedHat", "wait 1s", "screen",
+			"tap HatCollectionItemController#3.OnCollectionItemClick", "tap PopupHatSelectorController.OnEquipNowTap", "wait 1s", "screen");
 
-		string screen = LastScreen(output);
-		Assert.Contains("/Claw_Hat_001(Clone)", screen);
+		Assert.Contains("/Claw_Hat_001(Clone)", TheStart.Screens(output)[0]);
+		string screen = TheStart.Screens(output)[1];
 		Assert.Contains("Currencies/coins [Text] \"480\"", screen);
 		Assert.Contains("Currencies/premiumCurrency [Text] \"4\"", screen);
 		Assert.Contains("HatSelector/hatName [Text, LocalizeMe] \"Golden Crown\"", screen);
 		Assert.Contains("[billing] purchase store.hat_crown: not paid", output);
+		Assert.Contains("/Claw_Hat_002(Clone)", LastScreen(output));
 		Assert.DoesNotContain("[exception]", output);
-		Assert.Contains("/Claw_Hat_001(Clone)", TheStart.Run(data, "wait 3s", "screen"));
+		Assert.Contains("/Claw_Hat_002(Clone)", TheStart.Run(data, "wait 3s", "screen"));
 	}
 
 	// Hat gacha: a spin paid with gems and one with tickets each give a hat not owned yet (no duplicate reward); then "got them all".

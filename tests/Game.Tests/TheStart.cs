@@ -58,10 +58,12 @@ public static class TheStart
 	}
 
 	// A copy of the shipped Resources folder, for a run that needs other data.
-	public static string CopyOfResources()
+	public static string CopyOfResources() => CopyOf(Path.Combine(AppContext.BaseDirectory, "Resources"), Path.Combine(NewDataFolder(), "Resources"));
+
+	// A copy of a folder (a data folder by default, in a new one), so that two runs can go on from the same state.
+	public static string CopyOf(string from, string to = null)
 	{
-		string from = Path.Combine(AppContext.BaseDirectory, "Resources");
-		string to = Path.Combine(NewDataFolder(), "Resources");
+		to ??= NewDataFolder();
 		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
 		{
 			string target = Path.Combine(to, Path.GetRelativePath(from, file));

@@ -1,7 +1,9 @@
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
-// The worlds: browse and travel, unlock one by toys, time-limited worlds (jobs 17–19; a locked world shows no Go, so its gem offer is out of reach).
+// The worlds: browse and travel, unlock one by toys or with gems, time-limited worlds (jobs 17–19).
 public class WorldsTests
 {
 	static string WithProfile(string fields) => TheStart.PastTheTutorial(fields);
@@ -9,7 +11,7 @@ public class WorldsTests
 	// What the n-th "screen" printed (n from 1).
 	static string Screen(string output, int n) => TheStart.Screens(output)[n - 1];
 
-	// Swipe to the next world (its collection shows), try a locked one (it shows no Go, so the tap leads nowhere), then travel to an open one and play there.
+	// Swipe to the next world (its collection shows), try a locked one (no Go; the gem offer opens instead), then travel to an open one and play there.
 	[Fact]
 	public void Travel_BrowsesTheWorldsAndPlaysInAnOpenOne()
 	{
@@ -19,7 +21,7 @@ public class WorldsTests
 		string output = TheStart.Run(data, "wait 3s", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s",
 			"touch 800 1000", "move 300 1000", "release", "wait 1s", "tap PopupCollectionContentController.ToggleVisibility", "screen",
 			"tap PopupCollectionContentController.ToggleVisibility", "tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.GoToSelectedWorld", "wait 1s", "screen",
-			"tap WorldSelectMachineController.OnLeftButtonPressed", "wait 1s",
+			"tap PopupWorldLockedController.HidePopup", "tap WorldSelectMachineController.OnLeftButtonPressed", "wait 1s",
 			"tap WorldSelectMachineController.GoToSelectedWorld", "wait 4s", "screen");
 
 		Assert.Contains("machineNameText [Text, LocalizeMe] \"Candy Coast\"", Screen(output, 1));
@@ -29,7 +31,7 @@ public class WorldsTests
 		Assert.DoesNotContain("GridContent/TOY_001", Screen(output, 1));
 		Assert.Contains("machineNameText [Text, LocalizeMe] \"Space Station\"", Screen(output, 2));
 		Assert.DoesNotContain("WorldSelectUI/goButton", Screen(output, 2));
-		Assert.DoesNotContain("PopupWorldLocked/popup", Screen(output, 2));
+		Assert.Contains("description [Text] \"Unlock Space Station now with gems?\"", Screen(output, 2));
 		Assert.Contains("# scene WorldSelectorScene (active)", Screen(output, 2));
 		Assert.Contains("# scene MainScene (active)", Screen(output, 3));
 		Assert.Contains("/Egg_003(Clone)", Screen(output, 3));
@@ -53,6 +55,28 @@ public class WorldsTests
 		Assert.Contains("unlockButton [Text] \"Unlock\"", Screen(output, 2));
 		Assert.Contains("goButton [Text] \"Go\"", Screen(output, 3));
 		Assert.Contains("premiumCurrency [Text] \"55\"", Screen(output, 3));
+		Assert.DoesNotContain("[exception]", output);
+	}
+
+	// Gems open Candy Coast from its "can be unlocked" sign; the next world, dearer than the gems left, is refused and the store opens instead.
+	[Fact]
+	public void UnlockWithGems_OpensTheWorldAndRefusesWithoutEnoughGems()
+	{
+		string data = WithProfile("\"premiumCurrency\":30");
+
+		string output = TheStart.Run(data, "wait 3s", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s",
+			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.GoToSelectedWorld", "wait 1s",
+			"tap PopupWorldLockedController.UnlockWorld", "wait 4s", "screen",
+			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.GoToSelectedWorld", "wait 1s",
+			"tap PopupWorldLockedController.UnlockWorld", "wait 1s", "screen");
+
+		string gems(int n) => Screen(output, n).Split('\n').Single(l => l.Contains("/premiumCurrency "));
+		Assert.Contains("[analytics] WORLD_UNLOCKED_WITH_GEMS {machineId=MACHINE_0002", output);
+		Assert.Contains("goButton [Text] \"Go\"", Screen(output, 1));
+		Assert.Contains("/Canvas/Popups/PopupStore/popup ", Screen(output, 2));
+		Assert.Contains("machineNameText [Text, LocalizeMe] \"Space Station\"", Screen(output, 2));
+		Assert.Single(Regex.Matches(output, "WORLD_UNLOCKED_WITH_GEMS"));
+		Assert.Equal(gems(1), gems(2));
 		Assert.DoesNotContain("[exception]", output);
 	}
 
