@@ -156,7 +156,8 @@ namespace UnityEngine
 		{
 			var bodies = Engine.FindLive(typeof(Rigidbody2D), false).Cast<Rigidbody2D>().Where(b => b.bodyType != RigidbodyType2D.Static).ToList();
 			if (bodies.Count == 0) { s_Contacts.Clear(); return; }
-			var solids = LiveColliders(AllLayers).Where(c => !c.isTrigger).ToList();
+			// Colliders of other dynamic bodies first, so the walls and the floor have the last word in a pile.
+			var solids = LiveColliders(AllLayers).Where(c => !c.isTrigger).OrderBy(c => c.attachedRigidbody?.bodyType != RigidbodyType2D.Dynamic).ToList();
 			var contacts = new HashSet<(Collider2D, Collider2D)>();
 			var entered = new List<(Collider2D, Collider2D)>();
 			foreach (Rigidbody2D rb in bodies)
