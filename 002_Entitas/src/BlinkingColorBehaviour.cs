@@ -43,6 +43,7 @@ public class BlinkingColorBehaviour : MonoBehaviour
 	{
 		// The loop sees the cleared flag at its next check, after its current wait.
 		continueForever = false;
+		imageToBlink.DOKill();
 		imageToBlink.color = originalColor;
 	}
 

@@ -28,6 +28,12 @@ public class DailySpinListener : MonoBehaviour {
 		OnNewDailySpinAvailable -= NewSpinAvailable;
 	}
 
+	void OnDestroy() {
+		if (Singleton<PlayerManager>.Instance != null) {
+			Singleton<PlayerManager>.Instance.OnNewToyUnlockedInMachine -= CheckDailySpinButtonAvailability;
+		}
+	}
+
 	IEnumerator CheckDailySpinAvailability(){
 
 		while(!TutorialHelper.IsTutorialDone()){

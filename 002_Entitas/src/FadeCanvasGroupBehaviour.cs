@@ -37,7 +37,8 @@ public class FadeCanvasGroupBehaviour : MonoBehaviour{
 			gameObject.SetActive(true);
 		}
 
-		// Start Tween
+		// Start Tween, dropping a fade-out still running so that its end does not hide the object again
+		theCanvas.DOKill();
 		theCanvas.DOFade (1f, fadeInDuration);
 	}
 

@@ -79,6 +79,12 @@ public class GooglePlayController : MonoBehaviour {
 		CheckPlayerStatus ();
 	}
 
+	private void OnDestroy () {
+		if (CloudLoginManager.Instance != null) {
+			CloudLoginManager.Instance.OnIsUserSignedIn -= ChangeOnSignInStatus;
+		}
+	}
+
 	public void ContinueWihtCheckForProgress () {
 		continueFlag = true;
 	}

@@ -68,6 +68,7 @@ public class NotifyController : MonoBehaviour
     {
         if (NotificationButtonManager.Instance != null)
         {
+            NotificationButtonManager.Instance.OnNotifyButton -= Notify;
             NotificationButtonManager.Instance.OnSpecialNotifyButton -= SpecialNotify;
         }
     }

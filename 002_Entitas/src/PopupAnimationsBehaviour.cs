@@ -25,6 +25,7 @@ public class PopupAnimationsBehaviour : MonoBehaviour
 			0.1f
 			);
 
+		_panel.DOKill();
 		_panel.localScale = Vector3.one * 0.8f;
 		_panel.DOScale(Vector3.one, 0.15f).SetEase(Ease.OutBack);
 	}

@@ -196,6 +196,8 @@ public class PopupDailyChestController : PopupBaseController
         normalButtonTimer.OnTimerReachedZero -= Init;
         premiumButtonTimer.OnTimerReachedZero -= Init;
         PopupBaseController.OnPopupToggling -= PopupDailyChestController_OnPopupToggling;
+        Kiip.onSaveMomentFinishedEvent -= Kiip_onSaveMomentFinishedEvent;
+        timer.OnTimerReachedZero -= SpawnButton;
     }
 
     private void Kiip_onSaveMomentFinishedEvent(bool state)

@@ -35,11 +35,21 @@ public class RotateAnimationBehaviour : MonoBehaviour
 		StartRotation();
 	}
 
+	// The sequence is built on enable, so it is dropped on disable rather than appended to again.
+	private void OnDisable()
+	{
+		if (infiniteSequence != null)
+		{
+			infiniteSequence.Kill();
+			infiniteSequence = null;
+		}
+	}
+
 	public void StopRotation()
     {
 		if(infiniteSequence != null)
         {
-			infiniteSequence.Kill();
+			infiniteSequence.Pause();
 		}
 	}
 

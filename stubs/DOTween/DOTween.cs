@@ -27,6 +27,7 @@ namespace DG.Tweening
 		internal float TotalDuration => delay + (loops < 0 ? float.PositiveInfinity : duration * loops);
 
 		public void Play() { if (!killed) playing = true; }
+		public void Pause() { playing = false; }
 
 		public void Kill(bool complete = false)
 		{

@@ -112,6 +112,14 @@ namespace DG.Tweening
 			return n;
 		}
 
+		// Kills every running tween of this component, without completing it; returns how many.
+		public static int DOKill(this Component c)
+		{
+			int n = 0;
+			foreach (Tween tw in TweenManager.WithTarget(c)) { tw.Kill(); n++; }
+			return n;
+		}
+
 		// UI and other components
 		public static Tweener DOAnchorPos(this RectTransform t, Vector2 endValue, float duration)
 		{
