@@ -30,11 +30,16 @@ public class CloudSavedGameManager : Singleton<CloudSavedGameManager>
         NPBinding.CloudServices.Initialise();
 
         NPBinding.CloudServices.Synchronise();
+        StartCoroutine(MakeItReady());
     }
 
     IEnumerator MakeItReady()
     {
         yield return new WaitForSeconds(3f);
+        if (ready)
+        {
+            yield break;
+        }
         this.isAvailable = false;
         ready = true;
     }
