@@ -88,6 +88,10 @@ public class CloudLoginManager : Singleton<CloudLoginManager>
                 ready = true;
             }
         }
+        else
+        {
+            ready = true;
+        }
     }
 
 }
