@@ -20,7 +20,7 @@ public class HyperCrossList : MonoBehaviour
         if(games == null)
             return;
 
-        for (int i = 0; i < items.Length; i++)
+        for (int i = 0; i < items.Length && i < games.Length; i++)
         {
             items[i].game = games[i];
         }

@@ -39,7 +39,7 @@ public class HyperCrossPromo : MonoBehaviour
             SetGame(0, games[0]);
             random = 0;
         }
-        else
+        else if(random < games.Length)
         {
             SetGame(0, games[random]);
         }
@@ -53,7 +53,13 @@ public class HyperCrossPromo : MonoBehaviour
     private HyperGame[] GetTwoRandomGames(int cantUse, int minItt, int maxItt, HyperGame[] games)
     {
         HyperGame[] results = new HyperGame[2];
-        for (int i = 0; i < 2; i++)
+        int eligible = 0;
+        for (int j = minItt; j < maxItt; j++)
+        {
+            if(j != cantUse && games[j].name != gameName)
+                eligible++;
+        }
+        for (int i = 0; i < 2 && i < eligible; i++)
         {
             int random = cantUse;
             while (random == cantUse)
@@ -79,6 +85,9 @@ public class HyperCrossPromo : MonoBehaviour
 
     private void SetGame(int bannerItt, HyperGame game)
     {
+        if(game == null)
+            return;
+
         banners[bannerItt].GetComponent<GoToWeb>().SetWebLink( Application.platform == RuntimePlatform.Android ? game.androidLink : game.iOSLink);
 
         StartCoroutine(DownloadAndSetImg(banners[bannerItt].GetComponent<Image>(), game.crossPromo));

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 // Issue 14: cloud save, achievements, Facebook, ads for coins, promo codes, sharing, rate us, cross promotion, analytics.
@@ -169,6 +171,24 @@ public class OnlineTests
 		Assert.Contains("gameName [Text, HyperCrossGameName] \"Sample Puzzle\"", output);
 		Assert.Contains("gameName [Text, HyperCrossGameName] \"Sample Runner\"", output);
 		Assert.Contains("OpenURL https://promo.example/store/sample-runner/android", output);
+
+		// A list of fewer games than the banners and the list's items (kept from today's download): those it has are shown.
+		JArray games = (JArray)JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Servers", "cross_promotion.json")))["games"];
+		foreach (int count in new[] { 1, 2 })
+		{
+			string data = Profile();
+			Directory.CreateDirectory(Path.Combine(data, "shared_prefs"));
+			File.WriteAllText(Path.Combine(data, "shared_prefs", "playerprefs.json"), new JObject {
+				["HYPER_CROSS_PROMOTION_JSON_STRING"] = new JObject { ["games"] = new JArray(games.Take(count)) }.ToString(),
+				["HYPER_CROSS_PROMOTION_LAST_UPDATED"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm", System.Globalization.CultureInfo.InvariantCulture) }.ToString());
+
+			string few = TheStart.Run(data, "wait 3s", "tap MenuButtonController.OnButtonTap", "tap HideShowGO.ShowCrossPromo", "wait 10", "screen",
+				"tap HyperCrossInstallButton#" + count + ".InstallGame");
+
+			Assert.Contains("gameName [Text, HyperCrossGameName] \"" + games[count - 1]["name"] + "\"", few);
+			Assert.Contains("OpenURL " + games[count - 1]["androidLink"], few);
+			Assert.DoesNotContain("[exception]", few);
+		}
 	}
 
 	// Analytics: start-up events go to the analytics log, Facebook app events on start and on resume; Facebook login and
