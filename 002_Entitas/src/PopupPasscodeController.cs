@@ -25,6 +25,12 @@ public class PopupPasscodeController : PopupBaseController
         NetState.FailedPromoEvent += OnRewardFailed;
     }
 
+    void OnDestroy()
+    {
+        NetState.SuccesfullPromoEvent -= OnRewardSuccess;
+        NetState.FailedPromoEvent -= OnRewardFailed;
+    }
+
     #endregion
 
     #region MAIN_METHODS

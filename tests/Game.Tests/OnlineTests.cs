@@ -109,13 +109,13 @@ public class OnlineTests
 		Assert.Contains("coins [Text] \"500\"", output);
 	}
 
-	// Promo codes: the server's bundle is granted once (again, and after a restart, it says "already claimed"); an unknown
-	// code shows the failure and grants nothing.
+	// Promo codes: the server's bundle is granted once, also after the main scene was left and loaded again (again, and
+	// after a restart, it says "already claimed"); an unknown code shows the failure and grants nothing.
 	[Fact]
 	public void PromoCode_GrantedOnce_AnUnknownCodeShowsTheFailure()
 	{
 		string data = Profile();
-		string output = TheStart.Run(data, With(OpenPasscode,
+		string output = TheStart.Run(data, With(["wait 3s", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s", "tap WorldSelectMachineController.GoToSelectedWorld", .. OpenPasscode],
 			"tap InputField.set_text freegems", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen",
 			"tap InputField.set_text freegems", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen",
 			"tap InputField.set_text nosuchcode", "tap PopupPasscodeController.CheckCode", "wait 1s", "screen"));
