@@ -37,6 +37,12 @@ public class HyperNetInputField : MonoBehaviour
         NetState.FailedPromoEvent += OnRewardFailed;
     }
 
+    private void OnDestroy()
+    {
+        NetState.SuccesfullPromoEvent -= OnRewardSuccess;
+        NetState.FailedPromoEvent -= OnRewardFailed;
+    }
+
     private void OnEnable()
     {
         inputField.text = string.Empty;
