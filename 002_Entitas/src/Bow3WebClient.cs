@@ -18,8 +18,7 @@ public class Bow3WebClient : Singleton<Bow3WebClient>
 
     public void GetDMConfigURL(string url, Action<WWW> callback)
     {
-        this.uri = url;
-        StartCoroutine(MakeAction(new WWW(uri), callback));
+        StartCoroutine(MakeAction(new WWW(url), callback));
     }
 
     public void PostResource(string resource, Dictionary<string, string> parameters, Action<WWW> callback)
