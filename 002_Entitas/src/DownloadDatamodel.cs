@@ -19,6 +19,11 @@ public static class DownloadDatamodel
                 LitJson.JsonData json = LitJson.JsonMapper.ToObject(res.text);
 
                 string operatingSystem = Jalvinix.Common.Utils.GetRuntimePlatform();
+                if (!json["versions"].ContainsKey(Application.version) || !json["versions"][Application.version].ContainsKey(operatingSystem))
+                {
+                    ready = true;
+                    return;
+                }
                 string url = json["versions"][Application.version][operatingSystem]["url"].ToString();
 
                 Download(url);
