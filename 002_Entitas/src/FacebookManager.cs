@@ -40,6 +40,7 @@ public class FacebookManager : Singleton<FacebookManager>
 
 		if (FB.IsLoggedIn)
 		{
+			ready = true;
 			return;
 		}
 
