@@ -41,7 +41,7 @@ public class ConnectivityHelper : Singleton<ConnectivityHelper> {
 					actWhileListening(www, status);
 
 				acumTime+= Time.deltaTime;
-				yield return www;
+				yield return null;
 			}
 
 			// Online needs both no error and the marker text in the body.
