@@ -31,6 +31,8 @@ public class HyperCrossGameBanner : MonoBehaviour
         }
     }
 
+    private Sprite downloadedSprite;
+
     private void Awake()
     {
         Refresh();
@@ -74,6 +76,12 @@ public class HyperCrossGameBanner : MonoBehaviour
         www.LoadImageIntoTexture(texture);
 
         Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        if (downloadedSprite != null)
+        {
+            Destroy(downloadedSprite.texture);
+            Destroy(downloadedSprite);
+        }
+        downloadedSprite = sprite;
         image.sprite = sprite;
     }
 }
