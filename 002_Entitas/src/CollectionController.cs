@@ -1,6 +1,6 @@
 /*
  * Fills a grid with one slot per toy of a machine and marks which toys the player owns.
- * FillAllSlotsWithBlackVersionOfAssets creates the slots on first use. It shows every toy in the
+ * FillAllSlotsWithBlackVersionOfAssets creates the slots a range needs. It shows every toy in the
  * requested range tinted with colorWhenBlack and not clickable, and records their ids in slot
  * order. ShowToysInRange then finds each collected toy's slot through that order and restores it.
  * The sprite, item and animator lists are parallel and indexed by slot.
@@ -91,12 +91,11 @@ public class CollectionController : MonoBehaviour {
 
         preShownToysIds.Clear();
 
-        // Slots are created only on the first call, as many as count was then, so later ranges
-        // must not hold more toys than that. With both arguments omitted, count is -1 and no slots
-        // are made.
-        if(toysSprites.Count == 0)
+        // Slots are created as a range first needs them, so there are as many as the largest count
+        // shown so far. With both arguments omitted, count is -1 and no slots are made.
+        if(toysSprites.Count < count)
         {
-            for (int i = 0; i < count; i++)
+            for (int i = toysSprites.Count; i < count; i++)
             {
                 GameObject collectionItem = Instantiate(collectionItemPrefab, GridContent.transform, false);
 
@@ -133,7 +132,10 @@ public class CollectionController : MonoBehaviour {
             {
                 // Unity's overloaded truth test skips sprites whose objects were destroyed.
                 if (toysSprites[j])
+                {
                     toysSprites[j].SetEnabled(false);
+                    toysCollectionItemController[j].gameObject.SetActive(false);
+                }
             }
         }
     }

@@ -38,6 +38,26 @@ public class CollectionTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
+	// Worlds of 5 and 21 toys, each shown in turn: the larger one gets a slot per toy on its page, and the smaller one
+	// again shows only its own toys, with no slot left over from the other world.
+	[Fact]
+	public void Collection_OfASmallWorldThenALargeOne_ShowsOnlyEachWorldsToys()
+	{
+		string data = WithProfile("\"currentMachine\":\"MACHINE_0002\",\"collectedToys\":[\"TOY_006\",\"TOY_022\"]");
+
+		string output = TheStart.Run(data, "wait 3s", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s",
+			"tap WorldSelectMachineController.OnLeftButtonPressed", "wait 2s", "tap PopupCollectionContentController.ToggleVisibility", "screen",
+			"tap PopupCollectionContentController.HidePopup", "wait 1s", "tap WorldSelectMachineController.OnRightButtonPressed", "wait 2s",
+			"tap PopupCollectionContentController.ToggleVisibility", "screen");
+
+		string large = ScreenAfter(output, "tap WorldSelectMachineController.OnLeftButtonPressed");
+		Assert.Contains(Grid + "TOY_020 [CollectionItemController]", large);
+		string small = ScreenAfter(output, "tap WorldSelectMachineController.OnRightButtonPressed");
+		Assert.Contains(Grid + "TOY_026 [CollectionItemController]", small);
+		Assert.DoesNotContain(Grid + "TOY_006", small);
+		Assert.DoesNotContain("[exception]", output);
+	}
+
 	// Puzzles: a first piece from an egg once 3 toys are owned, then duplicates of world 2 bring its second piece; each
 	// tap reveals the new piece and is saved (the next start shows it); the next grant pays the finished world's reward, once.
 	[Fact]
