@@ -118,6 +118,8 @@ public class HatCollectionController : MonoBehaviour {
 		foreach (Transform item in GridContent.transform) {
 			Destroy (item.gameObject);
 		}
+		// Destroy waits for the frame's end: detached, the old items are not found in place of a page shown now.
+		GridContent.transform.DetachChildren ();
 	}
 
 	private void SelectAllTheItemsInTheGrid (bool shouldSelect = false) {

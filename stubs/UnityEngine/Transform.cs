@@ -95,6 +95,7 @@ namespace UnityEngine
 			list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
 		}
 		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+		public void DetachChildren() { foreach (Transform c in new List<Transform>(m_Children)) c.SetParent(null); }
 
 		// Child by name, or a path "a/b/c" below this transform (inactive objects included).
 		public Transform Find(string n)

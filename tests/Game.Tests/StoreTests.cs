@@ -107,6 +107,38 @@ public class StoreTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
+	// Hat selector: back on the shelf from the hat machine, the worn hat's item is the one selected (the page is shown anew
+	// in the frame whose end removes the old items).
+	[Fact]
+	public void HatSelector_BackFromTheHatMachine_SelectsTheWornHat()
+	{
+		string data = NewProfile(500, 50, ",\"currentHat\":\"HAT_001\",\"ownedHats\":[\"HAT_000\",\"HAT_001\"]");
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
+		StandIn.Servers.StartAll();
+		try
+		{
+			Scenes.Register();
+			Host.LoadFirstScene();
+			Host.RunSeconds(3);
+			Host.Tap("HatSelectorButtonController.OnButtonTap");
+			Host.RunFrames(5);
+			Host.Tap("PageButtonController.OnTap");
+			Host.RunFrames(5);
+			Assert.True(Host.Tap("PageButtonController#2.OnTap"));
+			Host.RunFrames(5);
+
+			Transform grid = GameObject.Find("/Canvas/Popups/PopupHatSelector").transform.Find("popup/HatSelector/collectionController/GridContent");
+			Assert.Equal(6, grid.childCount);
+			Assert.True(grid.Find("HAT_001").GetComponent<HatCollectionItemController>().isSelected);
+		}
+		finally
+		{
+			Host.Reset();
+			StandIn.Servers.StopAll();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+		}
+	}
+
 	// Too few gems for a hat or a gacha spin: nothing is charged or given, the store opens instead.
 	[Theory]
 	[InlineData("tap HatCollectionItemController#3.OnCollectionItemClick", "tap PopupHatSelectorController.BuySelectedHat")]
