@@ -29,6 +29,7 @@ public class HatGachaController : MonoBehaviour {
     private int ticketPrice;
     private bool init;
     [HideInInspector] public bool isSpinning;
+    private System.Action spinFinish;
 
     #endregion
 
@@ -57,6 +58,8 @@ public class HatGachaController : MonoBehaviour {
 
     private void OnEnable() {
         Init();
+        // Hiding the gacha stops a spin's animation; shown again, it plays again and then pays out.
+        if (isSpinning) StartCoroutine(PlaySpinAnimation(spinFinish));
     }
 
     public void Init() {
@@ -79,7 +82,7 @@ public class HatGachaController : MonoBehaviour {
 
         GemButton.interactable = false;
 
-        StartCoroutine(PlaySpinAnimation(() => {
+        StartCoroutine(PlaySpinAnimation(spinFinish = () => {
             if (Singleton<PlayerManager>.Instance.SpendGems(gemPrice)) {
                 Singleton<AnalyticsManager>.Instance.HatGachaPurchased(gemPrice);
 
@@ -131,7 +134,7 @@ public class HatGachaController : MonoBehaviour {
             isSpinning = true;
             TicketButton.interactable = false;
 
-            StartCoroutine(PlaySpendTicketsAnimation(() => {
+            StartCoroutine(PlaySpendTicketsAnimation(spinFinish = () => {
                 Singleton<RewardManager>.Instance.RewardPlayerUniqueReward(reward);
                 CheckRewards();
                 isSpinning = false;

@@ -107,10 +107,10 @@ public class StoreTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
-	// Hat selector: back on the shelf from the hat machine, the worn hat's item is the one selected (the page is shown anew
-	// in the frame whose end removes the old items).
+	// Hat selector: a gem spin cut off by a tap on the shelf's page (the page is shown anew in the frame whose end removes
+	// the old items): the worn hat's item is the one selected; back at the hat machine the spin plays again and pays out.
 	[Fact]
-	public void HatSelector_BackFromTheHatMachine_SelectsTheWornHat()
+	public void HatSelector_SpinCutOffByThePage_ShelfSelectsTheWornHat_SpinPaysOutOnReturn()
 	{
 		string data = NewProfile(500, 50, ",\"currentHat\":\"HAT_001\",\"ownedHats\":[\"HAT_000\",\"HAT_001\"]");
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
@@ -124,12 +124,19 @@ public class StoreTests
 			Host.RunFrames(5);
 			Host.Tap("PageButtonController.OnTap");
 			Host.RunFrames(5);
+			Assert.True(Host.Tap("HatGachaController.SpinForAHatWithGems"));
 			Assert.True(Host.Tap("PageButtonController#2.OnTap"));
 			Host.RunFrames(5);
 
 			Transform grid = GameObject.Find("/Canvas/Popups/PopupHatSelector").transform.Find("popup/HatSelector/collectionController/GridContent");
 			Assert.Equal(6, grid.childCount);
 			Assert.True(grid.Find("HAT_001").GetComponent<HatCollectionItemController>().isSelected);
+
+			Host.Tap("PageButtonController.OnTap");
+			Host.RunFrames(5);
+			Assert.False(UnityEngine.Object.FindObjectOfType<HatGachaController>().isSpinning);
+			Assert.Equal(40, PlayerManager.Instance.GetPremiumCurrency());
+			Assert.Equal(3, PlayerManager.Instance.GetOwnedHats().Count);
 		}
 		finally
 		{
