@@ -45,6 +45,8 @@ public class CurrenciesController : MonoBehaviour {
 
 	int currentAnimationCounter = 0;
 
+	bool started;
+
 	IEnumerator Start(){
 		while(!Singleton<InitializationManager>.Instance.IsReady()){
 			yield return null;
@@ -55,7 +57,18 @@ public class CurrenciesController : MonoBehaviour {
 
 		Singleton<PlayerManager>.Instance.OnChangeCoins += ChangeCoinsLabel;
 		Singleton<PlayerManager>.Instance.OnChangePremiumCurrency += ChangePremiumCurrencyLabel;
+		started = true;
 		Debug.Log("Currencies instantiated!");
+	}
+
+	// Start runs once; enabled again, the panel catches up and listens again to what OnDisable let go.
+	void OnEnable(){
+		if(started){
+			_ChangeCoinsLabel(Singleton<PlayerManager>.Instance.GetCoins(), false);
+			_ChangePremiumCurrencyLabel(Singleton<PlayerManager>.Instance.GetPremiumCurrency(), false);
+			Singleton<PlayerManager>.Instance.OnChangeCoins += ChangeCoinsLabel;
+			Singleton<PlayerManager>.Instance.OnChangePremiumCurrency += ChangePremiumCurrencyLabel;
+		}
 	}
 
 	/// <summary>
