@@ -16,7 +16,9 @@ public class PuzzleButtonController : MonoBehaviour {
     [SerializeField]
     Button button;
 
-    int amountOfToys;
+    // Locked until Start has loaded the threshold.
+    int amountOfToys = int.MaxValue;
+    bool started;
 
     IEnumerator Start() {
         while(!InitializationManager.Instance.IsReady()) {
@@ -24,6 +26,7 @@ public class PuzzleButtonController : MonoBehaviour {
         }
 
         PlayerManager.Instance.OnNewToyUnlockedInMachine += PlayerManager_Instance_OnNewToyUnlockedInMachine;
+        started = true;
 
         this.amountOfToys = int.Parse(Config.GetConfig("puzzles_unlock_amount_of_toys").value);
 
@@ -31,6 +34,10 @@ public class PuzzleButtonController : MonoBehaviour {
     }
 
     private void OnEnable() {
+        // Start listens first; enabled again, the button listens again to what OnDisable let go.
+        if(started) {
+            PlayerManager.Instance.OnNewToyUnlockedInMachine += PlayerManager_Instance_OnNewToyUnlockedInMachine;
+        }
         CheckPuzzleButtonState();
     }
 
