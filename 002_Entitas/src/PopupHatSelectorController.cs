@@ -140,7 +140,7 @@ public class PopupHatSelectorController : PopupBaseController
 		if( hatIndex != -1)
 		{
 			if( pageWithItem != currentPage ){
-			if( hatIndex < firstElementInCurrentPage || hatIndex > lastElementInCurrentPage){
+			if( hatIndex < firstElementInCurrentPage || hatIndex >= lastElementInCurrentPage){
 				ShowPageItems(hatIndex / itemsPerPage + 1);
 			}}
 		}
@@ -435,7 +435,7 @@ public class PopupHatSelectorController : PopupBaseController
 	public void ShowPageItems( int pagePressed)
 	{
 		if( pagePressed == 0){
-				HatGachaAction(currentPage);
+				HatGachaAction(pagePressed);
 			return;
 		}
 
