@@ -171,7 +171,7 @@ public class PuzzlePieceController : MonoBehaviour
 
     public void InstantiateTeachingFinger()
     {
-        if (_teachingFingerGO != null && !_teachingFingerGO.activeSelf)
+        if (_teachingFingerGO != null)
         {
             _teachingFingerGO.SetActive(true);
         }
