@@ -84,6 +84,8 @@ public class ClawMovementBehaviour : BaseBehaviour, IGrabButtonPressed, IMovingP
                 _link.entity.IsGrabbingPhase(true);
             }
 
+            timeStartFalling = DateTime.MaxValue;
+
             if (AudioManager.Instance != null)
             {
                 AudioManager.Instance.PlaySfx("Claw");
