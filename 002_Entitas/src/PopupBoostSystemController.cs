@@ -33,7 +33,7 @@ public class PopupBoostSystemController : PopupBaseController {
 
         //Display what needed
         int hasNumberOfPoints = Singleton<PlayerManager>.Instance.GetInGameCurrencyAmount(boost.currencyName);
-        if (hasNumberOfPoints == 0) {
+        if (hasNumberOfPoints < boost.currencyCost) {
             ShowBoostIcon();
             ShowPopup();
         } else if (Singleton<PlayerManager>.Instance.SpendInGameCurrency(boost.currencyName, boost.currencyCost, false)) {

@@ -87,6 +87,25 @@ public class HatchingTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
+	// A boost that takes 2 tokens, with 1 in stock: the token is kept and the boost is offered for gems instead.
+	[Fact]
+	public void BoostWithTooFewTokens_IsOfferedForGems()
+	{
+		string resources = TheStart.CopyOfResources();
+		string model = Path.Combine(resources, "metadata", "theClaw.json");
+		File.WriteAllText(model, File.ReadAllText(model).Replace("\"currencyName\":\"boost_speedup\",\"currencyCost\":1", "\"currencyName\":\"boost_speedup\",\"currencyCost\":2"));
+		string data = WithProfile("\"premiumCurrency\":20,\"unlockables\":[\"SPEEDUP\"],\"inGameCurrency\":{\"boost_speedup\":1},"
+			+ "\"elementsInSlot\":[{\"element\":\"EGG_002\",\"index\":0},null,null]");
+
+		string output = TheStart.RunWithResources(data, resources, "wait 3s", "tap ItemController.OnItemTap", "tap BoostController.OnClick",
+			"tap PopupBoostSystemController.BuyBoost", "wait 1s", "screen");
+
+		Assert.Contains("[analytics] BOOST_SPEEDUP_PURCHASED {gemscost=3}", output);
+		Assert.Contains("/Currencies/premiumCurrency [Text] \"17\"", After(output, "screen"));
+		Assert.Contains("SpeedUp/AmountOfFreeBoostsText [Text] \"1\"", After(output, "screen"));
+		Assert.DoesNotContain("[exception]", output);
+	}
+
 	// Extra slot: slot 2 costs the machine's slot2GemPrice; after buying it (saved), the next slot asks slot3GemPrice.
 	[Fact]
 	public void BuyingTheSecondSlot_SpendsGemsAndTheNextSlotCostsMore()
