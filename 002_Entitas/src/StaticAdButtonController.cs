@@ -52,12 +52,14 @@ public class StaticAdButtonController : MonoBehaviour
             yield return new WaitForSeconds(5);
             adsAreReady = AdManager.Instance.IsReady();
 
-            if (adsAreReady && !string.IsNullOrEmpty(PlayerManager.Instance.GetFreeSlot()))
+            if (adsAreReady && string.IsNullOrEmpty(PlayerManager.Instance.GetFreeSlot()))
             {
                 ShowAdButton();
             }
-
-            buttonContainer.SetActive(false);
+            else
+            {
+                buttonContainer.SetActive(false);
+            }
         }
     }
 

@@ -72,14 +72,15 @@ public class OnlineTests
 
 		string output = TheStart.Run(data, With(["wait 3s", "screen",
 			"tap WatchAdBehaviour.OpenConfirmationPopupForFlyingAd", "tap PopupConfirmAdWatchController.OnWatchAdTap", "wait 1s", "screen",
-			"tap PopupGetCoinController.HidePopup", .. HatchTheFullSlot],
+			"tap PopupGetCoinController.HidePopup", "wait 3s", "screen", .. HatchTheFullSlot],
 			"tap StaticAdButtonController.OnStaticAdButtonTap", "tap PopupConfirmAdWatchController.OnWatchAdTap", "wait 2s", "screen"));
 
 		string[] screens = Screens(output);
 		Assert.Contains("/Canvas/FlyingAds/Right/FlyingAd(Clone)", screens[1]);
 		Assert.DoesNotContain("FlyingAd(Clone)", screens[2]);
 		Assert.Contains("coins [Text] \"520\"", screens[2]);
-		Assert.Contains("coins [Text] \"530\"", screens[3]);
+		Assert.Contains("/Canvas/Buttons/StaticAd/buttonContainer [Button]", screens[3]);   // the slots full and an ad ready
+		Assert.Contains("coins [Text] \"530\"", screens[4]);
 		Assert.Equal(2, Regex.Matches(output, @"\[ironsource\] rewarded video shown").Count);
 		Assert.Contains("[analytics] FLYNG_AD_WATCHED {}", output);
 		Assert.DoesNotContain("[exception]", output);
