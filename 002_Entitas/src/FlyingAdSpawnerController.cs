@@ -85,6 +85,11 @@ public class FlyingAdSpawnerController : MonoBehaviour
 			yield return new WaitForSeconds(1f);
 		}
 		ResetWatchAdButton();
+		while (!Singleton<AdManager>.Instance.IsReady())
+		{
+			yield return new WaitForSeconds(1f);
+		}
+		UpdateWaitingTimeForNewAd();
 	}
 
 	private IEnumerator WaitToShowAdButton(float seconds)

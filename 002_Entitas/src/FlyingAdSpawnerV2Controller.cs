@@ -91,6 +91,11 @@ public class FlyingAdSpawnerV2Controller : MonoBehaviour
 			yield return new WaitForSeconds(1f);
 		}
 		ResetWatchAdButton();
+		while (!Singleton<AdManager>.Instance.IsReady())
+		{
+			yield return new WaitForSeconds(1f);
+		}
+		UpdateWaitingTimeForNewAd();
 	}
 
 	private IEnumerator WaitToShowAdButton(float seconds)
