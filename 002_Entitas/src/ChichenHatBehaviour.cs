@@ -39,7 +39,7 @@ public class ChichenHatBehaviour : MonoBehaviour
         if (!_entity.hasCooldown)
         {
             _entity.IsUse(true);
-            _entity.ReplacePosition(transform.TransformPoint(transform.localPosition));
+            _entity.ReplacePosition(transform.position);
             _entity.AddCooldown(_cooldown);
         }
 
