@@ -39,6 +39,7 @@ public class PopupStoreController : PopupBaseController {
         while (!InitializationManager.Instance.IsReady()) {
             yield return null;
         }
+        InitializationManager.Instance.OnGoingOnline += GoingOnline;
     }
 
     // Class's functions  
@@ -121,6 +122,7 @@ public class PopupStoreController : PopupBaseController {
             PlayerManager.Instance.OnChangePremiumCurrency -= this.ShowGemReceivedPopup;
         }
         if (InitializationManager.Instance != null) {
+            InitializationManager.Instance.OnGoingOnline -= GoingOnline;
         }
     }
     #endregion MEHTODS
