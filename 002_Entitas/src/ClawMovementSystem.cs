@@ -60,7 +60,7 @@ public class ClawMovementSystem : ReactiveSystem
                     normalizedMagnitude = -1f;
                 }
 
-                player.ReplaceDirection(new UnityEngine.Vector3(normalizedMagnitude, player.direction.value.y, player.direction.value.x));
+                player.ReplaceDirection(new UnityEngine.Vector3(normalizedMagnitude, player.direction.value.y, player.direction.value.z));
                 break;
             }
         }
