@@ -54,7 +54,7 @@ public class PopupBuyCoins : PopupBaseController {
             costTextTinter.requiredCoins = item.chargesAmount;
         }
 
-        DisplayProperCurrencyInPayButton(item.chargesType == "GEM" ? Currencies.GEM : Currencies.TICKET);
+        DisplayProperCurrencyInPayButton(item.chargesType == "GEM" ? Currencies.GEM : item.chargesType == "COIN" ? Currencies.COIN : Currencies.TICKET);
     }
 
     private void DisplayProperCurrencyInPayButton(Currencies currency) {
