@@ -96,7 +96,7 @@ public class PopupDailySpinController : PopupBaseController
         var wheelRotationZ = wheelRotation.z;
         var rawIndex = wheelRotationZ / degreesPerReward;
         var moddedRawIndex = rawIndex % amountOfRewards;
-        var indexOfSelectedOne = Mathf.RoundToInt(moddedRawIndex);
+        var indexOfSelectedOne = Mathf.RoundToInt(moddedRawIndex) % (int)amountOfRewards;
 
         return indexOfSelectedOne;
     }
