@@ -94,6 +94,7 @@ public class PopupResetMachineController : PopupBaseController
                 notEnoughTextTinting.requiredCoins = resetAmount;    
             }
 
+            Utils.RemoveAllChildren(currencyImage);
             Instantiate(Resources.Load(machine.resetCurrencyPrefab) as GameObject, currencyImage, false);
             currencyButtonAmount.text = currencyAmount.text = resetAmount.ToString();
             currencyName.text = CurrenciesDicticionary.dict[machine.resetCurrency];
