@@ -19,7 +19,7 @@ public class PopupChargeCoinsPerPlayController : PopupBaseController {
     }
 
     public void AcceptChargeButton() {
-        if (Singleton<PlayerManager>.Instance.GetCoins() > coinsPerGame) {
+        if (Singleton<PlayerManager>.Instance.GetCoins() >= coinsPerGame) {
             Singleton<PlayerManager>.Instance.SpendCoins(coinsPerGame);
             gbb.StartMinigame();
             ToggleVisibility();
