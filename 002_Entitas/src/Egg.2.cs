@@ -42,7 +42,7 @@ public class EggInstance {
 				eggData = new EggData(eggDefinition.id);
 			}
 
-			if(remainingTimeSpan <= TimeSpan.Zero && _eggStatus != EggStatus.NOT_OPENING){
+			if(remainingTimeSpan <= TimeSpan.Zero && _eggStatus == EggStatus.OPENING){
 				_eggStatus = EggStatus.READY_TO_OPEN;
 				if(OnReadyToOpenEgg != null){
 					OnReadyToOpenEgg();

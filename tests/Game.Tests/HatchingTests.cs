@@ -46,6 +46,22 @@ public class HatchingTests
 		Assert.DoesNotContain("[exception]", first + next);
 	}
 
+	// An egg whose time is up tells its listeners once that it is ready, not on every read of its status.
+	[Fact]
+	public void EggWhoseTimeIsUp_AnnouncesReadyOnce()
+	{
+		var egg = new EggInstance(new Egg { id = "EGG_001" }, new EggTime { timeMin = 10, timeMax = 10 }, new EggData("EGG_001") { whenShouldItFinish = DateTime.Now.AddSeconds(10) });
+		int announced = 0;
+		egg.OnReadyToOpenEgg += () => announced++;
+
+		egg.eggData.whenShouldItFinish = DateTime.Now.AddSeconds(-1);
+		EggStatus first = egg.eggStatus, second = egg.eggStatus;
+
+		Assert.Equal(EggStatus.READY_TO_OPEN, first);
+		Assert.Equal(EggStatus.READY_TO_OPEN, second);
+		Assert.Equal(1, announced);
+	}
+
 	// Speed up: the coin price is the row's cost times the time left, rounded up to 10 (95 -> 100); paying opens the egg.
 	[Fact]
 	public void SpeedUpWithCoins_PaysTheRoundedPriceAndOpensTheEgg()
