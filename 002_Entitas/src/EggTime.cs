@@ -90,12 +90,14 @@ public class EggTime : BaseDAO
     {
         var boosts = eggTimes.Where(x => x.machineId == machineId).ToList();
 
+        unlockedAmount.Clear();
         foreach (var eggTime in boosts)
         {
             var unlockedInfo = eggTime.toysUnlockedAmount;
             if (unlockedAmount.IndexOf(unlockedInfo) == -1) unlockedAmount.Add(unlockedInfo);
 
         }
+        unlockedAmount.Sort();
 
         return unlockedAmount;
     }
@@ -150,7 +152,7 @@ public class EggTime : BaseDAO
     {
         if (string.IsNullOrEmpty(machineId)) machineId = PlayerManager.Instance.GetCurrentMachine();
         var roundedUpAmount = GetUnlockedAmount(amount, machineId);
-        return GetEggTimesByUnlockedAmountAndRarity()[machineId][roundedUpAmount.ToString()][eggRarity];
+        return new EggTime(GetEggTimesByUnlockedAmountAndRarity()[machineId][roundedUpAmount.ToString()][eggRarity]);
 
     }
     //*********************************************************************

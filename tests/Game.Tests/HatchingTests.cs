@@ -9,14 +9,14 @@ public class HatchingTests
 	// A player after the tutorial; eggsOpened past the pain point, so the first egg opened always gives a new toy.
 	static string WithProfile(string fields) => TheStart.PastTheTutorial("\"coins\":10,\"premiumCurrency\":0,\"eggsOpened\":10," + fields);
 
-	// The data model with this EggTime row of MACHINE_0001 changed (speed-up cost, fixed hatching time).
-	static string WithEggTime(string rarity, int speedUpCost, int seconds)
+	// The data model with this EggTime row of MACHINE_0001 changed (speed-up cost, fixed hatching time or a range).
+	static string WithEggTime(string rarity, int speedUpCost, int seconds, int maxSeconds = 0)
 	{
 		string resources = TheStart.CopyOfResources();
 		string model = Path.Combine(resources, "metadata", "theClaw.json");
 		File.WriteAllText(model, Regex.Replace(File.ReadAllText(model),
 			"\\{\"toysUnlockedAmount\":0,\"rarity\":\"" + rarity + "\",\"coinsSpeedUpCost\":\\d+,\"machineId\":\"MACHINE_0001\",\"timeMin\":\\d+,\"timeMax\":\\d+\\}",
-			"{\"toysUnlockedAmount\":0,\"rarity\":\"" + rarity + "\",\"coinsSpeedUpCost\":" + speedUpCost + ",\"machineId\":\"MACHINE_0001\",\"timeMin\":" + seconds + ",\"timeMax\":" + seconds + "}"));
+			"{\"toysUnlockedAmount\":0,\"rarity\":\"" + rarity + "\",\"coinsSpeedUpCost\":" + speedUpCost + ",\"machineId\":\"MACHINE_0001\",\"timeMin\":" + seconds + ",\"timeMax\":" + Math.Max(seconds, maxSeconds) + "}"));
 		return resources;
 	}
 
@@ -44,6 +44,27 @@ public class HatchingTests
 		Assert.DoesNotContain("Slots/Slot1/Item", next);
 		Assert.Contains("Slots/Slot2/Item(Clone)/eggHolder/Egg_002(Clone)", next);
 		Assert.DoesNotContain("[exception]", first + next);
+	}
+
+	// Eggs of two worlds, world 2's COMMON tiers being 0 and 3 here: world 2's egg leaves world 1's tiers as they are (4 toys
+	// still hatch on tier 0), and two eggs of the same kind each roll their own time in the row's range.
+	[Fact]
+	public void EggsOfTwoWorlds_KeepTheirOwnTiers_AndEachEggRollsItsOwnTime()
+	{
+		string resources = WithEggTime("COMMON", 10, 100, 3000);
+		string model = Path.Combine(resources, "metadata", "theClaw.json");
+		File.WriteAllText(model, File.ReadAllText(model).Replace("{\"toysUnlockedAmount\":5,\"rarity\":\"COMMON\",\"coinsSpeedUpCost\":40,\"machineId\":\"MACHINE_0002\"",
+			"{\"toysUnlockedAmount\":3,\"rarity\":\"COMMON\",\"coinsSpeedUpCost\":40,\"machineId\":\"MACHINE_0002\""));
+		string data = WithProfile("\"freeSlotsAmount\":3,\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\",\"TOY_004\"],\"elementsInSlot\":["
+			+ "{\"element\":\"EGG_003\",\"index\":0},{\"element\":\"EGG_001\",\"index\":1},{\"element\":\"EGG_001\",\"index\":2}]");
+
+		string output = TheStart.RunWithResources(data, resources, "wait 3s", "screen");
+
+		string countdown(int slot) => Regex.Match(output, "Slots/Slot" + slot + "/Item\\(Clone\\)/countdownTextTMPro \\[TextMeshPro\\] \"(\\d\\d:\\d\\d)\"").Groups[1].Value;
+		Assert.Contains("Slots/Slot3/Item(Clone)/eggHolder/Egg_001(Clone)", output);
+		Assert.NotEqual("", countdown(2));
+		Assert.NotEqual(countdown(2), countdown(3));
+		Assert.DoesNotContain("[exception]", output);
 	}
 
 	// An egg whose time is up tells its listeners once that it is ready, not on every read of its status.
