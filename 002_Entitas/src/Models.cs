@@ -87,8 +87,8 @@ public class ContentData : BaseDAO
 		var toyAmounts = fullContentDataList.OrderBy(x => x.amountOfToys).Select(x => x.amountOfToys).Distinct().ToList<int>();
 
 		// Until all puzzles are reported complete, the second-highest tier is used whatever the
-		// toy count; with [0, 5, 10] that is tier 5.
-		if (!PlayerManager.Instance.AreAllPuzzleCompletedForMachine(null))
+		// toy count; with [0, 5, 10] that is tier 5. With fewer than two tiers the toy count decides.
+		if (toyAmounts.Count > 1 && !PlayerManager.Instance.AreAllPuzzleCompletedForMachine(null))
 		{
 			return fullContentDataList.Where(x => x.amountOfToys == toyAmounts[toyAmounts.Count - 2]).ToList<ContentData>();
 		}

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class ClawMachineTests
@@ -113,6 +114,31 @@ public class ClawMachineTests
 		Assert.Contains("[analytics] MACHINE_RESETED_AD", byPaying);
 		Assert.Matches("cooldownBuyWithAdButton/countdownTextTMPro \\[TextMeshPro\\] \"01:5\\d\"", paid[2]);
 		Assert.DoesNotContain("[exception]", byTimer + byPaying);
+	}
+
+	// A copy of the data in which each of world 1's content rows is changed by this.
+	static string WithWorld1Content(Action<JToken> change)
+	{
+		string resources = TheStart.CopyOfResources();
+		string file = Path.Combine(resources, "metadata", "theClaw.json");
+		JObject model = JObject.Parse(File.ReadAllText(file));
+		foreach (JToken row in model["Areas"]["ContentData"].Where(r => (string)r["id"] == "CONTENT_0001")) change(row);
+		File.WriteAllText(file, model.ToString());
+		return resources;
+	}
+
+	static readonly string[] ResetWithGems = { "tap ResetMachineButtonController.OnButtonTap", "tap PopupResetMachineController.ChargeGemsAndResetTheMachine", "wait 4s", "screen" };
+
+	// A machine whose content has a single toy tier (all rows at 0 toys here) starts and refills from it.
+	[Fact]
+	public void MachineWithASingleContentTier_Refills()
+	{
+		string resources = WithWorld1Content(row => row["amountOfToys"] = 0);
+
+		string output = TheStart.RunWithResources(WithProfile(Machine(("Coin", "COIN_01", 0.6f))), resources, Input("wait 3s", ResetWithGems));
+
+		Assert.True(ItemsInMachine(TheStart.Screens(output)[0]) >= 8);
+		Assert.DoesNotContain("[exception]", output);
 	}
 
 	// Tutorial: a new player closes the story, moves the lever, grabs the first egg, opens it when it hatches, grabs the
