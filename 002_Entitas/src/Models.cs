@@ -35,11 +35,14 @@ public class ContentData : BaseDAO
 	public int amountOfToys;
 
 	/// <summary>
-	/// Cached weight total for currentMachine. Zero means not computed, so a machine whose weights
-	/// sum to zero is recomputed on every call.
+	/// Cached weight total for currentMachine at the tier set by currentOwnedToys and
+	/// currentPuzzlesCompleted. Zero means not computed, so a machine whose weights sum to zero is
+	/// recomputed on every call.
 	/// </summary>
 	static int contentWeightActualMachine = 0;
 	static string currentMachine;
+	static int currentOwnedToys;
+	static bool currentPuzzlesCompleted;
 
 	public ContentData()
 	{
@@ -137,12 +140,18 @@ public class ContentData : BaseDAO
 	}
 
 	public static int GetContentWeightForActualMachine() {
-		// Recomputes when nothing is cached or the player has switched machine. Example: weights
-		// 10, 30 and 60 in the current tier sum to 100.
-		if (contentWeightActualMachine == 0 || PlayerManager.Instance.GetCurrentMachine() != currentMachine)
+		// Recomputes when nothing is cached, the player has switched machine, or the tier may have
+		// changed (toys owned in the machine, its puzzles completed). Example: weights 10, 30 and 60
+		// in the current tier sum to 100.
+		int ownedToys = ToyManager.Instance.GetOwnedToysThatAppearInTheMachine(PlayerManager.Instance.GetCurrentMachine());
+		bool puzzlesCompleted = PlayerManager.Instance.AreAllPuzzleCompletedForMachine(null);
+		if (contentWeightActualMachine == 0 || PlayerManager.Instance.GetCurrentMachine() != currentMachine
+			|| ownedToys != currentOwnedToys || puzzlesCompleted != currentPuzzlesCompleted)
 		{
 			contentWeightActualMachine = GetContentForActualMachine().Sum(x => x.weight);
 			currentMachine = PlayerManager.Instance.GetCurrentMachine();
+			currentOwnedToys = ownedToys;
+			currentPuzzlesCompleted = puzzlesCompleted;
 		}
 
 		return (contentWeightActualMachine);

@@ -141,6 +141,26 @@ public class ClawMachineTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
+	// With world 1's puzzle done, hatching the 6th toy moves the machine to its 6-toy tier (only eggs here): the next refill
+	// draws from that tier by its own weights.
+	[Fact]
+	public void TheToyThatReachesTheNextTier_RefillsTheMachineFromThatTier()
+	{
+		string resources = WithWorld1Content(row => { if ((int)row["amountOfToys"] == 6 && (string)row["entityType"] != "EGG") row["weight"] = 0; });
+		string data = WithProfile("\"eggsOpened\":999,\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\",\"TOY_004\",\"TOY_005\"],"
+			+ "\"piecesIndexesPerPuzzle\":{\"PUZZLE_0001\":[0,1,2,3]},\"elementsInSlot\":[{\"time\":\"2020-01-01T00:00:00\",\"element\":\"EGG_001\",\"index\":0},null,null],"
+			+ Machine(("Coin", "COIN_01", 0.6f)));
+
+		string output = TheStart.RunWithResources(data, resources, Input("wait 3s", "tap ItemController.OnItemTap", "wait 1s",
+			"tap CollectEggController.HidePopup", "wait 1s", ResetWithGems));
+
+		string refilled = TheStart.Screens(output)[0];
+		Assert.Contains("[analytics] TOY_6_UNLOCKED", output);
+		Assert.True(ItemsInMachine(refilled) >= 8);
+		Assert.Equal(ItemsInMachine(refilled), Regex.Matches(refilled, "/Egg_00[12]\\(Clone\\) \\[ViewController, AddRigidBodyBehaviour").Count);
+		Assert.DoesNotContain("[exception]", output);
+	}
+
 	// Tutorial: a new player closes the story, moves the lever, grabs the first egg, opens it when it hatches, grabs the
 	// second egg, speeds it up with the 10 coins and opens it: the tutorial is done, the menu shows and the machine refills.
 	[Fact]
