@@ -112,7 +112,7 @@ public class Toy : BaseDAO
             FetchToysPerMachine();
         }
 
-        return toysPerMachine[ machineId ].Where( x => x.checklist == 0 ).ToList();
+        return GetAllToysPerMachine( machineId ).Where( x => x.checklist == 0 ).ToList();
     }
 
 }

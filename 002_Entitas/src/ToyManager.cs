@@ -42,6 +42,10 @@ public class ToyManager : Singleton<ToyManager>
     /// <returns></returns>
     public List<Toy> GetAllChecklistToys(string machineId = null)
     {
+        if (machineId == null)
+        {
+            machineId = PlayerManager.Instance.GetCurrentMachine();
+        }
         RefreshCaches(machineId);
         return GetAllChecklistToysCached.ToList();
     }
