@@ -313,6 +313,7 @@ public class CollectEggController : PopupBaseController
             else
             {
                 ToggleVisibility();
+                this.rgc.SetStars(toy.rarity);
                 toyImageController.Init(toy);
                 modalContainer.FillModal(toy.name, toy.description);
 
