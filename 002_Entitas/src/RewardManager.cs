@@ -169,7 +169,7 @@ public class RewardManager : Singleton<RewardManager>
                     break;
                 case "GEMS":
                 case "GEM":
-                    Gem gem = Singleton<DAO>.Instance.data.Items.Gem.FirstOrDefault(x => x.id == reward.itemId);
+                    Gem gem = new Gem(Singleton<DAO>.Instance.data.Items.Gem.FirstOrDefault(x => x.id == reward.itemId));
                     gem.gemsAmount = gem.gemsAmount * reward.quantity;
                     Singleton<PlayerManager>.Instance.GiveGems(gem.gemsAmount, true, false);
                     break;
@@ -283,6 +283,7 @@ public class RewardManager : Singleton<RewardManager>
                         Gem gem = Singleton<DAO>.Instance.data.Items.Gem.FirstOrDefault(x => x.id == reward.itemId);
 						int oldValue = gem.gemsAmount;
                         int newvalue = gem.gemsAmount * reward.quantity;
+                        gem.gemsAmount = newvalue;
                         puggc.Init(gem);
                         gem.gemsAmount /= reward.quantity;
                         Singleton<PlayerManager>.Instance.GiveGems(newvalue, false, true);

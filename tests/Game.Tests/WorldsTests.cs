@@ -58,6 +58,27 @@ public class WorldsTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
+	// Candy Coast's prize as two gem rows (2 and 3 gems): both are paid once, and the first popup shows its own 2.
+	[Fact]
+	public void UnlockPrizeOfTwoGemRows_PaysEachOnce()
+	{
+		string resources = TheStart.CopyOfResources();
+		string model = Path.Combine(resources, "metadata", "theClaw.json");
+		File.WriteAllText(model, File.ReadAllText(model)
+			.Replace("{\"rewardId\":\"REWARD_UNLOCK_WORLD2\",\"type\":\"GEMS\",\"itemId\":\"GEM_01\",\"weight\":1,\"quantity\":5}",
+				"{\"rewardId\":\"REWARD_UNLOCK_WORLD2\",\"type\":\"GEMS\",\"itemId\":\"GEM_01\",\"weight\":1,\"quantity\":2}")
+			.Replace("{\"rewardId\":\"REWARD_UNLOCK_WORLD2\",\"type\":\"INGAMECURRENCY\",\"itemId\":\"tickets\",\"weight\":1,\"quantity\":2}",
+				"{\"rewardId\":\"REWARD_UNLOCK_WORLD2\",\"type\":\"GEMS\",\"itemId\":\"GEM_01\",\"weight\":1,\"quantity\":3}"));
+		string data = WithProfile("\"premiumCurrency\":50,\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\",\"TOY_004\"],\"machineUnlockedPrizeRedeemed\":[\"MACHINE_0001\"]");
+
+		string output = TheStart.RunWithResources(data, resources, "wait 3s", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s",
+			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.OnUnlockButtonPressed", "wait 4s", "screen");
+
+		Assert.Contains("PopupGetGem/popup/text [Text] \"2\"", Screen(output, 1));
+		Assert.Contains("premiumCurrency [Text] \"55\"", Screen(output, 1));
+		Assert.DoesNotContain("[exception]", output);
+	}
+
 	// Gems open Candy Coast from its "can be unlocked" sign; the next world, dearer than the gems left, is refused and the store opens instead.
 	[Fact]
 	public void UnlockWithGems_OpensTheWorldAndRefusesWithoutEnoughGems()
