@@ -258,7 +258,9 @@ public class RewardManager : Singleton<RewardManager>
         Action thisAction = null;
 
         foreach (Reward reward in rewards) {
+            thisAction = null;
             switch (reward.type) {
+                case "COIN":
                 case "COINS":
                     thisAction = new Action(() =>
                     {
@@ -277,6 +279,7 @@ public class RewardManager : Singleton<RewardManager>
                         }
                     });
 					break;
+                case "GEM":
                 case "GEMS":
                     thisAction = new Action(() =>
                     {
