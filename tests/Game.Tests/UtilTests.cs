@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 public class UtilTests
@@ -12,5 +13,13 @@ public class UtilTests
 	public void FormatTime_ShowsTheLargestUnitsWithABlinkingSeparator(int seconds, string expected)
 	{
 		Assert.Equal(expected, Util.FormatTime(seconds));
+	}
+
+	// A chance in percent: 0 never succeeds, 100 always does.
+	[Fact]
+	public void ChanceCheck_ZeroNeverSucceeds_AHundredAlwaysDoes()
+	{
+		Assert.DoesNotContain(true, Enumerable.Range(0, 2000).Select(_ => Jalvinix.Common.Utils.IsChanceSuccess(0)));
+		Assert.DoesNotContain(false, Enumerable.Range(0, 2000).Select(_ => Jalvinix.Common.Utils.IsChanceSuccess(100)));
 	}
 }

@@ -255,7 +255,7 @@ namespace Jalvinix.Common
 		{
 			successValue = (int)Mathf.Clamp(successValue, 0f, 100f);
 			int result = rand.Next(0, 100);
-			return  result <= successValue;
+			return  result < successValue;
 		}
 
 		public static bool IsAnimatorPlaying(this Animator animator, int layerIndex = 0)
