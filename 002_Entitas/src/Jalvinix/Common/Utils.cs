@@ -31,7 +31,7 @@ namespace Jalvinix.Common
 						line = sr.ReadLine();
 
 						if (line != null)
-							sb.Append(line);
+							sb.AppendLine(line);
 					}
 					while (line != null);
 					sr.Close();
