@@ -31,7 +31,7 @@ namespace Jalvinix.Common
 						line = sr.ReadLine();
 
 						if (line != null)
-							sb.Append(line);
+							sb.AppendLine(line);
 					}
 					while (line != null);
 					sr.Close();
@@ -255,7 +255,7 @@ namespace Jalvinix.Common
 		{
 			successValue = (int)Mathf.Clamp(successValue, 0f, 100f);
 			int result = rand.Next(0, 100);
-			return  result <= successValue;
+			return  result < successValue;
 		}
 
 		public static bool IsAnimatorPlaying(this Animator animator, int layerIndex = 0)
