@@ -157,13 +157,19 @@ public class WorldsContainerController : MonoBehaviour
         {
             if (directionForGoingOut == IslandMovementDirection.RIGHT)
             {
-                index--;
+                while (index >= 0 && machineIslandsObjects[index] == null)
+                    index--;
                 if (index < 0)
-                    index = 0;
+                {
+                    isAnimating = false;
+                    DoNoMoreIslandsAnimation(IslandMovementDirection.LEFT);
+                    return selectedIndex;
+                }
             }
             else
             {
-                index++;
+                while (index < machineIslandsObjects.Count && machineIslandsObjects[index] == null)
+                    index++;
                 if (index >= machineIslandsObjects.Count)
                 {
                     index = machineIslandsObjects.Count - 1;
@@ -175,6 +181,7 @@ public class WorldsContainerController : MonoBehaviour
 
                 if (index == selectedIndex)
                 {
+                    isAnimating = false;
                     DoNoMoreIslandsAnimation(IslandMovementDirection.RIGHT);
                     return index;
                 }

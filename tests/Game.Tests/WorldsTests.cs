@@ -80,7 +80,8 @@ public class WorldsTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
-	// While Winter Fair's window is open: sticker and countdown, travel there; once it has closed the player is back in Sunny Farm.
+	// While Winter Fair's window is open: sticker and countdown, travel there; once it has closed the player is back in Sunny Farm,
+	// and the world selector, with the last two worlds hidden, stops at Space Station and still goes back.
 	[Fact]
 	public void TimeLimitedWorld_OpenThenClosed()
 	{
@@ -91,7 +92,9 @@ public class WorldsTests
 		string resources = TheStart.CopyOfResources();
 		string model = Path.Combine(resources, "metadata", "theClaw.json");
 		File.WriteAllText(model, File.ReadAllText(model).Replace("\"2030-12-31 23:59:59\"", "\"2026-01-01 00:00:01\""));
-		string closed = TheStart.RunWithResources(data, resources, "wait 3s", "screen");
+		string closed = TheStart.RunWithResources(data, resources, "wait 3s", "screen", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s",
+			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s",
+			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "screen", "tap WorldSelectMachineController.OnLeftButtonPressed", "wait 1s", "screen");
 
 		Assert.Contains("stickerContainer/Machine_0004(Clone) [Text, LocalizeMe] \"Winter Fair\"", Screen(open, 1));
 		Assert.Matches("/Canvas/Buttons/TimeLimitedWorld/timer/countdownTextTMPro \\[TextMeshPro\\] \"\\d+d", Screen(open, 1));
@@ -100,6 +103,8 @@ public class WorldsTests
 		Assert.Contains("/Egg_001(Clone)", Screen(closed, 1));
 		Assert.DoesNotContain("/Egg_005(Clone)", Screen(closed, 1));
 		Assert.DoesNotContain("Winter Fair", closed);
+		Assert.Contains("machineNameText [Text, LocalizeMe] \"Space Station\"", Screen(closed, 2));
+		Assert.Contains("machineNameText [Text, LocalizeMe] \"Candy Coast\"", Screen(closed, 3));
 		Assert.DoesNotContain("[exception]", open + closed);
 	}
 
