@@ -80,7 +80,7 @@ public class ToastTaskProgressController : MonoBehaviour {
     IEnumerator ShowFloatingWorldsNotify(string machineId, int ownedToys, int totalNeededToys) {
 
         yield return new WaitForSeconds(0.1f);
-        while (this.IsToastShowing() || PopupManager.Instance.GetOpenPopupsAmount() > 0 || Util.GetClawbertSpeakObject().isClawbertTalking) {
+        while (floatingNotifyWorldsBehaviour.gameObject.activeSelf || PopupManager.Instance.GetOpenPopupsAmount() > 0 || Util.GetClawbertSpeakObject().isClawbertTalking) {
             yield return null;
         }
 
@@ -91,7 +91,9 @@ public class ToastTaskProgressController : MonoBehaviour {
 
         showingAToast = true;
 
-        machinesProgressToShow.Dequeue();
+        machineId = machinesProgressToShow.Dequeue();
+        ownedToys = PlayerManager.Instance.GetcollectedToys().Count;
+        totalNeededToys = MachineManager.Instance.GetMachine(machineId).toysToUnlockAmount;
 
         floatingNotifyWorldsBehaviour.Init(machineId, ownedToys, totalNeededToys);
 
