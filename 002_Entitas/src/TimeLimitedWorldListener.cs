@@ -83,13 +83,17 @@ public class TimeLimitedWorldListener : MonoBehaviour {
 
 		// Wait until next check
 		double nextCheckTotalSeconds = Singleton<MachineManager>.Instance.GetTotalSecondsToNextTimeLimitedWorld();
-		// Zero or negative seconds skip the wait.
+		// Zero or negative seconds wait one frame only, so the next pass does not start inside this one.
 		if (nextCheckTotalSeconds > 0)
 		{
 			yield return new WaitForSeconds((float) nextCheckTotalSeconds);
 		}
+		else
+		{
+			yield return null;
+		}
 
-		CheckForTimeLimitedWorlds ();
+		StartCoroutine(CheckForTimeLimitedWorlds());
 	}
 
 	// Notify a single machine if it's LIVE.
