@@ -74,26 +74,26 @@ public class LocalNotificationManager : Singleton<LocalNotificationManager> {
 					);
 				}
 			}
+		}
 
-			if (indexNotifications > 0) {
-				eggNotification = eggNotifications[rnd.Next(eggNotifications.Count)];
-				CreateLocalNotification (
-					NotificationManager.NotificationsType.EGG_TIMER, 
-					LocalizationManager.Instance.GetLocalizationText(eggNotification.title), 
-					LocalizationManager.Instance.GetLocalizationText(eggNotification.message), 
-					totlaEggTime.Add(Utils.GetTimeSpan(12, "h")).TotalSeconds,
-					indexNotifications
-				);
+		if (indexNotifications > 0) {
+			eggNotification = eggNotifications[rnd.Next(eggNotifications.Count)];
+			CreateLocalNotification (
+				NotificationManager.NotificationsType.EGG_TIMER, 
+				LocalizationManager.Instance.GetLocalizationText(eggNotification.title), 
+				LocalizationManager.Instance.GetLocalizationText(eggNotification.message), 
+				totlaEggTime.Add(Utils.GetTimeSpan(12, "h")).TotalSeconds,
+				indexNotifications
+			);
 
-				eggNotification = eggNotifications[rnd.Next(eggNotifications.Count)];
-				CreateLocalNotification (
-					NotificationManager.NotificationsType.EGG_TIMER,
-					LocalizationManager.Instance.GetLocalizationText(eggNotification.title), 
-					LocalizationManager.Instance.GetLocalizationText(eggNotification.message), 
-					totlaEggTime.Add(Utils.GetTimeSpan(24, "h")).TotalSeconds,
-					indexNotifications
-				);
-			}
+			eggNotification = eggNotifications[rnd.Next(eggNotifications.Count)];
+			CreateLocalNotification (
+				NotificationManager.NotificationsType.EGG_TIMER,
+				LocalizationManager.Instance.GetLocalizationText(eggNotification.title), 
+				LocalizationManager.Instance.GetLocalizationText(eggNotification.message), 
+				totlaEggTime.Add(Utils.GetTimeSpan(24, "h")).TotalSeconds,
+				indexNotifications
+			);
 		}
 	}
 

@@ -61,16 +61,18 @@ public class SettingsTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
-	// Local notifications: leaving with an egg hatching and a free slot schedules every kind; coming back cancels them.
+	// Local notifications: leaving with two eggs hatching and a free slot schedules every kind (an egg reminder for each egg,
+	// and the 12h and 24h reminders once); coming back cancels them.
 	[Fact]
 	public void LeavingTheApp_SchedulesNotifications_ComingBackCancelsThem()
 	{
-		string hatchAt = DateTime.Now.AddMinutes(30).ToString("s");
-		string output = TheStart.Run(DataWithProfile(",\"freeSlotsAmount\":2,\"elementsInSlot\":[{\"time\":\"" + hatchAt + "\",\"element\":\"EGG_001\",\"index\":0},null,null]"),
-			"wait 3s", "pause", "resume");
+		string hatchAt = DateTime.Now.AddMinutes(30).ToString("s"), secondAt = DateTime.Now.AddMinutes(60).ToString("s");
+		string output = TheStart.Run(DataWithProfile(",\"freeSlotsAmount\":3,\"elementsInSlot\":[{\"time\":\"" + hatchAt + "\",\"element\":\"EGG_001\",\"index\":0},"
+			+ "{\"time\":\"" + secondAt + "\",\"element\":\"EGG_001\",\"index\":1},null]"), "wait 3s", "pause", "resume");
 
 		string paused = After(output, "pause");
 		Assert.Matches("scheduled EGG_TIMER \"[^\"]+\" in 17\\d\\ds", paused);
+		Assert.Equal(4, Regex.Matches(paused, "scheduled EGG_TIMER").Count);
 		Assert.Contains("scheduled MACHINE_RESET", paused);
 		Assert.Contains("scheduled RETENTION \"We miss you!\" in 86400s", paused);
 		Assert.Contains("scheduled RETENTION \"New daily tasks\"", paused);
