@@ -83,7 +83,7 @@ public class SplashSceneLoader : MonoBehaviour
         }
         yield return null;
         op.allowSceneActivation = true;
-        while (!op.allowSceneActivation)
+        while (!op.isDone)
         {
             progressBar.fillAmount = op.progress;
             yield return null;
