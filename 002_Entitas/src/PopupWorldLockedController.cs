@@ -69,7 +69,7 @@ public class PopupWorldLockedController : PopupBaseController {
             int indexOfMachine = MachineManager.Instance.GetAllMachines(false).IndexOf(this.machine);
             concatenatedString = concatenatedString.Replace("<prior world>", LocalizationManager.Instance.GetLocalizationText(MachineManager.Instance.GetAllMachines(false)[indexOfMachine - 1].machineName));
             this.description.text = concatenatedString;
-        } else {
+        } else if(gemsPrice >= 0) {
             this.gotchaButton.SetActive(false);
             this.buyWithGemsButton.SetActive(true);
         }

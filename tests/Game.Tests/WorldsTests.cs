@@ -126,6 +126,24 @@ public class WorldsTests
 		Assert.DoesNotContain("[exception]", open + closed);
 	}
 
+	// A world with no gem price (a negative one in the data model) offers only the "gotcha", not a purchase.
+	[Fact]
+	public void WorldWithoutGemPrice_OffersNoPurchase()
+	{
+		string resources = TheStart.CopyOfResources();
+		string model = Path.Combine(resources, "metadata", "theClaw.json");
+		File.WriteAllText(model, File.ReadAllText(model).Replace("\"gemsUnlockAmount\":25,", "\"gemsUnlockAmount\":-1,"));
+
+		string output = TheStart.RunWithResources(WithProfile("\"premiumCurrency\":0,\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\",\"TOY_004\"]"), resources,
+			"wait 3s", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s", "tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s",
+			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.GoToSelectedWorld", "wait 1s", "screen");
+
+		Assert.Contains("machineNameText [Text, LocalizeMe] \"Space Station\"", Screen(output, 1));
+		Assert.Contains("PopupWorldLocked/popup/gotchaButton [Button]", Screen(output, 1));
+		Assert.DoesNotContain("PopupWorldLocked/popup/buyWithGemsButton", Screen(output, 1));
+		Assert.DoesNotContain("[exception]", output);
+	}
+
 	// A world whose window has not started yet is no place to be: the profile goes back to Sunny Farm and no world button shows.
 	[Fact]
 	public void WorldNotOpenYet_SendsTheProfileBack()
