@@ -30,7 +30,7 @@ public class LimitedOfferController : MonoBehaviour
             //Wait until ready to show active button
             var endDate = timer.Value;
 
-            var time = (endDate - UnbiasedTime.Instance.Now()).TotalSeconds;
+            var time = (endDate - UnbiasedTime.Instance.Now()).TotalSeconds - TimeSpan.FromDays(1).TotalSeconds;
             if ((endDate - UnbiasedTime.Instance.Now()).TotalSeconds > TimeSpan.FromDays(1).TotalSeconds)
             {
                 timerToActivate.StartCountdown(UnbiasedTime.Instance.Now().AddSeconds(time));

@@ -63,6 +63,18 @@ public class StoreTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
+	// Starter pack: with more than a day left to the offer's end (limitedOfferTime early today), the button waits for the
+	// offer's last day, which starts at the next midnight, less than a day away.
+	[Fact]
+	public void StarterPack_BeforeItsLastDay_CountsDownToThatDay()
+	{
+		string fields = ",\"limitedOfferTime\":\"" + DateTime.Now.Date.AddSeconds(30).ToString("yyyy-MM-ddTHH:mm:ss") + "\"";
+		string output = TheStart.Run(NewProfile(500, 50, fields), "wait 3s", "screen");
+
+		Assert.Matches("LimitedOffer/timerToActivate/countdownTextTMPro \\[TextMeshPro\\] \"((1?\\d|2[0-3])h|\\d\\d:)", output);
+		Assert.DoesNotContain("[exception]", output);
+	}
+
 	// Hat selector: the chicken hat bought with coins and equipped (the claw swaps), the top hat bought with gems, the crown's
 	// real-money purchase answers unpaid; the top hat then worn from the shelf (also on the next start).
 	[Fact]
