@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using Entitas;
+using Entitas.Unity.VisualDebugging;
 using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 // The claw machine's ECS systems the rounds rest on, run on their own contexts.
@@ -29,6 +32,29 @@ public class EcsTests
 		Assert.False(contexts.game.HasEntity(item));
 		Assert.False(contexts.pools.HasEntity(pooled));
 		Assert.True(contexts.game.HasEntity(kept));
+	}
+
+	// A context observer's scene object without an observer (as in the editor before Init) removes itself on its next
+	// Update, without an exception.
+	[Fact]
+	public void ContextObserverBehaviour_WithoutObserver_RemovesItsObjectQuietly()
+	{
+		var log = new List<string>();
+		Host.Logged += log.Add;
+		try
+		{
+			var go = new GameObject("observer");
+			go.AddComponent<ContextObserverBehaviour>();
+			Host.RunFrames(2);
+
+			Assert.True(go == null);
+			Assert.DoesNotContain(log, line => line.StartsWith("[exception]"));
+		}
+		finally
+		{
+			Host.Logged -= log.Add;
+			Host.Reset();
+		}
 	}
 
 	// ClawMovementSystem: a held touch right of the lever moves the claw right (+1), left of it left (-1).

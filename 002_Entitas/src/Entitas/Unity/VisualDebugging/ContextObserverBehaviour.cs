@@ -34,7 +34,9 @@ namespace Entitas.Unity.VisualDebugging {
         }
 
         void OnDestroy() {
-            _contextObserver.Deactivate();
+            if (_contextObserver != null) {
+                _contextObserver.Deactivate();
+            }
         }
     }
 
