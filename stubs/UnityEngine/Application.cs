@@ -30,6 +30,8 @@ namespace UnityEngine
 		// The base of the build's version text (Bow3Version.version "0.2.2(5)").
 		public static string version => "0.2.2";
 		public static RuntimePlatform platform => RuntimePlatform.Android;
+		// The start is always the player in play mode.
+		public static bool isPlaying => true;
 		public static int targetFrameRate { get; set; } = -1;
 		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
 		public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL " + url);
