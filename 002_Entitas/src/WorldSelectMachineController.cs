@@ -471,7 +471,7 @@ public class WorldSelectMachineController : MonoBehaviour {
     /// </summary>
     private void ChangeMachineNameInPaper( string machineId ) {
 
-        float previousYscale = -1.0f;
+        float previousYscale = 1.0f;
 
         Sequence s = DOTween.Sequence();
         s.SetLoops( 1 );
