@@ -101,7 +101,7 @@ public class UnifiedSplashScreen : MonoBehaviour {
             yield return null;
         }
 
-        if (GameTitleDuration - Time.timeSinceLevelLoad < 1f) {
+        if (Time.timeSinceLevelLoad - GameTitleDuration < 1f) {
             yield return new WaitForSeconds(0.6f);
         }
 
