@@ -45,6 +45,8 @@ public class WorldBackgroundsController : MonoBehaviour {
         if (this.backgroundsByMachineId.ContainsKey(machineId)) {
             this.backgroundsByMachineId[machineId].DoTransition(true);
             this.previousMachineId = machineId;
+        } else {
+            this.previousMachineId = null;
         }
     }
 }
