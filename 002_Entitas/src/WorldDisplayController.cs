@@ -64,6 +64,8 @@ public class WorldDisplayController : MonoBehaviour
         sequence.AppendCallback(() =>
         {
             DisplayWorld(true);
+            applyShader.HasShader(false);
+            applyShader.Remove();
             confetti.SetActive(true);
             AudioManager.Instance.PlaySfx("EggHatching");
             AudioManager.Instance.EaseMusicPlayback();
@@ -71,9 +73,6 @@ public class WorldDisplayController : MonoBehaviour
 
         var tweenerFade2 = flashImage.DOFade(0, 1.3f);
         sequence.Append(tweenerFade2);
-
-        applyShader.HasShader(false);
-        applyShader.Remove();
 
         sequence.AppendInterval(.6f);
 
