@@ -79,6 +79,24 @@ public class WorldsTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
+	// Two toys in a row: the 3rd toy's toast, then the 4th toy's, which came while the first showed, with its own progress
+	// (the daily tasks assigned are none that hatching moves, so no task toast comes between).
+	[Fact]
+	public void ToastsInARow_EachShowsItsOwnProgress()
+	{
+		string egg = "{\"time\":\"2020-01-01T00:00:00\",\"element\":\"EGG_001\",\"index\":";
+		string data = WithProfile("\"eggsOpened\":999,\"collectedToys\":[\"TOY_001\",\"TOY_002\"],\"piecesIndexesPerPuzzle\":{\"PUZZLE_0001\":[0]},"
+			+ "\"timeToResetDailyTasks\":\"2099-01-01T00:00:00\",\"dailyTasksAssigned\":{\"TASK_COMPLETED_TASK_3\":{\"id\":\"TASK_COMPLETED_TASK_3\",\"taskType\":\"COMPLETED_TASK\",\"taskAmount\":3}},"
+			+ "\"freeSlotsAmount\":2,\"elementsInSlot\":[" + egg + "0}," + egg + "1},null]");
+
+		string output = TheStart.Run(data, "wait 3s", "tap ItemController.OnItemTap", "wait 1s", "tap CollectEggController.HidePopup", "wait 1s", "screen",
+			"tap ItemController.OnItemTap", "wait 1s", "tap CollectEggController.HidePopup", "wait 2s", "screen");
+
+		Assert.Contains("floatingNotifyWorldsBehaviour/amountText [Text] \"3 / 4\"", Screen(output, 1));
+		Assert.Contains("floatingNotifyWorldsBehaviour/unlockedText [Text] \"Candy Coast is open!\"", Screen(output, 2));
+		Assert.DoesNotContain("[exception]", output);
+	}
+
 	// Gems open Candy Coast from its "can be unlocked" sign; the next world, dearer than the gems left, is refused and the store opens instead.
 	[Fact]
 	public void UnlockWithGems_OpensTheWorldAndRefusesWithoutEnoughGems()
@@ -101,7 +119,8 @@ public class WorldsTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
-	// While Winter Fair's window is open: sticker and countdown, travel there; once it has closed the player is back in Sunny Farm.
+	// While Winter Fair's window is open: sticker and countdown, travel there; once it has closed the player is back in Sunny Farm,
+	// and the world selector, with the last two worlds hidden, stops at Space Station and still goes back.
 	[Fact]
 	public void TimeLimitedWorld_OpenThenClosed()
 	{
@@ -112,7 +131,9 @@ public class WorldsTests
 		string resources = TheStart.CopyOfResources();
 		string model = Path.Combine(resources, "metadata", "theClaw.json");
 		File.WriteAllText(model, File.ReadAllText(model).Replace("\"2030-12-31 23:59:59\"", "\"2026-01-01 00:00:01\""));
-		string closed = TheStart.RunWithResources(data, resources, "wait 3s", "screen");
+		string closed = TheStart.RunWithResources(data, resources, "wait 3s", "screen", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s",
+			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s",
+			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "screen", "tap WorldSelectMachineController.OnLeftButtonPressed", "wait 1s", "screen");
 
 		Assert.Contains("stickerContainer/Machine_0004(Clone) [Text, LocalizeMe] \"Winter Fair\"", Screen(open, 1));
 		Assert.Matches("/Canvas/Buttons/TimeLimitedWorld/timer/countdownTextTMPro \\[TextMeshPro\\] \"\\d+d", Screen(open, 1));
@@ -121,7 +142,27 @@ public class WorldsTests
 		Assert.Contains("/Egg_001(Clone)", Screen(closed, 1));
 		Assert.DoesNotContain("/Egg_005(Clone)", Screen(closed, 1));
 		Assert.DoesNotContain("Winter Fair", closed);
+		Assert.Contains("machineNameText [Text, LocalizeMe] \"Space Station\"", Screen(closed, 2));
+		Assert.Contains("machineNameText [Text, LocalizeMe] \"Candy Coast\"", Screen(closed, 3));
 		Assert.DoesNotContain("[exception]", open + closed);
+	}
+
+	// A world with no gem price (a negative one in the data model) offers only the "gotcha", not a purchase.
+	[Fact]
+	public void WorldWithoutGemPrice_OffersNoPurchase()
+	{
+		string resources = TheStart.CopyOfResources();
+		string model = Path.Combine(resources, "metadata", "theClaw.json");
+		File.WriteAllText(model, File.ReadAllText(model).Replace("\"gemsUnlockAmount\":25,", "\"gemsUnlockAmount\":-1,"));
+
+		string output = TheStart.RunWithResources(WithProfile("\"premiumCurrency\":0,\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\",\"TOY_004\"]"), resources,
+			"wait 3s", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s", "tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s",
+			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.GoToSelectedWorld", "wait 1s", "screen");
+
+		Assert.Contains("machineNameText [Text, LocalizeMe] \"Space Station\"", Screen(output, 1));
+		Assert.Contains("PopupWorldLocked/popup/gotchaButton [Button]", Screen(output, 1));
+		Assert.DoesNotContain("PopupWorldLocked/popup/buyWithGemsButton", Screen(output, 1));
+		Assert.DoesNotContain("[exception]", output);
 	}
 
 	// A world whose window has not started yet is no place to be: the profile goes back to Sunny Farm and no world button shows.
