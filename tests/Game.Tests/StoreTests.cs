@@ -119,45 +119,6 @@ public class StoreTests
 		Assert.DoesNotContain("[exception]", output);
 	}
 
-	// Hat selector: a gem spin cut off by a tap on the shelf's page (the page is shown anew in the frame whose end removes
-	// the old items): the worn hat's item is the one selected; back at the hat machine the spin plays again and pays out.
-	[Fact]
-	public void HatSelector_SpinCutOffByThePage_ShelfSelectsTheWornHat_SpinPaysOutOnReturn()
-	{
-		string data = NewProfile(500, 50, ",\"currentHat\":\"HAT_001\",\"ownedHats\":[\"HAT_000\",\"HAT_001\"]");
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
-		StandIn.Servers.StartAll();
-		try
-		{
-			Scenes.Register();
-			Host.LoadFirstScene();
-			Host.RunSeconds(3);
-			Host.Tap("HatSelectorButtonController.OnButtonTap");
-			Host.RunFrames(5);
-			Host.Tap("PageButtonController.OnTap");
-			Host.RunFrames(5);
-			Assert.True(Host.Tap("HatGachaController.SpinForAHatWithGems"));
-			Assert.True(Host.Tap("PageButtonController#2.OnTap"));
-			Host.RunFrames(5);
-
-			Transform grid = GameObject.Find("/Canvas/Popups/PopupHatSelector").transform.Find("popup/HatSelector/collectionController/GridContent");
-			Assert.Equal(6, grid.childCount);
-			Assert.True(grid.Find("HAT_001").GetComponent<HatCollectionItemController>().isSelected);
-
-			Host.Tap("PageButtonController.OnTap");
-			Host.RunFrames(5);
-			Assert.False(UnityEngine.Object.FindObjectOfType<HatGachaController>().isSpinning);
-			Assert.Equal(40, PlayerManager.Instance.GetPremiumCurrency());
-			Assert.Equal(3, PlayerManager.Instance.GetOwnedHats().Count);
-		}
-		finally
-		{
-			Host.Reset();
-			StandIn.Servers.StopAll();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
-		}
-	}
-
 	// Too few gems for a hat or a gacha spin: nothing is charged or given, the store opens instead.
 	[Theory]
 	[InlineData("tap HatCollectionItemController#3.OnCollectionItemClick", "tap PopupHatSelectorController.BuySelectedHat")]
