@@ -80,16 +80,21 @@ public class WorldsTests
 	}
 
 	// Two toys in a row: the 3rd toy's toast, then the 4th toy's, which came while the first showed, with its own progress
-	// (the daily tasks assigned are none that hatching moves, so no task toast comes between).
+	// (the daily tasks assigned are none that hatching moves, so no task toast comes between; the eggs' new-toy chance is
+	// made sure at 2 and 3 toys owned).
 	[Fact]
 	public void ToastsInARow_EachShowsItsOwnProgress()
 	{
+		string resources = TheStart.CopyOfResources();
+		string model = Path.Combine(resources, "metadata", "theClaw.json");
+		File.WriteAllText(model, Regex.Replace(File.ReadAllText(model),
+			"(\\{\"eggContentId\":\"EGG_CONTENT_0001\",\"amountOfToys\":[23],\"probability\":)\\d+", "${1}100"));
 		string egg = "{\"time\":\"2020-01-01T00:00:00\",\"element\":\"EGG_001\",\"index\":";
 		string data = WithProfile("\"eggsOpened\":999,\"collectedToys\":[\"TOY_001\",\"TOY_002\"],\"piecesIndexesPerPuzzle\":{\"PUZZLE_0001\":[0]},"
 			+ "\"timeToResetDailyTasks\":\"2099-01-01T00:00:00\",\"dailyTasksAssigned\":{\"TASK_COMPLETED_TASK_3\":{\"id\":\"TASK_COMPLETED_TASK_3\",\"taskType\":\"COMPLETED_TASK\",\"taskAmount\":3}},"
 			+ "\"freeSlotsAmount\":2,\"elementsInSlot\":[" + egg + "0}," + egg + "1},null]");
 
-		string output = TheStart.Run(data, "wait 3s", "tap ItemController.OnItemTap", "wait 1s", "tap CollectEggController.HidePopup", "wait 1s", "screen",
+		string output = TheStart.RunWithResources(data, resources, "wait 3s", "tap ItemController.OnItemTap", "wait 1s", "tap CollectEggController.HidePopup", "wait 1s", "screen",
 			"tap ItemController.OnItemTap", "wait 1s", "tap CollectEggController.HidePopup", "wait 2s", "screen");
 
 		Assert.Contains("floatingNotifyWorldsBehaviour/amountText [Text] \"3 / 4\"", Screen(output, 1));
