@@ -119,12 +119,12 @@ public class ClawMachineTests
 	// A copy of the data in which each of world 1's content rows is changed by this.
 	static string WithWorld1Content(Action<JToken> change)
 	{
-		string resources = TheStart.CopyOfResources();
-		string file = Path.Combine(resources, "metadata", "theClaw.json");
-		JObject model = JObject.Parse(File.ReadAllText(file));
-		foreach (JToken row in model["Areas"]["ContentData"].Where(r => (string)r["id"] == "CONTENT_0001")) change(row);
-		File.WriteAllText(file, model.ToString());
-		return resources;
+		return TheStart.CopyOfResources(text =>
+		{
+			JObject model = JObject.Parse(text);
+			foreach (JToken row in model["Areas"]["ContentData"].Where(r => (string)r["id"] == "CONTENT_0001")) change(row);
+			return model.ToString();
+		});
 	}
 
 	static readonly string[] ResetWithGems = { "tap ResetMachineButtonController.OnButtonTap", "tap PopupResetMachineController.ChargeGemsAndResetTheMachine", "wait 4s", "screen" };

@@ -29,13 +29,13 @@ public class DailyRewardsTests
 	// A copy of the data in which these rewards only ever give the one type (the other rows weigh 0).
 	internal static string RewardsOnly(string type, params string[] rewardIds)
 	{
-		string resources = TheStart.CopyOfResources();
-		string file = Path.Combine(resources, "metadata", "theClaw.json");
-		JObject model = JObject.Parse(File.ReadAllText(file));
-		foreach (JToken row in model["Rewards"]["Reward"])
-			if (rewardIds.Contains((string)row["rewardId"]) && (string)row["type"] != type) row["weight"] = 0;
-		File.WriteAllText(file, model.ToString());
-		return resources;
+		return TheStart.CopyOfResources(text =>
+		{
+			JObject model = JObject.Parse(text);
+			foreach (JToken row in model["Rewards"]["Reward"])
+				if (rewardIds.Contains((string)row["rewardId"]) && (string)row["type"] != type) row["weight"] = 0;
+			return model.ToString();
+		});
 	}
 
 	internal static int Shown(string screen, string label) => int.Parse(Regex.Matches(screen, label + " \\[Text\\] \"(\\d+)\"").Last().Groups[1].Value);

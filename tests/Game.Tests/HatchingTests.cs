@@ -10,15 +10,9 @@ public class HatchingTests
 	static string WithProfile(string fields) => TheStart.PastTheTutorial("\"coins\":10,\"premiumCurrency\":0,\"eggsOpened\":10," + fields);
 
 	// The data model with this EggTime row of MACHINE_0001 changed (speed-up cost, fixed hatching time or a range).
-	static string WithEggTime(string rarity, int speedUpCost, int seconds, int maxSeconds = 0)
-	{
-		string resources = TheStart.CopyOfResources();
-		string model = Path.Combine(resources, "metadata", "theClaw.json");
-		File.WriteAllText(model, Regex.Replace(File.ReadAllText(model),
-			"\\{\"toysUnlockedAmount\":0,\"rarity\":\"" + rarity + "\",\"coinsSpeedUpCost\":\\d+,\"machineId\":\"MACHINE_0001\",\"timeMin\":\\d+,\"timeMax\":\\d+\\}",
-			"{\"toysUnlockedAmount\":0,\"rarity\":\"" + rarity + "\",\"coinsSpeedUpCost\":" + speedUpCost + ",\"machineId\":\"MACHINE_0001\",\"timeMin\":" + seconds + ",\"timeMax\":" + Math.Max(seconds, maxSeconds) + "}"));
-		return resources;
-	}
+	static string WithEggTime(string model, string rarity, int speedUpCost, int seconds, int maxSeconds = 0) => Regex.Replace(model,
+		"\\{\"toysUnlockedAmount\":0,\"rarity\":\"" + rarity + "\",\"coinsSpeedUpCost\":\\d+,\"machineId\":\"MACHINE_0001\",\"timeMin\":\\d+,\"timeMax\":\\d+\\}",
+		"{\"toysUnlockedAmount\":0,\"rarity\":\"" + rarity + "\",\"coinsSpeedUpCost\":" + speedUpCost + ",\"machineId\":\"MACHINE_0001\",\"timeMin\":" + seconds + ",\"timeMax\":" + Math.Max(seconds, maxSeconds) + "}");
 
 	static string After(string output, string input) => output.Substring(output.LastIndexOf("> " + input));
 
@@ -30,7 +24,7 @@ public class HatchingTests
 	[Fact]
 	public void EggOpensAfterWaiting_AndTheOtherEggComesBackOnTheNextStart()
 	{
-		string resources = WithEggTime("COMMON", 10, 2);
+		string resources = TheStart.CopyOfResources(model => WithEggTime(model, "COMMON", 10, 2));
 		string data = WithProfile("\"freeSlotsAmount\":2,\"elementsInSlot\":[{\"element\":\"EGG_001\",\"index\":0},{\"element\":\"EGG_002\",\"index\":1},null]");
 
 		string first = TheStart.RunWithResources(data, resources, "wait 1s", "screen", "wait 3s", "tap ItemController.OnItemTap", "wait 1s", "screen");
@@ -51,9 +45,7 @@ public class HatchingTests
 	[Fact]
 	public void EggsOfTwoWorlds_KeepTheirOwnTiers_AndEachEggRollsItsOwnTime()
 	{
-		string resources = WithEggTime("COMMON", 10, 100, 3000);
-		string model = Path.Combine(resources, "metadata", "theClaw.json");
-		File.WriteAllText(model, File.ReadAllText(model).Replace("{\"toysUnlockedAmount\":5,\"rarity\":\"COMMON\",\"coinsSpeedUpCost\":40,\"machineId\":\"MACHINE_0002\"",
+		string resources = TheStart.CopyOfResources(model => WithEggTime(model, "COMMON", 10, 100, 3000).Replace("{\"toysUnlockedAmount\":5,\"rarity\":\"COMMON\",\"coinsSpeedUpCost\":40,\"machineId\":\"MACHINE_0002\"",
 			"{\"toysUnlockedAmount\":3,\"rarity\":\"COMMON\",\"coinsSpeedUpCost\":40,\"machineId\":\"MACHINE_0002\""));
 		string data = WithProfile("\"freeSlotsAmount\":3,\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\",\"TOY_004\"],\"elementsInSlot\":["
 			+ "{\"element\":\"EGG_003\",\"index\":0},{\"element\":\"EGG_001\",\"index\":1},{\"element\":\"EGG_001\",\"index\":2}]");
@@ -87,7 +79,7 @@ public class HatchingTests
 	[Fact]
 	public void SpeedUpWithCoins_PaysTheRoundedPriceAndOpensTheEgg()
 	{
-		string resources = WithEggTime("RARE", 95, 600);
+		string resources = TheStart.CopyOfResources(model => WithEggTime(model, "RARE", 95, 600));
 		string data = WithProfile("\"coins\":150,\"elementsInSlot\":[{\"element\":\"EGG_002\",\"index\":0},null,null]");
 
 		string output = TheStart.RunWithResources(data, resources, "wait 3s", "tap ItemController.OnItemTap", "wait 1s", "screen",
@@ -128,9 +120,7 @@ public class HatchingTests
 	[Fact]
 	public void BoostWithTooFewTokens_IsOfferedForGems()
 	{
-		string resources = TheStart.CopyOfResources();
-		string model = Path.Combine(resources, "metadata", "theClaw.json");
-		File.WriteAllText(model, File.ReadAllText(model).Replace("\"currencyName\":\"boost_speedup\",\"currencyCost\":1", "\"currencyName\":\"boost_speedup\",\"currencyCost\":2"));
+		string resources = TheStart.CopyOfResources(model => model.Replace("\"currencyName\":\"boost_speedup\",\"currencyCost\":1", "\"currencyName\":\"boost_speedup\",\"currencyCost\":2"));
 		string data = WithProfile("\"premiumCurrency\":20,\"unlockables\":[\"SPEEDUP\"],\"inGameCurrency\":{\"boost_speedup\":1},"
 			+ "\"elementsInSlot\":[{\"element\":\"EGG_002\",\"index\":0},null,null]");
 

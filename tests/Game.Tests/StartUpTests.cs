@@ -38,9 +38,7 @@ public class StartUpTests
 	[Fact]
 	public void LowDiskSpace_ShowsTheFreeSpacePopupFirst()
 	{
-		string resources = TheStart.CopyOfResources();
-		string model = Path.Combine(resources, "metadata", "theClaw.json");
-		File.WriteAllText(model, File.ReadAllText(model).Replace(
+		string resources = TheStart.CopyOfResources(model => model.Replace(
 			"{\"key\":\"minimum_free_space_disk\",\"value\":\"100\"", "{\"key\":\"minimum_free_space_disk\",\"value\":\"999999999\""));
 
 		string output = TheStart.RunWithResources(TheStart.NewDataFolder(), resources,

@@ -57,8 +57,14 @@ public static class TheStart
 		return data;
 	}
 
-	// A copy of the shipped Resources folder, for a run that needs other data.
-	public static string CopyOfResources() => CopyOf(Path.Combine(AppContext.BaseDirectory, "Resources"), Path.Combine(NewDataFolder(), "Resources"));
+	// A copy of the shipped Resources folder whose data model (metadata/theClaw.json) is changed by edit, for a run that needs other data.
+	public static string CopyOfResources(Func<string, string> edit)
+	{
+		string resources = CopyOf(Path.Combine(AppContext.BaseDirectory, "Resources"), Path.Combine(NewDataFolder(), "Resources"));
+		string model = Path.Combine(resources, "metadata", "theClaw.json");
+		File.WriteAllText(model, edit(File.ReadAllText(model)));
+		return resources;
+	}
 
 	// A copy of a folder (a data folder by default, in a new one), so that two runs can go on from the same state.
 	public static string CopyOf(string from, string to = null)

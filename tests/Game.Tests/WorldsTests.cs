@@ -62,9 +62,7 @@ public class WorldsTests
 	[Fact]
 	public void UnlockPrizeOfTwoGemRows_PaysEachOnce()
 	{
-		string resources = TheStart.CopyOfResources();
-		string model = Path.Combine(resources, "metadata", "theClaw.json");
-		File.WriteAllText(model, File.ReadAllText(model)
+		string resources = TheStart.CopyOfResources(model => model
 			.Replace("{\"rewardId\":\"REWARD_UNLOCK_WORLD2\",\"type\":\"GEMS\",\"itemId\":\"GEM_01\",\"weight\":1,\"quantity\":5}",
 				"{\"rewardId\":\"REWARD_UNLOCK_WORLD2\",\"type\":\"GEMS\",\"itemId\":\"GEM_01\",\"weight\":1,\"quantity\":2}")
 			.Replace("{\"rewardId\":\"REWARD_UNLOCK_WORLD2\",\"type\":\"INGAMECURRENCY\",\"itemId\":\"tickets\",\"weight\":1,\"quantity\":2}",
@@ -85,9 +83,7 @@ public class WorldsTests
 	[Fact]
 	public void ToastsInARow_EachShowsItsOwnProgress()
 	{
-		string resources = TheStart.CopyOfResources();
-		string model = Path.Combine(resources, "metadata", "theClaw.json");
-		File.WriteAllText(model, Regex.Replace(File.ReadAllText(model),
+		string resources = TheStart.CopyOfResources(model => Regex.Replace(model,
 			"(\\{\"eggContentId\":\"EGG_CONTENT_0001\",\"amountOfToys\":[23],\"probability\":)\\d+", "${1}100"));
 		string egg = "{\"time\":\"2020-01-01T00:00:00\",\"element\":\"EGG_001\",\"index\":";
 		string data = WithProfile("\"eggsOpened\":999,\"collectedToys\":[\"TOY_001\",\"TOY_002\"],\"piecesIndexesPerPuzzle\":{\"PUZZLE_0001\":[0]},"
@@ -133,9 +129,7 @@ public class WorldsTests
 		string open = TheStart.Run(data, "wait 3s", "screen", "tap TimeLimitedWorldSelectorButtonController.OnTimeLimitedWorldButtonTap", "wait 3s", "screen",
 			"tap WorldSelectMachineController.OnUnlockButtonPressed", "wait 4s", "tap WorldSelectMachineController.GoToSelectedWorld", "wait 4s", "screen");
 
-		string resources = TheStart.CopyOfResources();
-		string model = Path.Combine(resources, "metadata", "theClaw.json");
-		File.WriteAllText(model, File.ReadAllText(model).Replace("\"2030-12-31 23:59:59\"", "\"2026-01-01 00:00:01\""));
+		string resources = TheStart.CopyOfResources(model => model.Replace("\"2030-12-31 23:59:59\"", "\"2026-01-01 00:00:01\""));
 		string closed = TheStart.RunWithResources(data, resources, "wait 3s", "screen", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s",
 			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s",
 			"tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s", "screen", "tap WorldSelectMachineController.OnLeftButtonPressed", "wait 1s", "screen");
@@ -156,9 +150,7 @@ public class WorldsTests
 	[Fact]
 	public void WorldWithoutGemPrice_OffersNoPurchase()
 	{
-		string resources = TheStart.CopyOfResources();
-		string model = Path.Combine(resources, "metadata", "theClaw.json");
-		File.WriteAllText(model, File.ReadAllText(model).Replace("\"gemsUnlockAmount\":25,", "\"gemsUnlockAmount\":-1,"));
+		string resources = TheStart.CopyOfResources(model => model.Replace("\"gemsUnlockAmount\":25,", "\"gemsUnlockAmount\":-1,"));
 
 		string output = TheStart.RunWithResources(WithProfile("\"premiumCurrency\":0,\"collectedToys\":[\"TOY_001\",\"TOY_002\",\"TOY_003\",\"TOY_004\"]"), resources,
 			"wait 3s", "tap WorldSelectorButtonController.OnButtonTap", "wait 3s", "tap WorldSelectMachineController.OnRightButtonPressed", "wait 1s",
@@ -174,9 +166,7 @@ public class WorldsTests
 	[Fact]
 	public void WorldNotOpenYet_SendsTheProfileBack()
 	{
-		string resources = TheStart.CopyOfResources();
-		string model = Path.Combine(resources, "metadata", "theClaw.json");
-		File.WriteAllText(model, File.ReadAllText(model).Replace("\"2026-01-01 00:00:00\"", "\"2099-01-01 00:00:00\"").Replace("\"2030-12-31 23:59:59\"", "\"2099-12-31 23:59:59\""));
+		string resources = TheStart.CopyOfResources(model => model.Replace("\"2026-01-01 00:00:00\"", "\"2099-01-01 00:00:00\"").Replace("\"2030-12-31 23:59:59\"", "\"2099-12-31 23:59:59\""));
 
 		string output = TheStart.RunWithResources(WithProfile("\"premiumCurrency\":0,\"currentMachine\":\"MACHINE_0004\""), resources, "wait 3s", "screen");
 
