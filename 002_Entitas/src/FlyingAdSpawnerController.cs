@@ -38,9 +38,9 @@ public class FlyingAdSpawnerController : MonoBehaviour
 		{
 			yield return null;
 		}
-		ad_spawn_seconds_min = int.Parse(Config.GetConfig("ad_spawn_seconds_min").value);
-		ad_spawn_seconds_max = int.Parse(Config.GetConfig("ad_spawn_seconds_max").value);
-		first_ad_spawn_seconds = int.Parse(Config.GetConfig("first_ad_spawn_seconds").value);
+		ad_spawn_seconds_min = int.Parse(Config.GetConfig(adSpawnMinSecondsKey).value);
+		ad_spawn_seconds_max = int.Parse(Config.GetConfig(adSpawnMaxSecondsKey).value);
+		first_ad_spawn_seconds = int.Parse(Config.GetConfig(firstAdSecondsKey).value);
 		if (!Singleton<PlayerManager>.Instance.IsTutorialDone())
 		{
 			Singleton<PlayerManager>.Instance.OnTutorialDone += UpdateWaitingTimeForNewAd;
@@ -65,9 +65,7 @@ public class FlyingAdSpawnerController : MonoBehaviour
 		}
 		else
 		{
-			int num = ad_spawn_seconds_min;
-			int num2 = ad_spawn_seconds_max;
-			secondsToSpawn = Random.Range(num, num2);
+			secondsToSpawn = Random.Range(ad_spawn_seconds_min, ad_spawn_seconds_max);
 		}
 		Object.Destroy(buttonInstance);
 		if (checkIfWeHaveAds != null)
@@ -94,7 +92,7 @@ public class FlyingAdSpawnerController : MonoBehaviour
 
 	private IEnumerator WaitToShowAdButton(float seconds)
 	{
-		if (!(seconds < 0f))
+		if (seconds >= 0f)
 		{
 			yield return new WaitForSeconds(seconds);
 			while (!Singleton<AdManager>.Instance.IsReady())
@@ -116,15 +114,15 @@ public class FlyingAdSpawnerController : MonoBehaviour
 				spawnPoint = rightSpawnPoints[Random.Range(0, rightSpawnPoints.Count)];
 				finalTargetPoint = leftSpawnPoints[Random.Range(0, leftSpawnPoints.Count)];
 			}
-			buttonInstance = (GameObject)Object.Instantiate(adButtonPrefab, spawnPoint.transform, false);
-			buttonInstance.transform.DOMove(finalTargetPoint.transform.position, 15f).SetEase(Ease.Linear).OnComplete(delegate
+			buttonInstance = Object.Instantiate(adButtonPrefab, spawnPoint.transform, false);
+			buttonInstance.transform.DOMove(finalTargetPoint.transform.position, flyingDuration).SetEase(Ease.Linear).OnComplete(delegate
 			{
 				ResetWatchAdButton();
 			});
-			WatchAdBehaviour component = buttonInstance.GetComponent<WatchAdBehaviour>();
-			if (component != null)
+			WatchAdBehaviour watchAdBehaviour = buttonInstance.GetComponent<WatchAdBehaviour>();
+			if (watchAdBehaviour != null)
 			{
-				component.onWatchAdImmediate = delegate
+				watchAdBehaviour.onWatchAdImmediate = delegate
 				{
 					ResetWatchAdButton();
 				};

@@ -32,7 +32,7 @@ public class FlyingAdSpawnerV2Controller : MonoBehaviour
 			yield return null;
 		}
 		ad_spawn_seconds_to_show = int.Parse((from x in Singleton<DAO>.Instance.data.Parameters.Config
-			where x.key == "ad_spawn_v2_seconds_to_show"
+			where x.key == adSpawnSecondsToShowKey
 			select x).FirstOrDefault().value);
 		if (!Singleton<PlayerManager>.Instance.IsTutorialDone())
 		{
@@ -56,23 +56,21 @@ public class FlyingAdSpawnerV2Controller : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = Singleton<PlayerManager>.Instance.IsFlyingAdSeenSometimeBefore();
-		if (!flag)
+		if (!Singleton<PlayerManager>.Instance.IsFlyingAdSeenSometimeBefore())
 		{
 			secondsToSpawn = ad_spawn_seconds_to_show;
 			Singleton<PlayerManager>.Instance.SetTimeOfLastFlyingAdSeen();
 		}
 		else
 		{
-			DateTime dateTime = Singleton<PlayerManager>.Instance.GetTimeOfLastFlyingAdSeen().AddSeconds(ad_spawn_seconds_to_show);
-			if (dateTime <= UnbiasedTime.Instance.Now())
+			DateTime nextAdTime = Singleton<PlayerManager>.Instance.GetTimeOfLastFlyingAdSeen().AddSeconds(ad_spawn_seconds_to_show);
+			if (nextAdTime <= UnbiasedTime.Instance.Now())
 			{
 				secondsToSpawn = 1;
 			}
 			else
 			{
-				TimeSpan timeSpan = dateTime - UnbiasedTime.Instance.Now();
-				secondsToSpawn = (int)timeSpan.TotalSeconds;
+				secondsToSpawn = (int)(nextAdTime - UnbiasedTime.Instance.Now()).TotalSeconds;
 			}
 		}
 		UnityEngine.Object.Destroy(buttonInstance);
@@ -100,7 +98,7 @@ public class FlyingAdSpawnerV2Controller : MonoBehaviour
 
 	private IEnumerator WaitToShowAdButton(float seconds)
 	{
-		if (!(seconds < 0f))
+		if (seconds >= 0f)
 		{
 			yield return new WaitForSeconds(seconds);
 			while (!Singleton<AdManager>.Instance.IsReady())
@@ -123,15 +121,15 @@ public class FlyingAdSpawnerV2Controller : MonoBehaviour
 				spawnPoint = rightSpawnPoints[UnityEngine.Random.Range(0, rightSpawnPoints.Count)];
 				finalTargetPoint = leftSpawnPoints[UnityEngine.Random.Range(0, leftSpawnPoints.Count)];
 			}
-			buttonInstance = (GameObject)UnityEngine.Object.Instantiate(adButtonPrefab, spawnPoint.transform, false);
-			buttonInstance.transform.DOMove(finalTargetPoint.transform.position, 15f).SetEase(Ease.Linear).OnComplete(delegate
+			buttonInstance = UnityEngine.Object.Instantiate(adButtonPrefab, spawnPoint.transform, false);
+			buttonInstance.transform.DOMove(finalTargetPoint.transform.position, flyingDuration).SetEase(Ease.Linear).OnComplete(delegate
 			{
 				ResetWatchAdButton();
 			});
-			WatchAdBehaviour component = buttonInstance.GetComponent<WatchAdBehaviour>();
-			if (component != null)
+			WatchAdBehaviour watchAdBehaviour = buttonInstance.GetComponent<WatchAdBehaviour>();
+			if (watchAdBehaviour != null)
 			{
-				component.onWatchAdImmediate = delegate
+				watchAdBehaviour.onWatchAdImmediate = delegate
 				{
 					ResetWatchAdButton();
 				};
