@@ -14,7 +14,7 @@ public class FloatWithCurve : MonoBehaviour
 
 	private void Start()
 	{
-		startingPos = base.transform.localPosition;
+		startingPos = transform.localPosition;
 	}
 
 	private void Update()
@@ -24,6 +24,6 @@ public class FloatWithCurve : MonoBehaviour
 		{
 			step -= speed;
 		}
-		base.transform.localPosition = new Vector3(startingPos.x, startingPos.y + floating.Evaluate(step / speed) * distance, startingPos.z);
+		transform.localPosition = new Vector3(startingPos.x, startingPos.y + floating.Evaluate(step / speed) * distance, startingPos.z);
 	}
 }

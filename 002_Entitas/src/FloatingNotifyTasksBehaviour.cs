@@ -24,9 +24,9 @@ public class FloatingNotifyTasksBehaviour : FloatingNotifyBehaviour
 		Util.AddUniqueComponent<LocalizeMe>(taskName.gameObject).UpdateLocalizationKey(taskTypeConfig.title);
 		taskName.text = taskName.text.ToUpper();
 		Dictionary<string, int> dailyTasks = Singleton<PlayerManager>.Instance.GetDailyTasks();
-		int num = dailyTasks[task.taskType];
-		SetProgress(num, task.taskAmount);
-		checkGO.SetActive(num >= task.taskAmount);
+		int taskProgress = dailyTasks[task.taskType];
+		SetProgress(taskProgress, task.taskAmount);
+		checkGO.SetActive(taskProgress >= task.taskAmount);
 		icon.SetActive(!checkGO.activeSelf);
 		SetOnToastPressed(GoToDailyTasks);
 	}
@@ -37,7 +37,7 @@ public class FloatingNotifyTasksBehaviour : FloatingNotifyBehaviour
 		{
 			pdtc = Singleton<PopupManager>.Instance.GetPopup("PopupDailyTasks").GetComponent<PopupDailyTaskController>();
 		}
-		if (!(pdtc != null))
+		if (pdtc == null)
 		{
 			return;
 		}

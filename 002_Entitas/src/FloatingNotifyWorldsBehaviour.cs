@@ -23,16 +23,16 @@ public class FloatingNotifyWorldsBehaviour : FloatingNotifyBehaviour
 		machineIdWithProgress = machineId;
 		SetProgress(currentToys, totalToys);
 		SetOnToastPressed(GoToWorldSelector);
-		bool flag = currentToys >= totalToys;
-		unlockingContainer.SetActive(!flag);
-		unlockedContainer.SetActive(flag);
-		if (flag && unlockedText != null)
+		bool allToysCollected = currentToys >= totalToys;
+		unlockingContainer.SetActive(!allToysCollected);
+		unlockedContainer.SetActive(allToysCollected);
+		if (allToysCollected && unlockedText != null)
 		{
 			string localizationText = Singleton<LocalizationManager>.Instance.GetLocalizationText("toast_worlds_unlocked_label");
 			if (localizationText.Contains("{0}"))
 			{
-				string localizationText2 = Singleton<LocalizationManager>.Instance.GetLocalizationText(Singleton<MachineManager>.Instance.GetMachine(machineId).machineName);
-				unlockedText.text = string.Format(localizationText, localizationText2);
+				string machineName = Singleton<LocalizationManager>.Instance.GetLocalizationText(Singleton<MachineManager>.Instance.GetMachine(machineId).machineName);
+				unlockedText.text = string.Format(localizationText, machineName);
 			}
 			else
 			{
