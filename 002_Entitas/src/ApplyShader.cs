@@ -20,7 +20,7 @@ public class ApplyShader : MonoBehaviour
 	{
 		Debug.Log("MachineUI/UIWorld_"+worldID.ToString("0000"));
 		// worldID is zero-padded to four digits, so 7 loads MachineUI/UIWorld_0007.
-		firstChild = (GameObject.Instantiate(Resources.Load("MachineUI/UIWorld_"+worldID.ToString("0000")) as GameObject,transform,false)as GameObject).transform;
+		firstChild = GameObject.Instantiate(Resources.Load("MachineUI/UIWorld_"+worldID.ToString("0000")) as GameObject,transform,false).transform;
 		if (usesShader)
 			Apply(null,true);
 	}

@@ -93,8 +93,6 @@ public class Boost : BaseDAO
 
     public static Boost GetBoostPerAmountOfToys(string boostName, int toysAmount)
     {
-        var result = allBoosts.OrderByDescending(x => x.currentMachineUnlockedToys).Where(x => x.id == boostName && x.currentMachineUnlockedToys <= toysAmount).FirstOrDefault();
-
-        return result;
+        return allBoosts.OrderByDescending(x => x.currentMachineUnlockedToys).Where(x => x.id == boostName && x.currentMachineUnlockedToys <= toysAmount).FirstOrDefault();
     }
 }

@@ -55,8 +55,8 @@ public class EggContent : BaseDAO
 
     public static List<EggContent> GetContetnOfEgg(string eggId)
     {
-        Egg tmp = DAO.Instance.data.Items.Egg.FirstOrDefault(x => x.id == eggId);
-        List<EggContent> filteredEgg = DAO.Instance.data.Items.EggContent.Where(x => x.eggContentId == tmp.contentId).ToList();
+        Egg egg = DAO.Instance.data.Items.Egg.FirstOrDefault(x => x.id == eggId);
+        List<EggContent> filteredEgg = DAO.Instance.data.Items.EggContent.Where(x => x.eggContentId == egg.contentId).ToList();
 
         return filteredEgg;
     }

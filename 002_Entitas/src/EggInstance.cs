@@ -69,8 +69,7 @@ public class EggInstance {
 				return TimeSpan.Zero;
 			}
 			
-			var result = eggData.whenShouldItFinish - UnbiasedTime.Instance.Now();
-			return result;
+			return eggData.whenShouldItFinish - UnbiasedTime.Instance.Now();
 		}
 	}
 

@@ -45,7 +45,7 @@ public class EggManager : Singleton<EggManager> {
             Slots = GameObject.Find("/CanvasBottomUI/SlotsContainer/Slots");
 
 		var freeSlotTransform = Slots.transform.Find(freeSlot);
-		var item = (GameObject) Instantiate(ItemPrefab, freeSlotTransform, false);
+		var item = Instantiate(ItemPrefab, freeSlotTransform, false);
 		var slotButton = freeSlotTransform.gameObject.GetComponent<SlotButtonController>();
 		slotButton.ToggleUse();
 

@@ -88,10 +88,10 @@ public class EggTime : BaseDAO
 
     public static List<int> GetUnlockedAmountList(string machineId)
     {
-        var boosts = eggTimes.Where(x => x.machineId == machineId).ToList();
+        var machineEggTimes = eggTimes.Where(x => x.machineId == machineId).ToList();
 
         unlockedAmount.Clear();
-        foreach (var eggTime in boosts)
+        foreach (var eggTime in machineEggTimes)
         {
             var unlockedInfo = eggTime.toysUnlockedAmount;
             if (unlockedAmount.IndexOf(unlockedInfo) == -1) unlockedAmount.Add(unlockedInfo);
@@ -161,9 +161,8 @@ public class EggTime : BaseDAO
     public static int GetCoinCost(int amount, string eggRarity, float timeLeftPercentage, string machineId = null)
     {
         var eggTime = GetEggTimeByAmountAndRarity(amount, eggRarity, machineId);
-        var maxTime = eggTime.coinsSpeedUpCost;
 
-        float total = Mathf.Ceil((Math.Max(Mathf.Ceil(timeLeftPercentage * maxTime), 10)) / 10) * 10;
+        float total = Mathf.Ceil((Math.Max(Mathf.Ceil(timeLeftPercentage * eggTime.coinsSpeedUpCost), 10)) / 10) * 10;
 
         return Mathf.RoundToInt(total);
     }
