@@ -28,12 +28,12 @@ public class AccelerometerParalax : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3 temp = new Vector3(startPosition.x + Mathf.Clamp(Input.acceleration.x, -1.0f, 1.0f)* displacementVector.x * displacementForce, startPosition.y +  Mathf.Clamp(Input.acceleration.y+Input.acceleration.z, -1.0f, 1.0f) * displacementVector.y * displacementForce, 
+		Vector3 targetPosition = new Vector3(startPosition.x + Mathf.Clamp(Input.acceleration.x, -1.0f, 1.0f)* displacementVector.x * displacementForce, startPosition.y +  Mathf.Clamp(Input.acceleration.y+Input.acceleration.z, -1.0f, 1.0f) * displacementVector.y * displacementForce, 
 			startPosition.z);
 		 
 		// Lerp with deltaTime times speed moves part of the way each frame instead of snapping to
 		// the target.
-		transform.localPosition = Vector3.Lerp(transform.localPosition, temp,Time.deltaTime * speed); 
+		transform.localPosition = Vector3.Lerp(transform.localPosition, targetPosition,Time.deltaTime * speed); 
 		
 	}
 }

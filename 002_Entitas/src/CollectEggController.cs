@@ -102,23 +102,21 @@ public class CollectEggController : PopupBaseController
             return;
         }
 
-        bool isGuaranteedToyPowerUp;
-        isGuaranteedToyPowerUp = Singleton<PlayerManager>.Instance.IsboostApplied(slbc, "GUARANTEEDTOY");
+        bool isGuaranteedToyPowerUp = Singleton<PlayerManager>.Instance.IsboostApplied(slbc, "GUARANTEEDTOY");
 
-        bool isDoubleRewardPowerUp;
-        isDoubleRewardPowerUp = Singleton<PlayerManager>.Instance.IsboostApplied(slbc, "DOUBLEREWARD");
+        bool isDoubleRewardPowerUp = Singleton<PlayerManager>.Instance.IsboostApplied(slbc, "DOUBLEREWARD");
         Boost doubleReward = Singleton<DAO>.Instance.data.Minigame.Boost.FirstOrDefault(x => x.id == "DOUBLEREWARD");
 
         if (isGuaranteedToyPowerUp)
         {
             if (isDoubleRewardPowerUp)
             {
-                List<string> stringList = new List<string>();
-                while (stringList.Count < doubleReward.amount_of_rewards)
+                List<string> grantedToyIds = new List<string>();
+                while (grantedToyIds.Count < doubleReward.amount_of_rewards)
                 {
-                    var notOwnedToyId = Singleton<ToyManager>.Instance.GetNotOwnedToyId(Singleton<EggManager>.Instance.GetMachine(egg).id, stringList);
+                    var notOwnedToyId = Singleton<ToyManager>.Instance.GetNotOwnedToyId(Singleton<EggManager>.Instance.GetMachine(egg).id, grantedToyIds);
                     GrantEggReward(Singleton<ToyManager>.Instance.GetToy(notOwnedToyId), null, true, true);
-                    stringList.Add(notOwnedToyId);
+                    grantedToyIds.Add(notOwnedToyId);
                 }
             }
             else

@@ -80,13 +80,13 @@ public class CollectionController : MonoBehaviour {
             // count 5 and toys 20 to 24.
             count = Mathf.Min((toys.Count - from), count);
 
-            List<Toy> t = new List<Toy>(count);
+            List<Toy> toysInRange = new List<Toy>(count);
 
             for (int i = from; i < from + count; i++)
             {
-                t.Add(toys[i]);
+                toysInRange.Add(toys[i]);
             }
-            toys = t;
+            toys = toysInRange;
         }
 
         preShownToysIds.Clear();

@@ -185,14 +185,14 @@ public class CurrenciesController : MonoBehaviour {
 		Transform toPosition = null;
 
 		//Do a little offset
-		Vector3 size = new Vector3 (UnityEngine.Random.Range (-0.5f, 0.5f), UnityEngine.Random.Range (-0.5f, 0.5f), 0f);
+		Vector3 randomOffset = new Vector3 (UnityEngine.Random.Range (-0.5f, 0.5f), UnityEngine.Random.Range (-0.5f, 0.5f), 0f);
 
 		if (currency == Currencies.COIN) {
 			toPosition = coinsTransform;
 		} else if (currency == Currencies.GEM) {
 			toPosition = gemsTransform;
 		}
-		var currencyToAnimate = Instantiate (currencyPrefab, fromFlyingCurrencyPosition.Value + size, Quaternion.identity, _canvas);
+		var currencyToAnimate = Instantiate (currencyPrefab, fromFlyingCurrencyPosition.Value + randomOffset, Quaternion.identity, _canvas);
         currencyToAnimate.GetComponent<CurrencyController>().Init(Currency.GetCurrency(currency), amount);
 
 		if (currencyToAnimate != null) {

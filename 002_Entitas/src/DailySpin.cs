@@ -60,11 +60,11 @@ public class DailySpin : BaseDAO
 			}
 		}
 
-		DailySpin currentSpin2 = currenlyAvailableSpins.Where(y => y.amountOfToys == maxAmountOfToysFound).FirstOrDefault();
+		DailySpin bestSpin = currenlyAvailableSpins.Where(y => y.amountOfToys == maxAmountOfToysFound).FirstOrDefault();
 
-		dailySpinDataPerToyAmount.Add(toysOwned, currentSpin2);
+		dailySpinDataPerToyAmount.Add(toysOwned, bestSpin);
 
-		return currentSpin2;
+		return bestSpin;
 	}
 
 	public static DailySpin GetCurrentDailySpin()

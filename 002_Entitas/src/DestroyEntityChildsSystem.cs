@@ -33,8 +33,7 @@ public class DestroyEntityChildsSystem :ReactiveSystem
         {
             // Linear scan of all entities that have a parent; an entity with no children yields an
             // empty array and nothing happens.
-            var foundEntities = _childs.GetEntities(). Where(ent => ent.parentEntityId.value == entity.entityId.value);
-            Entity[] childs = foundEntities.ToArray();
+            Entity[] childs = _childs.GetEntities().Where(ent => ent.parentEntityId.value == entity.entityId.value).ToArray();
 
             foreach (var c in childs)
             {
