@@ -18,7 +18,7 @@ public class FloatingMessageBehaviour : BaseBehaviour
 
     private Entity _target;
 
-    private int position = 1;
+    private int side = 1;
 
     public override void Awake()
     {
@@ -57,8 +57,8 @@ public class FloatingMessageBehaviour : BaseBehaviour
         }
 
         _text.text = _link.entity.text.value;
-        _text.transform.localScale = new Vector3(position, 1, 1);
-        transform.DOScale(new Vector3(position, 1, 1), 0.2f).SetEase(Ease.OutBack);
+        _text.transform.localScale = new Vector3(side, 1, 1);
+        transform.DOScale(new Vector3(side, 1, 1), 0.2f).SetEase(Ease.OutBack);
         _canvasGroup.DOFade(0, 0.5f).SetDelay(3.0f);
         StartCoroutine(FollowTarget());
     }
@@ -89,11 +89,11 @@ public class FloatingMessageBehaviour : BaseBehaviour
         var position = CanvasUtility.WorldToViewPort(_worldPosition, _canvasRect);
         if (position.x > 0)
         {
-            this.position = 1;
+            side = 1;
         }
         else
         {
-            this.position = -1;
+            side = -1;
         }
         _rectTransform.anchoredPosition = position;
     }
