@@ -17,9 +17,9 @@ public class NotEnoughCoinsTextTinting : MonoBehaviour
 	{
 		get
 		{
-			if (textToTint == null && base.gameObject != null)
+			if (textToTint == null && gameObject != null)
 			{
-				textToTint = base.gameObject.GetComponent<Text>();
+				textToTint = gameObject.GetComponent<Text>();
 			}
 			return textToTint;
 		}
@@ -74,17 +74,17 @@ public class NotEnoughCoinsTextTinting : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = true;
+		bool hasEnough = true;
 		switch (currencyToCheck)
 		{
 		case Currencies.COIN:
-			flag = Singleton<PlayerManager>.Instance.GetCoins() >= requiredCoins;
+			hasEnough = Singleton<PlayerManager>.Instance.GetCoins() >= requiredCoins;
 			break;
 		case Currencies.GEM:
-			flag = Singleton<PlayerManager>.Instance.GetPremiumCurrency() >= requiredCoins;
+			hasEnough = Singleton<PlayerManager>.Instance.GetPremiumCurrency() >= requiredCoins;
 			break;
 		}
-		if (!flag)
+		if (!hasEnough)
 		{
 			_textToTint.color = notEnoughColor;
 		}
