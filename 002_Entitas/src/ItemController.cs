@@ -43,7 +43,7 @@ public class ItemController : MonoBehaviour
 	{
 		if (timerBehaviour == null)
 		{
-			timerBehaviour = base.gameObject.GetComponent<TimerBehaviour>();
+			timerBehaviour = gameObject.GetComponent<TimerBehaviour>();
 		}
 	}
 
@@ -107,18 +107,18 @@ public class ItemController : MonoBehaviour
 		{
 			while (enumerator.MoveNext())
 			{
-				string current = enumerator.Current;
-				EggBoostersBehaviour component = eggImageGo.GetComponent<EggBoostersBehaviour>();
-				switch (current)
+				string boost = enumerator.Current;
+				EggBoostersBehaviour eggBoosters = eggImageGo.GetComponent<EggBoostersBehaviour>();
+				switch (boost)
 				{
 				case "SPEEDUP":
-					component.AccelerateEgg();
+					eggBoosters.AccelerateEgg();
 					break;
 				case "DOUBLEREWARD":
-					component._animator.Play("eggBigSizeIdle");
+					eggBoosters._animator.Play("eggBigSizeIdle");
 					break;
 				case "GUARANTEEDTOY":
-					component.ActivateCrown();
+					eggBoosters.ActivateCrown();
 					break;
 				}
 			}
@@ -171,10 +171,9 @@ public class ItemController : MonoBehaviour
 	{
 		if (boost != null)
 		{
-			DateTime dateTime = UnbiasedTime.Instance.Now();
-			double totalSeconds = eggInstance.eggData.whenShouldItFinish.Subtract(dateTime).TotalSeconds;
-			double num = totalSeconds * (double)(1f - boost.reduce_time);
-			eggInstance.eggData.whenShouldItFinish = dateTime.AddSeconds(num);
+			DateTime now = UnbiasedTime.Instance.Now();
+			double secondsLeft = eggInstance.eggData.whenShouldItFinish.Subtract(now).TotalSeconds;
+			eggInstance.eggData.whenShouldItFinish = now.AddSeconds(secondsLeft * (1f - boost.reduce_time));
 			Singleton<PlayerManager>.Instance.ModifyEggTime(sbc, eggInstance.eggData.whenShouldItFinish);
 			timerBehaviour.StopTimer();
 			if (timerBehaviour != null)
@@ -186,7 +185,7 @@ public class ItemController : MonoBehaviour
 
 	public void OnOpenEgg()
 	{
-		if (!(sbc == null))
+		if (sbc != null)
 		{
 			StopAllCoroutines();
 			sbc.CollectEgg(forcedOpening);
@@ -228,17 +227,17 @@ public class ItemController : MonoBehaviour
 			}
 			CountDownGO.SetActive(false);
 			ReadyToOpenGO.SetActive(true);
-			Animator component = eggImageGo.GetComponent<Animator>();
-			if (component != null)
+			Animator animator = eggImageGo.GetComponent<Animator>();
+			if (animator != null)
 			{
 				List<string> boostForSlot = Singleton<PlayerManager>.Instance.GetBoostForSlot(sbc.slotIndex);
 				if (boostForSlot.Contains("DOUBLEREWARD"))
 				{
-					component.Play("eggBigReadyToOpen");
+					animator.Play("eggBigReadyToOpen");
 				}
 				else
 				{
-					component.Play("EggReadyToOpenAnimation");
+					animator.Play("EggReadyToOpenAnimation");
 				}
 			}
 			if (Singleton<AudioManager>.Instance != null)
@@ -252,8 +251,8 @@ public class ItemController : MonoBehaviour
 	{
 		if (Singleton<PlayerManager>.Instance.IsTutorialDone())
 		{
-			float num = Singleton<PlayerManager>.Instance.PercentageTimeLeft(sbc.slotIndex, eggInstance.eggTimeDefinition.time);
-			if (!(num == -1f))
+			float percentageTimeLeft = Singleton<PlayerManager>.Instance.PercentageTimeLeft(sbc.slotIndex, eggInstance.eggTimeDefinition.time);
+			if (percentageTimeLeft != -1f)
 			{
 				ContentData cd = (from x in Singleton<DAO>.Instance.data.Areas.ContentData
 					where x.entityId == eggInstance.eggDefinition.id
@@ -261,11 +260,11 @@ public class ItemController : MonoBehaviour
 				Machine machine = (from x in Singleton<DAO>.Instance.data.Areas.Machine
 					where x.contentDataId == cd.id
 					select x).FirstOrDefault();
-				int eggSpeedUpCost = EggTime.GetCoinCost(Singleton<PlayerManager>.Instance.GetcollectedToys(machine.id).Count, eggInstance.eggDefinition.rarity, num, machine.id);
-				bool flag = Singleton<PlayerManager>.Instance.IsTutorialDone() && eggInstance.eggStatus == EggStatus.OPENING && Singleton<PlayerManager>.Instance.HasEnoughCurrency("COIN", eggSpeedUpCost);
+				int eggSpeedUpCost = EggTime.GetCoinCost(Singleton<PlayerManager>.Instance.GetcollectedToys(machine.id).Count, eggInstance.eggDefinition.rarity, percentageTimeLeft, machine.id);
+				bool canSpeedUp = Singleton<PlayerManager>.Instance.IsTutorialDone() && eggInstance.eggStatus == EggStatus.OPENING && Singleton<PlayerManager>.Instance.HasEnoughCurrency("COIN", eggSpeedUpCost);
 				if (speedUpGO != null)
 				{
-					speedUpGO.SetActive(flag);
+					speedUpGO.SetActive(canSpeedUp);
 				}
 			}
 		}
