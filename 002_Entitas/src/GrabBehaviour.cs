@@ -28,7 +28,7 @@ public class GrabBehaviour : BaseBehaviour, IGrabbingPhaseListener
     [SerializeField]
     private float grabRange = 0.5f;
 
-    Collider2D[] _stuff;
+    Collider2D[] _collidersInRange;
 
     public override void Init()
     {
@@ -44,14 +44,14 @@ public class GrabBehaviour : BaseBehaviour, IGrabbingPhaseListener
 
     public void GrabbingPhase()
     {
-        _stuff = Physics2D.OverlapCircleAll(grabbingPoint.position, grabRange);
+        _collidersInRange = Physics2D.OverlapCircleAll(grabbingPoint.position, grabRange);
         List<Entity> possibleTargets = new List<Entity>();
-        for(int i = 0; i < _stuff.Length; i++)
+        for(int i = 0; i < _collidersInRange.Length; i++)
         {
-            var collider = _stuff[i].GetComponent<EntityLink>();
-            if(collider != null && collider.entity.isItem)
+            var entityLink = _collidersInRange[i].GetComponent<EntityLink>();
+            if(entityLink != null && entityLink.entity.isItem)
             {
-                possibleTargets.Add(collider.entity);
+                possibleTargets.Add(entityLink.entity);
             }
         }
 
