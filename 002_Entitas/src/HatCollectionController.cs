@@ -22,9 +22,9 @@ public class HatCollectionController : MonoBehaviour {
 	}
 
 	public void ShowHat (string hatId, bool forceSelection = false) {
-		Transform _it = GridContent.transform.Find (hatId);
-		if (_it != null) {
-			HatCollectionItemController itemController = _it.gameObject.GetComponent<HatCollectionItemController> ();
+		Transform itemTransform = GridContent.transform.Find (hatId);
+		if (itemTransform != null) {
+			HatCollectionItemController itemController = itemTransform.gameObject.GetComponent<HatCollectionItemController> ();
 			bool isSelected = PlayerManager.Instance.GetCurrentHatId () == hatId || forceSelection;
 			itemController.isSelected = isSelected;
 			itemController.locked = !HatManager.Instance.PlayerOwnsThisHat (hatId);
@@ -97,9 +97,9 @@ public class HatCollectionController : MonoBehaviour {
 	public void SelectHatWithId (string hatId) {
 		if (hatIds.IndexOf (hatId) != -1) {
 			Hat hat = HatManager.Instance.GetHat (hatId);
-			Transform _it = GridContent.transform.Find (hat.id);
-			if (_it != null) {
-				HatCollectionItemController itemController = _it.gameObject.GetComponent<HatCollectionItemController> ();
+			Transform itemTransform = GridContent.transform.Find (hat.id);
+			if (itemTransform != null) {
+				HatCollectionItemController itemController = itemTransform.gameObject.GetComponent<HatCollectionItemController> ();
 				SelectHat (itemController, hat);
 			}
 		}
