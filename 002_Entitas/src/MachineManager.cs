@@ -319,12 +319,12 @@ public class MachineManager : Singleton<MachineManager> {
     public bool IsMachineCollectionCompleted(string machineId, bool includeChecklistToys=false){
         if(includeChecklistToys){
             int ownedToys = Singleton<ToyManager>.Instance.GetOwnedToysByMachineCount(machineId);
-            int ownedRegularToys = Singleton<ToyManager>.Instance.GetAllToys(machineId).Count;
-            return ownedToys>=ownedRegularToys;   
+            int machineToys = Singleton<ToyManager>.Instance.GetAllToys(machineId).Count;
+            return ownedToys>=machineToys;   
         }else{
             int ownedToys = Singleton<ToyManager>.Instance.GetOwnedToysThatAppearInTheMachine(machineId);
-            int ownedRegularToys = Toy.GetAllToysThatAppearInMachine(machineId).Count;
-            return ownedToys>=ownedRegularToys;
+            int machineToys = Toy.GetAllToysThatAppearInMachine(machineId).Count;
+            return ownedToys>=machineToys;
         }
     }
     
@@ -337,9 +337,9 @@ public class MachineManager : Singleton<MachineManager> {
 
     public bool IsThereAnyEggOnMachines(){
         bool result = false;
-        Dictionary <string, List<ItemPlayerData>> itemss = Singleton<PlayerManager>.Instance.GetMachinesContent();
+        Dictionary <string, List<ItemPlayerData>> machinesContent = Singleton<PlayerManager>.Instance.GetMachinesContent();
 
-        foreach (KeyValuePair<string,List<ItemPlayerData>> items in itemss) {
+        foreach (KeyValuePair<string,List<ItemPlayerData>> items in machinesContent) {
             foreach (ItemPlayerData item in items.Value) {
                 if(item.itemType=="Egg"){
                     result = true;

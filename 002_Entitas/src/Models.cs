@@ -131,12 +131,12 @@ public class ContentData : BaseDAO
 	/// Filters the machine's whole content set by entityType without applying the toy tier.
 	/// </summary>
 	public static List<ContentData> GetContentForMachineByType(string machineId, string type) {
-		List<ContentData> s = GetContentForMachine(machineId);
+		List<ContentData> machineContent = GetContentForMachine(machineId);
 		
-		if (s != null) {
-			s = s.Where(x => x.entityType == type).ToList<ContentData>();
+		if (machineContent != null) {
+			machineContent = machineContent.Where(x => x.entityType == type).ToList<ContentData>();
 		}
-		return (s);
+		return (machineContent);
 	}
 
 	public static int GetContentWeightForActualMachine() {
