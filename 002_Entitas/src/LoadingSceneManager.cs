@@ -13,7 +13,7 @@ public class LoadingSceneManager : MonoBehaviour
     [SerializeField] private CanvasGroup _canvasGroup;
 
 
-	static string loadingSceneIndex = "LoadingScene";
+	static string loadingSceneName = "LoadingScene";
     static string loadedScene;
     public static string sceneToLoad;
 
@@ -59,9 +59,9 @@ public class LoadingSceneManager : MonoBehaviour
         Application.backgroundLoadingPriority = ThreadPriority.High;
 
         sceneToLoad = levelName;
-        SceneManager.LoadScene(loadingSceneIndex, UnityEngine.SceneManagement.LoadSceneMode.Single);
+        SceneManager.LoadScene(loadingSceneName, UnityEngine.SceneManagement.LoadSceneMode.Single);
 
-        loadedScene = loadingSceneIndex;
+        loadedScene = loadingSceneName;
     }
 
 
