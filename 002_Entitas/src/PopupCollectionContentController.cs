@@ -172,7 +172,7 @@ public class PopupCollectionContentController : PopupBaseController
 
         if(checklistToys != null && checklistToys.Count > 0)
         {
-            int checklistPages = Mathf.CeilToInt((float)checklistToys.Count / (float)toysPerPage) ;
+            int checklistPages = Mathf.CeilToInt((float)checklistToys.Count / toysPerPage) ;
             int firstChecklistPage = pageFrom + count + 1;
             for(int i = firstChecklistPage, n = firstChecklistPage + checklistPages; i < n; i++)
             {

@@ -108,7 +108,7 @@ public class PopupDailySpinController : PopupBaseController
     /// <returns>The reward.</returns>
     private Reward ToggleHighlightOfReward(int indexOfSelectedOne)
     {
-        indexOfSelectedOne = (int)Mathf.Clamp((float)indexOfSelectedOne, 0, amountOfRewards - 1);
+        indexOfSelectedOne = (int)Mathf.Clamp(indexOfSelectedOne, 0, amountOfRewards - 1);
         var toggleChildGameObjectBehaviour = rewardsGOList[indexOfSelectedOne].GetComponent<ToggleChildGameObjectBehaviour>();
         var isOn = toggleChildGameObjectBehaviour.Toggle();
         if (isOn)

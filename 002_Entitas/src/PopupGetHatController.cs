@@ -88,7 +88,7 @@ public class PopupGetHatController : PopupBaseController
         }
         else
         {
-            HatSelectorButtonController hatSelectorButtonController = base.GetComponent<HatSelectorButtonController>();
+            HatSelectorButtonController hatSelectorButtonController = GetComponent<HatSelectorButtonController>();
             if (hatSelectorButtonController != null)
             {
                 hatSelectorButtonController.OnButtonTap();

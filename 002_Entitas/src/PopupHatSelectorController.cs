@@ -104,7 +104,7 @@ public class PopupHatSelectorController : PopupBaseController
 		amountOfItems.text = string.Format( "{0}/{1}", ownedItems, amountOfHats );
 
 		// PAGINATION
-		amountOfPages = Mathf.CeilToInt( (float)amountOfHats / (float)itemsPerPage );
+		amountOfPages = Mathf.CeilToInt( (float)amountOfHats / itemsPerPage );
 
 		if( pageButtonControllers.Count == 0)
 		{

@@ -126,7 +126,7 @@ public class PopupResetMachineController : PopupBaseController
             else
             {
                 cooldownBuyWithAdButton.SetActive(false);
-                buyWithAdButton.SetActive(true && Utils.CheckForInternetConnection("http://www.google.com"));
+                buyWithAdButton.SetActive(Utils.CheckForInternetConnection("http://www.google.com"));
             }
         }
     }
@@ -211,7 +211,7 @@ public class PopupResetMachineController : PopupBaseController
             Singleton<AnalyticsManager>.Instance.MachineResetedWithAd();
             ResetMachine();
             Singleton<PlayerManager>.Instance.SetAdMachineCooldown(machine.id, UnbiasedTime.Instance.Now().AddSeconds(machine.adCooldown));
-            buyWithAdButton.SetActive(true && Utils.CheckForInternetConnection("http://www.google.com"));
+            buyWithAdButton.SetActive(Utils.CheckForInternetConnection("http://www.google.com"));
             cooldownBuyWithAdButton.SetActive(false);
             HidePopup();
         }

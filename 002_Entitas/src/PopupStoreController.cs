@@ -74,7 +74,7 @@ public class PopupStoreController : PopupBaseController {
             replaceableTransform = GemSpecialContent.transform;
         }
         if (replaceableTransform != null) {
-            GameObject itemPrefab = (GameObject)AssetHelper.InstantiateAsset(item.itemPrefab, replaceableTransform);
+            GameObject itemPrefab = AssetHelper.InstantiateAsset(item.itemPrefab, replaceableTransform);
             itemPrefab.GetComponent<StoreItemController>().Init(item, this);
         }
     }
