@@ -11,10 +11,10 @@ public class OnCollectedBehaviour : MonoBehaviour
 		{
 			transformOverride = transform;
 		}
-		var c = GameObject.Find("/CanvasCurrencies/Currencies/");
-		if (c != null)
+		var currencies = GameObject.Find("/CanvasCurrencies/Currencies/");
+		if (currencies != null)
 		{
-			var currenciesCtr = c.GetComponent<CurrenciesController>();
+			var currenciesCtr = currencies.GetComponent<CurrenciesController>();
 
 			if (currenciesCtr != null)
 			{

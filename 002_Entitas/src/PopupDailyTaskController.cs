@@ -127,8 +127,8 @@ public class PopupDailyTaskController : PopupBaseController
     {
         if (!PlayerManager.Instance.IsTaskClaimed(TaskCompletedAllConfig.id))
         {
-            Task aux = PlayerManager.Instance.GetTaskFromAssigned(TaskCompletedAllConfig.id);
-            RewardManager.Instance.RewardPlayerRandomAmountOfRewards(aux.rewardId, aux.rewardAmount, true);
+            Task checklistTask = PlayerManager.Instance.GetTaskFromAssigned(TaskCompletedAllConfig.id);
+            RewardManager.Instance.RewardPlayerRandomAmountOfRewards(checklistTask.rewardId, checklistTask.rewardAmount, true);
             PlayerManager.Instance.MarkTaskAsClaimed(TaskCompletedAllConfig.id);
 
             ShowClaimedReward();

@@ -233,9 +233,9 @@ public class PopupHatSelectorController : PopupBaseController
 		// Equipping hat
 		bool playerOwnsHat = Singleton<HatManager>.Instance.PlayerOwnsThisHat(hatId) && Singleton<PlayerManager>.Instance.GetCurrentHatId() != hatId;
 		bool playerHasHatEquipped = Singleton<PlayerManager>.Instance.GetCurrentHatId() == hatId;
-		bool noBuf = !hatIsBuyable && !Singleton<HatManager>.Instance.PlayerOwnsThisHat( hatId ) && !hatIsFree;
-		unlockHintContainer.SetActive(noBuf);
-		if( noBuf )
+		bool showUnlockHint = !hatIsBuyable && !Singleton<HatManager>.Instance.PlayerOwnsThisHat( hatId ) && !hatIsFree;
+		unlockHintContainer.SetActive(showUnlockHint);
+		if( showUnlockHint )
 		{
 			unlockHintText.gameObject.AddUniqueComponent<LocalizeMe>().UpdateLocalizationKey( selectedHat.howToUnlock );
 		}
@@ -343,10 +343,10 @@ public class PopupHatSelectorController : PopupBaseController
 	#region DEBUG TOOLS
 	public void DEBUG_GiveHat()
 	{
-		var hatsIHave = Singleton<DAO>.Instance.data.Items.Hat.Select(x => x.id).Except(Singleton<PlayerManager>.Instance.GetOwnedHats());
-		if( hatsIHave.Count() > 0)
+		var hatsNotOwned = Singleton<DAO>.Instance.data.Items.Hat.Select(x => x.id).Except(Singleton<PlayerManager>.Instance.GetOwnedHats());
+		if( hatsNotOwned.Count() > 0)
 		{
-			GrantHatToPlayer( hatsIHave.ElementAt(rnd.Next(0, hatsIHave.Count()))  );
+			GrantHatToPlayer( hatsNotOwned.ElementAt(rnd.Next(0, hatsNotOwned.Count()))  );
 		}
 	}
 

@@ -10,9 +10,9 @@ public class PopupKiipController : PopupBaseController
         Kiip.onSaveMomentFinishedEvent += Kiip_onSaveMomentFinishedEvent;
     }
 
-    private void Kiip_onSaveMomentFinishedEvent(bool obj)
+    private void Kiip_onSaveMomentFinishedEvent(bool success)
     {
-        if (obj)
+        if (success)
         {
             ShowPopup();
         }
