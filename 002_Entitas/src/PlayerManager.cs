@@ -214,9 +214,8 @@ public class PlayerManager : Singleton<PlayerManager>
     string json;
     public void SavePlayer(string json)
     {
-        var text = json;
         this.json = json;
-        saveEncryptedString = Common.Cryptography.AES.Encrypt(text, aesPass);
+        saveEncryptedString = Common.Cryptography.AES.Encrypt(json, aesPass);
 
         File.WriteAllText(pathToPlayerJSON, saveEncryptedString);
 
@@ -294,14 +293,14 @@ public class PlayerManager : Singleton<PlayerManager>
         return player;
     }
 
-    public PlayerData DecryptString(string output)
+    public PlayerData DecryptString(string encryptedProfile)
     {
         PlayerData player = new PlayerData();
         try
         {
-            json = Common.Cryptography.AES.Decrypt(output, aesPass);
+            json = Common.Cryptography.AES.Decrypt(encryptedProfile, aesPass);
             player = GetPlayerData(json);
-            PlayerPrefs.SetString(playerPrefKey, output);
+            PlayerPrefs.SetString(playerPrefKey, encryptedProfile);
             
             return player;
         }
@@ -869,7 +868,7 @@ public class PlayerManager : Singleton<PlayerManager>
         return player.machineUnlockedPrizeRedeemed.IndexOf(machineId) != -1;
     }
 
-    public void GetFreeCoinsPerToy(Toy toy)
+    public void GrantFreeCoinsPerToy(Toy toy)
     {
         GrantCoins(toy.freeCoins);
 
@@ -937,8 +936,7 @@ public class PlayerManager : Singleton<PlayerManager>
             currentMachineToDisplay = GetCurrentMachine();
         }
 
-        String previousMachine = currentMachineToDisplay;
-        return previousMachine;
+        return currentMachineToDisplay;
     }
 
     public void SetCurrentMachineToDisplay(String machineId)
@@ -1642,7 +1640,7 @@ public class PlayerManager : Singleton<PlayerManager>
         player.passcodesEarned.Add(passcode);
     }
 
-    public void SetPlayTime(double seconds)
+    public void AddPlayTime(double seconds)
     {
         player.playTimeInSeconds += seconds;
     }
