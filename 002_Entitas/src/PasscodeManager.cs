@@ -31,7 +31,7 @@ public class PasscodeManager : Singleton<PasscodeManager> {
 
         passcode = passcode.Trim();
 
-        if(IsSpecialPasscode(passcode)){
+        if(TryRunSpecialPasscode(passcode)){
             callback(PasscodeStatus.VALID_SHOW_SPECIAL);    
             return;    
         }
@@ -109,7 +109,7 @@ public class PasscodeManager : Singleton<PasscodeManager> {
         }
     }
 
-    public bool IsSpecialPasscode(string passcode){
+    public bool TryRunSpecialPasscode(string passcode){
         if(passcode=="DOABARRELROLL"){
             Camera cam = Camera.main;
             Sequence mySequence = DOTween.Sequence();

@@ -41,7 +41,7 @@ public class PopupPasscodeController : PopupBaseController
             return;
         }
 
-		if( Singleton<PasscodeManager>.Instance.IsSpecialPasscode( field.text ) )
+		if( Singleton<PasscodeManager>.Instance.TryRunSpecialPasscode( field.text ) )
 		{
 			string eventID = "Cheater";
             var eventAttributes = new Dictionary<string, object>();
