@@ -33,7 +33,6 @@ public class PopupWorldLockedController : PopupBaseController {
 
     public void Init(string selectedMachineId) {
         this.machine = MachineManager.Instance.GetMachine(selectedMachineId);
-        int gemsNeeded = this.machine.toysToUnlockAmount;
         string concatenatedString = string.Empty;
         concatenatedString = LocalizationManager.GetLocalizationTextStatic("unlock_with_gems_popup");
         concatenatedString = concatenatedString.Replace("<world>", LocalizationManager.Instance.GetLocalizationText(this.machine.machineName));
@@ -63,7 +62,6 @@ public class PopupWorldLockedController : PopupBaseController {
             this.gotchaButton.SetActive(false);
             this.buyWithGemsButton.SetActive(false);
 
-            string worldName = LocalizationManager.Instance.GetLocalizationText(this.machine.machineName);
             concatenatedString = LocalizationManager.GetLocalizationTextStatic("cannot_unlock_world");
             concatenatedString = concatenatedString.Replace("<world>", LocalizationManager.Instance.GetLocalizationText(this.machine.machineName));
             int indexOfMachine = MachineManager.Instance.GetAllMachines(false).IndexOf(this.machine);

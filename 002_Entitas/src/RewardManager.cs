@@ -162,7 +162,6 @@ public class RewardManager : Singleton<RewardManager>
                             int coins = (int)Mathf.Ceil(qnt * maxCost);
 
                             reward.quantity = coins;
-                            Coin coin = new Coin(Singleton<DAO>.Instance.data.Items.Coin.FirstOrDefault(x => x.id == reward.itemId), coins);
                             Singleton<PlayerManager>.Instance.GiveCoins(coins, true, false);
                         }
                     }
@@ -284,7 +283,6 @@ public class RewardManager : Singleton<RewardManager>
                     thisAction = new Action(() =>
                     {
                         Gem gem = Singleton<DAO>.Instance.data.Items.Gem.FirstOrDefault(x => x.id == reward.itemId);
-						int oldValue = gem.gemsAmount;
                         int newvalue = gem.gemsAmount * reward.quantity;
                         gem.gemsAmount = newvalue;
                         puggc.Init(gem);

@@ -60,7 +60,6 @@ public class SplashSceneLoader : MonoBehaviour
     IEnumerator GameLoadRoutine()
     {
         float GameTitleDuration = 0f;
-        float FixedLerpValue = 0f;
         // Additive loading keeps scene 0 alive so its objects can be moved out later, and holding
         // activation lets the bar fill first.
         op = SceneManager.LoadSceneAsync(1, LoadSceneMode.Additive);
