@@ -21,8 +21,8 @@ public class SpecialWorldNotification : MonoBehaviour
         yield return new WaitForSeconds(1);
 
         System.DateTime now = UnbiasedTime.Instance.Now();
-        dateStart = new System.DateTime(startTime.isEveryYear ? (int)now.Year : startTime.year, startTime.month, startTime.day);
-        dateEnd = new System.DateTime(endTime.isEveryYear ? (int)now.Year : endTime.year, endTime.month, endTime.day);
+        dateStart = new System.DateTime(startTime.isEveryYear ? now.Year : startTime.year, startTime.month, startTime.day);
+        dateEnd = new System.DateTime(endTime.isEveryYear ? now.Year : endTime.year, endTime.month, endTime.day);
         bool shouldCheck = false;
 
         if (now > dateStart && now < dateEnd)

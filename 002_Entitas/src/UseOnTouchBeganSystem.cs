@@ -35,7 +35,7 @@ public class UseOnTouchBeganSystem :ReactiveSystem
             touchedWorldPosition.z = 0;//To have the Z as 0. 
             // A zero direction makes the ray a point test: it hits only colliders that contain the
             // touched point, limited to the given layers.
-            RaycastHit2D hit = Physics2D.Raycast((Vector2) touchedWorldPosition, Vector2.zero, 100f, _layerMask);
+            RaycastHit2D hit = Physics2D.Raycast(touchedWorldPosition, Vector2.zero, 100f, _layerMask);
             if (hit.collider != null)
             {
                 // The hit object must carry an EntityLink; colliders without one are ignored.
