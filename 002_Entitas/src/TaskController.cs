@@ -46,7 +46,6 @@ public class TaskController : MonoBehaviour
 
 	public void Init (string description, Task task, PopupDailyTaskController popup)
 	{
-		int tAmount = task.taskAmount;
 		this.task = task;
 		this.pdtc = popup;
 		descriptionKey = description;
@@ -61,7 +60,7 @@ public class TaskController : MonoBehaviour
 		// exactly one subscription.
 		Singleton<PlayerManager>.Instance.OnCompletedDailyTask -= TaskCompleted;
 		Singleton<PlayerManager>.Instance.OnCompletedDailyTask += TaskCompleted;
-		howMany = tAmount;
+		howMany = task.taskAmount;
 		SetTexts();
 	}
 

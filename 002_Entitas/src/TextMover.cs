@@ -16,7 +16,7 @@ public class TextMover : MonoBehaviour
 		float h, v;
 		
 		// Get horizontal and vertical movement from touch.
-		GetMobile(out h, out v);;
+		GetMobile(out h, out v);
 		
 		// Move the position
 		transform.position += new Vector3(h, v) * speed * Time.deltaTime;

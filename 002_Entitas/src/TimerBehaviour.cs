@@ -28,8 +28,7 @@ public class TimerBehaviour : MonoBehaviour {
                 return System.TimeSpan.Zero;
             }
             else {
-                var remainingTime = whenShouldItFinish - UnbiasedTime.Instance.Now();
-                return remainingTime;
+                return whenShouldItFinish - UnbiasedTime.Instance.Now();
             }
         }
     }
@@ -144,8 +143,7 @@ public class TimerBehaviour : MonoBehaviour {
                 var percentage = Mathf.Round((float)this.remainingTimeSpan.TotalSeconds) / totalTimeInSeconds;
                 SetTimerFilling(percentage);
             }
-            var remainingTime = remainingTimeSpan;
-            SetTimerText("" + Util.FormatTime(remainingTime));
+            SetTimerText("" + Util.FormatTime(remainingTimeSpan));
             yield return new WaitForSeconds(0.5f);
         }
         CleanTimers();

@@ -50,8 +50,7 @@ namespace RensaVia.NetPromo {
 
         public static string SlugKey(string s) {
             s = s.ToLower();
-            string space = " ";
-            s = s.Replace(space, string.Empty);
+            s = s.Replace(" ", string.Empty);
             return s;
         }
     }
