@@ -109,8 +109,8 @@ public class PopupUnlockedBoostsController : PopupBaseController {
 
         bool result = true;
 
-        foreach (var idAboost in Boost.GetAllBoosts().Select(x => x.id)) {
-            result = result && PlayerManager.Instance.IsUnlocked(idAboost);
+        foreach (var boostId in Boost.GetAllBoosts().Select(x => x.id)) {
+            result = result && PlayerManager.Instance.IsUnlocked(boostId);
         }
 
         return result;

@@ -132,10 +132,10 @@ public class RewardManager : Singleton<RewardManager>
                             if (PlayerPrefs.GetString("LastEggToOpen", "EGG_001") == "DailySpin")
                             {
                                 // if is daily spin bonus
-                                int rand = UnityEngine.Random.Range(0, 100) > 50 ? 25 : 50;
-                                PlayerPrefs.SetInt("SpinCoins", rand);
+                                int spinCoins = UnityEngine.Random.Range(0, 100) > 50 ? 25 : 50;
+                                PlayerPrefs.SetInt("SpinCoins", spinCoins);
 
-                                coin = new Coin(Singleton<DAO>.Instance.data.Items.Coin.FirstOrDefault(x => x.id == reward.itemId), rand);
+                                coin = new Coin(Singleton<DAO>.Instance.data.Items.Coin.FirstOrDefault(x => x.id == reward.itemId), spinCoins);
                                 int finalCoins = coin.coinsAmount;
 
                                 Singleton<PlayerManager>.Instance.GiveCoins(finalCoins, true, false);
@@ -208,18 +208,18 @@ public class RewardManager : Singleton<RewardManager>
                     Singleton<PlayerManager>.Instance.GiveInGameCurrency(reward.itemId, reward.quantity);
                     break;
                 case "PUZZLE":
-                    string[] quiz = reward.rewardId.Split('_');
-                    int wIndex = -1;
-                    for (int i = 0; i < quiz.Length; i++)
+                    string[] rewardIdParts = reward.rewardId.Split('_');
+                    int worldIndex = -1;
+                    for (int i = 0; i < rewardIdParts.Length; i++)
                     {
-                        if (quiz[i].Contains("WORLD"))
+                        if (rewardIdParts[i].Contains("WORLD"))
                         {
-                            wIndex = int.Parse(quiz[i].Replace("WORLD", string.Empty));
+                            worldIndex = int.Parse(rewardIdParts[i].Replace("WORLD", string.Empty));
                             break;
                         }
                     }
 
-                    string machineId = "MACHINE_" + wIndex.ToString("0000");
+                    string machineId = "MACHINE_" + worldIndex.ToString("0000");
                     PlayerPrefs.SetString("LastPuzzleMachine", machineId);
 
                     if (!Singleton<PlayerManager>.Instance.GrantNewPuzzlePiece(machineId))

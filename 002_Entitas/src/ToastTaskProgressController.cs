@@ -28,15 +28,15 @@ public class ToastTaskProgressController : MonoBehaviour {
         PlayerManager.Instance.OnDailyTaskIncreased += this._ShowFloatingTasksNotify;
         MachineManager.Instance.OnMachineUnlockProgress += this._ShowFloatingWorldsNotify;
 
-        SwipeDetectorController sdc1 = floatingNotifyTasksBehaviour.GetComponent<SwipeDetectorController>();
-        SwipeDetectorController sdc2 = floatingNotifyWorldsBehaviour.GetComponent<SwipeDetectorController>();
+        SwipeDetectorController tasksSwipeDetector = floatingNotifyTasksBehaviour.GetComponent<SwipeDetectorController>();
+        SwipeDetectorController worldsSwipeDetector = floatingNotifyWorldsBehaviour.GetComponent<SwipeDetectorController>();
 
-        if (sdc1 != null) {
-            sdc1.OnSwipeEvent += this.DismissToast;
+        if (tasksSwipeDetector != null) {
+            tasksSwipeDetector.OnSwipeEvent += this.DismissToast;
         }
 
-        if (sdc2 != null) {
-            sdc2.OnSwipeEvent += this.DismissToast;
+        if (worldsSwipeDetector != null) {
+            worldsSwipeDetector.OnSwipeEvent += this.DismissToast;
         }
 
         if (this.debugObjects != null) {
