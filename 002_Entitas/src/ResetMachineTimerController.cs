@@ -43,19 +43,19 @@ public class ResetMachineTimerController : MonoBehaviour, IMovingPhaseListener
 	{
 		// Check when the next reset of the current machine is due.
 		string currentMachine = PlayerManager.Instance.GetCurrentMachine();
-		DateTime lastResetStartTime =
+		DateTime resetTime =
 			PlayerManager.Instance.GetTImeToResetMachine(currentMachine);
 
 		// If the reset time is not later than
 		// the current time, then reset the machine.
-		if (lastResetStartTime <= UnbiasedTime.Instance.Now())
+		if (resetTime <= UnbiasedTime.Instance.Now())
 		{
 			ResetMachine();
 		}
 		else
 		{
 			// Otherwise, count down to the reset time
-			timerBehaviour.StartCountdown(lastResetStartTime);
+			timerBehaviour.StartCountdown(resetTime);
 			// Tell me when the timer reaches zero. I will reset the machine.
 			timerBehaviour.OnTimerReachedZero -= _ResetMachine;
 			timerBehaviour.OnTimerReachedZero += _ResetMachine;

@@ -20,7 +20,7 @@ public class StickBehaviour : MonoBehaviour, ITouchMovedListener, IPointerDownHa
     [SerializeField]
     private GameObject tutorialArrowContainer;
 
-    private bool flagSent;
+    private bool leverMovedEventSent;
     // Start is called before the first frame update
     IEnumerator Start()
     {
@@ -101,10 +101,10 @@ public class StickBehaviour : MonoBehaviour, ITouchMovedListener, IPointerDownHa
             Button.SetActive(true);
             PlayerManager.Instance.AdvanceTutorialStep();
 
-            if (PlayerManager.Instance.GetTutorialStep() == 1 && !this.flagSent)
+            if (PlayerManager.Instance.GetTutorialStep() == 1 && !this.leverMovedEventSent)
             {
                 AnalyticsManager.Instance.TutorialSteps("TUTORIAL_LEVER_MOVED");
-                flagSent = true;
+                leverMovedEventSent = true;
             }
         } else {
             this.ShowArrow(false);

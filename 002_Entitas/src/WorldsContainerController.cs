@@ -232,7 +232,7 @@ public class WorldsContainerController : MonoBehaviour
         float directionX = (direction == IslandMovementDirection.RIGHT) ? 1f : -1f;
 
         var machineIslandGameObject = machineIslandsObjects[selectedIndex];
-        var finalRotationPrevious = 9;
+        var wobbleAngle = 9;
 
         Sequence sequence = DOTween.Sequence();
         sequence.SetLoops(1);
@@ -241,7 +241,7 @@ public class WorldsContainerController : MonoBehaviour
         // ---- TRY TO GO THAT WAY
 
         var tweenerRotate1 = machineIslandGameObject.transform
-            .DOLocalRotate(new Vector3(0, 0, finalRotationPrevious * directionX), animationDuration / 3.5f)
+            .DOLocalRotate(new Vector3(0, 0, wobbleAngle * directionX), animationDuration / 3.5f)
             .SetEase(Ease.InOutBounce);
 
         sequence.Append(tweenerRotate1);
@@ -249,7 +249,7 @@ public class WorldsContainerController : MonoBehaviour
 
         // ---- ANOTHER WAY
         var tweenerRotate2 = machineIslandGameObject.transform
-            .DOLocalRotate(new Vector3(0, 0, finalRotationPrevious * -directionX), animationDuration / 3.5f)
+            .DOLocalRotate(new Vector3(0, 0, wobbleAngle * -directionX), animationDuration / 3.5f)
             .SetEase(Ease.InOutBounce);
         sequence.Append(tweenerRotate2);
 
