@@ -1,6 +1,6 @@
 /*
  * The player's tutorialStep values (PlayerData.tutorialStep, moved on by AdvanceTutorialStep).
- * The scripts compare the step with these numbers directly; TutorialStepEnum names the same
+ * The scripts compare the step with these values; TutorialStepEnum names some of the same
  * values: OpenFirstEgg 2, CatchFirstEgg 3, OpenSecondEgg 6 and CollectEggs 7, which is FINISH
  * (eggs are collected the normal way only once the tutorial is over).
  */

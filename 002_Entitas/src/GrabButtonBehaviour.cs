@@ -64,12 +64,12 @@ public class GrabButtonBehaviour : MonoBehaviour, IPointerDownHandler, IFallingP
     {
         if (!PlayerManager.Instance.IsTutorialDone())
         {
-            if (PlayerManager.Instance.GetTutorialStep() == 1)
+            if (PlayerManager.Instance.GetTutorialStep() == (int)GameTutorial.PRESS_GRAB)
             {
                 AnalyticsManager.Instance.TutorialSteps("TUTORIAL_GRAB_BUTTON_PRESSED");
                 PlayerManager.Instance.AdvanceTutorialStep();
             }
-            if (PlayerManager.Instance.GetTutorialStep() == 4)
+            if (PlayerManager.Instance.GetTutorialStep() == (int)GameTutorial.PRESS_GRAB_SECOND_EGG)
             {
                 PlayerManager.Instance.AdvanceTutorialStep();     
                 AnalyticsManager.Instance.TutorialSteps("TUTORIAL_GRAB_BUTTON_SECOND_EGG_PRESSED");

@@ -128,7 +128,7 @@ public class ItemController : MonoBehaviour
 
 	public void OnItemTap()
 	{
-		if (Singleton<PlayerManager>.Instance.GetTutorialStep() <= 3 && eggInstance.eggStatus != EggStatus.READY_TO_OPEN)
+		if (Singleton<PlayerManager>.Instance.GetTutorialStep() <= (int)GameTutorial.CATCH_SECOND_EGG && eggInstance.eggStatus != EggStatus.READY_TO_OPEN)
 		{
 			return;
 		}
@@ -141,7 +141,7 @@ public class ItemController : MonoBehaviour
 				{
 					popup.GetComponent<PopupSpeedUpEggHatchingController>().Show(this, sbc);
 				}
-				if (Singleton<PlayerManager>.Instance.GetTutorialStep() == 5)
+				if (Singleton<PlayerManager>.Instance.GetTutorialStep() == (int)GameTutorial.SPEED_UP_SECOND_EGG)
 				{
 					Singleton<AnalyticsManager>.Instance.TutorialSteps("TUTORIAL_SECOND_EGG_TAP");
 				}
@@ -221,7 +221,7 @@ public class ItemController : MonoBehaviour
 			{
 				speedUpGO.SetActive(false);
 			}
-			if (Singleton<PlayerManager>.Instance.GetTutorialStep() == 2)
+			if (Singleton<PlayerManager>.Instance.GetTutorialStep() == (int)GameTutorial.OPEN_FIRST_EGG)
 			{
 				Util.ClawbertSpeak(Singleton<LocalizationManager>.Instance.GetLocalizationText("tutorial_clawbert_now_we_open"), 6f);
 			}

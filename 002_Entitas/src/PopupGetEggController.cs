@@ -32,13 +32,13 @@ public class PopupGetEggController : PopupBaseController
 
         if (!IsVisible())
         {
-            if (Singleton<PlayerManager>.Instance.GetTutorialStep() == 5)
+            if (Singleton<PlayerManager>.Instance.GetTutorialStep() == (int)GameTutorial.SPEED_UP_SECOND_EGG)
             {
                 GameObject.Find("/CanvasBottomUI/SlotsContainer").GetComponent<SlotsController>().ShowHideTutorialArrow(true);
                 Util.ClawbertSpeak(Singleton<LocalizationManager>.Instance.GetLocalizationText("tutorial_clawbert_teach_speedup_coins"));
             }
 
-            if (Singleton<PlayerManager>.Instance.GetTutorialStep() == 2)
+            if (Singleton<PlayerManager>.Instance.GetTutorialStep() == (int)GameTutorial.OPEN_FIRST_EGG)
             {
                 Util.ClawbertSpeak(Singleton<LocalizationManager>.Instance.GetLocalizationText("tutorial_clawbert_now_we_wait"));
             }

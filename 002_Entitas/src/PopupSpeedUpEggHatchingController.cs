@@ -151,7 +151,7 @@ public class PopupSpeedUpEggHatchingController : PopupBaseController
         
         Singleton<PlayerManager>.Instance.SpendCoins(coinCost);
         
-        if (Singleton<PlayerManager>.Instance.GetTutorialStep() == 5)
+        if (Singleton<PlayerManager>.Instance.GetTutorialStep() == (int)GameTutorial.SPEED_UP_SECOND_EGG)
         {
 	        Singleton<AnalyticsManager>.Instance.TutorialSteps("TUTORIAL_SECOND_EGG_HATCH");
 	        Singleton<PlayerManager>.Instance.AdvanceTutorialStep();

@@ -5,7 +5,7 @@ public class PopupTutorialController : PopupBaseController {
         base.ToggleVisibility ();
 
         if(!IsVisible()) {
-            if(PlayerManager.Instance.GetTutorialStep() >= 0 && PlayerManager.Instance.GetTutorialStep() < 3) {
+            if(PlayerManager.Instance.GetTutorialStep() >= (int)GameTutorial.MOVE_STICK && PlayerManager.Instance.GetTutorialStep() < (int)GameTutorial.CATCH_SECOND_EGG) {
                 Egg theEgg = System.Linq.Enumerable.FirstOrDefault(DAO.Instance.data.Items.Egg, x => x.id == "EGG_TUTORIAL");
                 ItemsHelper.CreateEgg (theEgg, Entitas.Contexts.sharedInstance.game);
             }

@@ -112,7 +112,7 @@ public class SlotButtonController : MonoBehaviour
         {
             if(slotContent.time < UnbiasedTime.Instance.Now() || forced)
                 ceg.CollectEgg(slotContent.element, this, slotIndex, forced);
-            if(Singleton<PlayerManager>.Instance.GetTutorialStep() == 2)
+            if(Singleton<PlayerManager>.Instance.GetTutorialStep() == (int)GameTutorial.OPEN_FIRST_EGG)
             {
                 Singleton<AnalyticsManager>.Instance.TutorialSteps("TUTORIAL_FIRST_EGG_HATCH");
             }

@@ -44,7 +44,7 @@ public class StickBehaviour : MonoBehaviour, ITouchMovedListener, IPointerDownHa
             Button.SetActive(true);
         }
 
-        ShowArrow(PlayerManager.Instance.GetTutorialStep() == 0);
+        ShowArrow(PlayerManager.Instance.GetTutorialStep() == (int)GameTutorial.MOVE_STICK);
 
 
     }
@@ -95,13 +95,13 @@ public class StickBehaviour : MonoBehaviour, ITouchMovedListener, IPointerDownHa
         }
          
         _stick.DORotate(new Vector3(0.0f, 0.0f, rotation), 0.3f).SetEase(Ease.OutBack);
-        if (PlayerManager.Instance.GetTutorialStep() == 0)
+        if (PlayerManager.Instance.GetTutorialStep() == (int)GameTutorial.MOVE_STICK)
         {
             this.ShowArrow(true);
             Button.SetActive(true);
             PlayerManager.Instance.AdvanceTutorialStep();
 
-            if (PlayerManager.Instance.GetTutorialStep() == 1 && !this.leverMovedEventSent)
+            if (PlayerManager.Instance.GetTutorialStep() == (int)GameTutorial.PRESS_GRAB && !this.leverMovedEventSent)
             {
                 AnalyticsManager.Instance.TutorialSteps("TUTORIAL_LEVER_MOVED");
                 leverMovedEventSent = true;

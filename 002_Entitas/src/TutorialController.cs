@@ -32,13 +32,13 @@ public static class TutorialHelper {
 			return false;
 		}
 		// True from step 3 onward: step 2 gives false, step 5 gives true.
-		return Singleton<PlayerManager>.Instance.GetTutorialStep () >= 3;
+		return Singleton<PlayerManager>.Instance.GetTutorialStep () >= (int)GameTutorial.CATCH_SECOND_EGG;
 	}
 	
 	public static bool TryToShowClawbertSpeakWeWait()
 	{
 		// aguarde a vez de jogar - vamos desbloquear coisas legais!
-		if (Singleton<PlayerManager> .Instance.GetTutorialStep () == 2)
+		if (Singleton<PlayerManager> .Instance.GetTutorialStep () == (int)GameTutorial.OPEN_FIRST_EGG)
 		{
 			Util.ClawbertSpeak(Singleton<LocalizationManager>.Instance.GetLocalizationText("tutorial_clawbert_now_we_wait"), 6f);
 			return true;
@@ -49,7 +49,7 @@ public static class TutorialHelper {
 	public static bool TryToShowClawbertSpeakTeachSpeedUp()
 	{
 		// ensina como speedar o ovo - poupando tempo if any
-		if (Singleton<PlayerManager> .Instance.GetTutorialStep () == 5) {
+		if (Singleton<PlayerManager> .Instance.GetTutorialStep () == (int)GameTutorial.SPEED_UP_SECOND_EGG) {
 			// At step 5 it also shows the arrow on the slots container, which is found by its
 			// absolute scene path.
 			GameObject.Find("/CanvasBottomUI/SlotsContainer").GetComponent<SlotsController>().ShowHideTutorialArrow(true);
